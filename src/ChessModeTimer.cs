@@ -34,7 +34,7 @@ public class ChessModeTimer : MonoBehaviour
 			return;
 		}
 		_current_time = LevelTimer.GetFactTime();
-		if (owner != SquadData.OwnerType.NONE)
+		if (owner != SquadData.OwnerType.NEUTRAL)
 		{
 			// Remaining time can go negative; this script never switches turns when it runs out.
 			ChessModeText.ShowTime(owner,time_by_turn - (_current_time - _last_time));

@@ -56,7 +56,7 @@ public class HilightDomeScript : MonoBehaviour
         body.transform.renderer.material = material_;
     }
 
-    public static void Clear(GameObject body, Material material_)
+    public static void Clear(GameObject body, Material material_ = null)
     {
         if (body == null) { return; }
         Renderer r = body.transform.renderer;

@@ -161,14 +161,14 @@ public class LevelInitiator : MonoBehaviour {
         movie = Movie.GetMovie(level_number + "Movie");
         // The level movie plays only in normal mode. Returning here skips the standard movie, and
         // the UI stays hidden until the movie ends.
-        if (movie != null && !movie.IsShown && !UserDataStorage.IsMovieComplete(level_number) && UserDataStorage.mode == Level.LevelMode.NORMAL) {
+        if (movie != null && !movie.IsShown && !UserDataStorage.IsMovieComplete(level_number) && UserDataStorage.mode == Level.LevelMode.DEFAULT) {
             DestroyStandartMovie();
             set_ui = false;
             LevelTimer.Resume();
             SquadTooltippBS.HideAllTooltips();
             Movie.StartMovie(level_number + "Movie");
             return;
-        } else if (UserDataStorage.mode != Level.LevelMode.NORMAL) {
+        } else if (UserDataStorage.mode != Level.LevelMode.DEFAULT) {
             Movie.DestroyMovie(level_number + "Movie");
             DestroyTutorial();
             TutorialScript.Complete = true;

@@ -137,7 +137,7 @@ public class ResearchSkillWindowScript : BaseWindowScript
 		PriceBS do_research_price = transform.FindChild("ResearchPrice").GetComponent<PriceBS>();
 		
 		// Ultimate skills are priced in the ultimate currency, all others in stars.
-		UserDataStorage.MoneyType money_type = labItem.isUltimate ? UserDataStorage.MoneyType.ULTIMATE : UserDataStorage.MoneyType.STARS;
+		UserDataStorage.MoneyType money_type = labItem.isUltimate ? UserDataStorage.MoneyType.ACTIVATED : UserDataStorage.MoneyType.STARS;
 		
 		do_research_price.SetData(money_type, labItem.price);
 		

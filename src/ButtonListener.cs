@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+public class ButtonListener : UnityEngine.MonoBehaviour
+{
+    public UnityEngine.GameObject receiver;
+}

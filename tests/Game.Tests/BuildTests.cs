@@ -1,0 +1,11 @@
+using UnityEngine;
+using Xunit;
+
+public class BuildTests : TestBase
+{
+    [Fact]
+    public void GameAssemblyLoads()
+    {
+        Assert.NotNull(typeof(LevelInitiator).Assembly);
+    }
+}
