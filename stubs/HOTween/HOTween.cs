@@ -11,6 +11,10 @@ namespace Holoville.HOTween
     {
         public static Tweener To(object p_target, float p_duration, TweenParms p_parms) { return default; }
         public static int Complete() { return default; }
+
+        // Host.Step calls this once a frame, after the coroutines.
+        internal static void Advance(float deltaTime) { }
+        internal static void Reset() { }
     }
 
     public class Tweener { }

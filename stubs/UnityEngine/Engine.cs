@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): skeleton.
+// Stand-in for the Unity engine: objects, components, messages, coroutines, maths, time, resources, scenes. Skeleton.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,7 +47,9 @@ namespace UnityEngine
     }
 
     public sealed class Coroutine { }
+
     public class YieldInstruction { }
+
     public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
 
     public sealed class GameObject : Object
@@ -102,50 +104,20 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
+
     public class Texture2D : Texture { public Texture2D(int width, int height) { } }
+
     public class TextAsset : Object { public string text; }
 
-    public sealed class Rigidbody : Component
-    {
-        public bool useGravity { get; set; }
-        public Vector3 velocity { get; set; }
-    }
-
-    public class Collider : Component { public new bool enabled { get; set; } }
-    public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { public float radius { get; set; } }
-    public class Collision { public GameObject gameObject; }
-
-    public sealed class Camera : Behaviour
-    {
-        public static Camera main;
-        public static Camera mainCamera;
-        public static Camera[] allCameras;
-        public float orthographicSize { get; set; }
-        public Ray ScreenPointToRay(Vector3 position) { return default; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return default; }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return default; }
-    }
-
     public sealed class Animation : Behaviour { public void CrossFade(string animation) { } }
+
     public sealed class NavMeshAgent : Behaviour
     {
         public bool SetDestination(Vector3 target) { return default; }
         public void Stop() { }
     }
-    public sealed class ParticleSystem : Component { }
 
-    public struct Ray { }
-    public struct RaycastHit
-    {
-        public Vector3 point { get; set; }
-        public Transform transform;
-    }
-    public class Physics
-    {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = default; return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return default; }
-    }
+    public sealed class ParticleSystem : Component { }
 
     public struct Vector2
     {
@@ -176,7 +148,9 @@ namespace UnityEngine
     }
 
     public struct Vector4 { public float w; }
+
     public struct Quaternion { }
+
     public struct Matrix4x4 { }
 
     public struct Color
@@ -198,24 +172,6 @@ namespace UnityEngine
         public float y { get; set; }
         public float width { get; set; }
         public float height { get; set; }
-    }
-
-    public struct Touch
-    {
-        public TouchPhase phase;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public float deltaTime;
-    }
-    public enum TouchPhase { Moved, Ended }
-
-    public sealed class Input
-    {
-        public static Vector3 mousePosition;
-        public static int touchCount;
-        public static Touch GetTouch(int index) { return default; }
-        public static bool GetMouseButtonDown(int button) { return default; }
-        public static bool GetMouseButtonUp(int button) { return default; }
     }
 
     public class Time
@@ -253,6 +209,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { Android }
+
     public enum NetworkReachability { NotReachable }
 
     public sealed class Application
@@ -269,20 +226,4 @@ namespace UnityEngine
         public static int height;
         public static int sleepTimeout { get; set; }
     }
-
-    public class GUI
-    {
-        public static Color contentColor { get; set; }
-        public static Color color { get; set; }
-        public static Matrix4x4 matrix { get; set; }
-        public static void DrawTexture(Rect position, Texture image) { }
-    }
-
-    public class GUIUtility
-    {
-        public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint) { }
-        public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
-    }
-
 }
-
