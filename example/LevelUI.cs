@@ -10,7 +10,7 @@ public static class LevelUI
     /// <summary>Builds the object "UI" with the children LevelUIManager and the in-level scripts look up.</summary>
     public static GameObject Build()
     {
-        GameObject ui = Add(null, "UI", 0, 0, typeof(LevelUIManager));
+        GameObject ui = Add(null, "UI", 0, 0, typeof(LevelUIManager), typeof(PauseBS));
         ui.transform.position = Position;
         Camera cam = Add(ui, "Camera", 0, 0, typeof(Camera)).GetComponent<Camera>();
         cam.transform.localPosition = new Vector3(0, 0, -100);

@@ -27,10 +27,13 @@ public class TutorialScript : UnityEngine.MonoBehaviour
         ShowNextTutorStep();
     }
 
+    /// <summary>A tutorial that goes (removed, or its level left) holds nothing back.</summary>
     void OnDestroy()
     {
         if (_instance == this) _instance = null;
         not_show = false;
+        Complete = true;
+        allow = true;
     }
 
     void Update()
