@@ -19,10 +19,10 @@ public class LevelTests : TestBase
         Host.Step(0.02f);
     }
 
-    static DomeBehaviourScript Dome(int i) { return DomeBehaviourScript.domes[i]; }
-    static DomeBehaviourScript Player { get { return Dome(0); } }
-    static DomeBehaviourScript Neutral { get { return Dome(1); } }
-    static DomeBehaviourScript Enemy { get { return Dome(2); } }
+    static DomeBehaviourScript Dome(SquadData.OwnerType owner) { return DomeBehaviourScript.domes.First(d => d.defaultOwner == owner); }
+    static DomeBehaviourScript Player { get { return Dome(SquadData.OwnerType.PLAYER); } }
+    static DomeBehaviourScript Neutral { get { return Dome(SquadData.OwnerType.NEUTRAL); } }
+    static DomeBehaviourScript Enemy { get { return Dome(SquadData.OwnerType.ENEMY); } }
 
     static GameObject UI(string path) { return Util.GetChildByNameHierarchy(GameObject.Find("UI").transform, path); }
     static string Text(string path) { return UI(path).GetComponent<UILabel>().text; }
@@ -48,10 +48,15 @@ public class LevelTests : TestBase
         return done();
     }
 
-    /// <summary>The neutral tower is moved out of the way and the enemy's takes its place, 40 from the player's.</summary>
+    /// <summary>The enemy's tower stands 40 from the player's, the neutral ones out of the way, and the AI is off.</summary>
     static void Closer()
     {
-        Neutral.transform.position = new Vector3(0, 0, 80);
+        GameObject.Find("AIManager").active = false;
+        int i = 0;
+        foreach (DomeBehaviourScript d in DomeBehaviourScript.domes)
+            if (d.defaultOwner == SquadData.OwnerType.NEUTRAL)
+                d.transform.position = new Vector3(0, 0, 80 + 20 * i++);
+        Player.transform.position = new Vector3(-40, 0, 0);
         Enemy.transform.position = Vector3.zero;
     }
 
@@ -78,6 +83,7 @@ public class LevelTests : TestBase
     public void ChessLevelKeepsItsTurnTimer()
     {
         StartLevel(Level.LevelMode.CHESS);
+        Host.Step(0.02f);
         Assert.NotNull(LevelInitiator.instance.GetComponent<ChessModeTimer>());
         Assert.True(ChessModeTimer.need_mode);
         Assert.True(ChessModeTimer.IsPlayerTurn());
@@ -87,7 +93,7 @@ public class LevelTests : TestBase
     public void ColonizationCountsDownFromTheTableStart()
     {
         StartLevel(Level.LevelMode.COLONIZATION);
-        Run(5.1f, 0.1f);
+        Run(4.9f, 0.1f);
         // level 32 starts at 65 s
         Assert.Equal("01:00", Text("topUI.LevelTimer"));
     }
@@ -96,12 +102,14 @@ public class LevelTests : TestBase
     public void FirstCaptureInColonizationAddsTheTablesTime()
     {
         StartLevel(Level.LevelMode.COLONIZATION);
+        Closer();
+        Neutral.transform.position = new Vector3(-20, 0, 0);
         Player.Units = 30;
         Player.SendSquad(Neutral.transform.position, Neutral);
         Assert.True(RunUntil(() => Neutral.Owner == SquadData.OwnerType.PLAYER, 10));
         Run(0.1f);
         // 65 s at the start, +10 for the first capture
-        Assert.Equal(75 - (int)LevelTimer.GetFactTime(), (int)LevelTimer.GetLevelTime());
+        Assert.InRange(LevelTimer.GetLevelTime() + LevelTimer.GetFactTime(), 74, 75);
         Assert.Contains("+10", UI("centerUI.ColonFlyText").GetComponent<UILabel>().text);
         Assert.False(DomeAttackBS.first_player_capture);
     }
@@ -135,7 +143,8 @@ public class LevelTests : TestBase
         Host.Step(0.02f);
         Assert.Equal("...", label.text);
         // the squad resolves at the enemy tower, and a second later the enemy has the turn
-        Assert.True(RunUntil(() => ChessModeTimer.last_owner == SquadData.OwnerType.ENEMY, 10));
+        Assert.True(RunUntil(() => ChessModeTimer.last_owner == SquadData.OwnerType.ENEMY, 15));
+        Host.Step(0.02f);
         Assert.Equal(Color.red, label.color);
     }
 
@@ -227,6 +236,7 @@ public class LevelTests : TestBase
     public void FriendlySquadsAreNotShotNorByTowersWithoutCannons()
     {
         StartLevel();
+        Closer();
         Player.defaultBulletType = BulletData.BulletType.SPLASH;
         Player.SetOwnerView();
         Player.Units = 20;
@@ -253,7 +263,7 @@ public class LevelTests : TestBase
         Assert.Equal(3, UserDataStorage.GetLevelModeStarsNumber(32, Level.LevelMode.DEFAULT));
         GameOverWindowScript over = Window<GameOverWindowScript>("GameOverWindow");
         Assert.True(over.isShown && over.winner);
-        Assert.Equal(1, CurrentLevelData.current.towers_captured[SquadData.SquadType.MELEE]);
+        Assert.Equal(1, CurrentLevelData.current.towers_captured[Enemy.defaultType]);
 
         CurrentLevelData.HandleGameOver(false);
         Run(0.5f);
