@@ -354,6 +354,46 @@ public class LevelTests : TestBase
         Assert.True(GameObject.Find("Tutorial") == null);
     }
 
+    /// <summary>Presses on a tower, drags to a point and releases, a frame each.</summary>
+    static void Drag(DomeBehaviourScript from, Vector3 to)
+    {
+        Host.Mouse(Camera.main.WorldToScreenPoint(from.transform.position), true);
+        Host.Step(0.02f);
+        foreach (bool held in new[] { true, false }) {
+            Host.Mouse(Camera.main.WorldToScreenPoint(to + new Vector3(2, 0, 2)), held);
+            Host.Step(0.02f);
+        }
+    }
+
+    [Fact]
+    public void FirstLessonSendsOnlyToItsTowerAndTheHandShowsWrongMoves()
+    {
+        FirstLevelTutorial lesson = null;
+        GameObject hand = null;
+        StartLevel(before: () => {
+            lesson = new GameObject("Lesson").AddComponent<FirstLevelTutorial>();
+            hand = new GameObject("Hand");
+            hand.AddComponent<HandHelper>();
+        });
+        Closer();
+        lesson.second_dome = Neutral.gameObject;
+        Neutral.transform.position = new Vector3(-40, 0, 30);
+        Run(0.1f);
+        Assert.False(hand.active);
+        Drag(Player, Enemy.transform.position);
+        Assert.Null(Player.lastUnit);
+        Drag(Player, Neutral.transform.position);
+        Assert.NotNull(Player.lastUnit);
+        Run(0.5f);
+
+        // then every move is free; MELEE against AIR is a wrong one
+        Drag(Player, Enemy.transform.position);
+        Assert.Equal(SquadData.OwnerType.PLAYER, Player.lastUnit.GetComponent<SquadBS>().Owner);
+        Assert.NotEqual(Neutral.transform.position.z, Player.lastUnit.transform.position.z);
+        Assert.True(hand.active);
+        Assert.Equal(Localization.instance.Get("#wrong"), Text("centerUI.CorrectWrongText"));
+    }
+
     [Fact]
     public void LevelCrystalsAreTheModesStarsTimesTheConstant()
     {
