@@ -1,229 +1,252 @@
-// Stand-in for the Unity engine: objects, components, messages, coroutines, maths, time, resources, scenes. Skeleton.
+// Stand-in for the Unity engine: the player's inner workings — the live scene objects, the lifecycle calls,
+// messages by reflection, coroutines and end-of-frame destroys. Host.Step drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
-    public class Object
+    internal static class Runtime
     {
-        public string name { get; set; }
-        public static void Destroy(Object obj) { }
-        public static Object Instantiate(Object original) { return default; }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return default; }
-        public static Object[] FindObjectsOfType(Type type) { return default; }
-        public static Object FindObjectOfType(Type type) { return default; }
-        public static implicit operator bool(Object exists) { return default; }
-        public static bool operator ==(Object x, Object y) { return default; }
-        public static bool operator !=(Object x, Object y) { return default; }
-        public override bool Equals(object o) { return default; }
-        public override int GetHashCode() { return default; }
-    }
+        /// <summary>Live scene objects (children included), in creation order; assets are not here.</summary>
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<Object> pendingDestroy = new List<Object>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static string pendingLevel;
+        internal static bool inFrame;
+        static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-    public class Component : Object
-    {
-        public Transform transform;
-        public GameObject gameObject;
-        public Renderer renderer;
-        public Rigidbody rigidbody;
-        public bool active { get; set; }
-        public T GetComponent<T>() where T : Component { return default; }
-        public void SendMessage(string methodName, object value) { }
-        public void BroadcastMessage(string methodName) { }
-    }
+        internal static void Reset()
+        {
+            foreach (var go in objects) {
+                go.destroyed = true;
+                foreach (var c in go.components) c.destroyed = true;
+            }
+            objects.Clear();
+            pendingDestroy.Clear();
+            coroutines.Clear();
+            pendingLevel = null;
+            inFrame = false;
+        }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; }
-    }
+        /// <summary>Instance methods of a type (and its bases) with this name and at most one parameter, derived first.</summary>
+        internal static MethodInfo[] Methods(Type type, string name)
+        {
+            if (methods.TryGetValue((type, name), out var found)) return found;
+            var list = new List<MethodInfo>();
+            for (var t = type; t != null && t != typeof(Object); t = t.BaseType)
+                foreach (var m in t.GetMethods(All))
+                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) list.Add(m);
+            return methods[(type, name)] = list.ToArray();
+        }
 
-    public class MonoBehaviour : Behaviour
-    {
-        public Coroutine StartCoroutine(IEnumerator routine) { return default; }
-        public Coroutine StartCoroutine(string methodName) { return default; }
-        public Coroutine StartCoroutine(string methodName, object value) { return default; }
-        public void StopCoroutine(string methodName) { }
-        public void StopAllCoroutines() { }
-    }
+        /// <summary>Calls a method on a component as Unity does: an exception is logged, not thrown on; a returned
+        /// IEnumerator runs as a coroutine.</summary>
+        internal static void Call(Component c, MethodInfo m, object[] args)
+        {
+            object result;
+            try {
+                result = m.Invoke(c, args);
+            } catch (TargetInvocationException e) {
+                Debug.LogError(e.InnerException.ToString());
+                return;
+            }
+            if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
+        }
 
-    public sealed class Coroutine { }
+        /// <summary>Sends a message with no argument (lifecycle calls).</summary>
+        internal static void Message(Component c, string name)
+        {
+            foreach (var m in Methods(c.GetType(), name))
+                if (m.GetParameters().Length == 0) {
+                    Call(c, m, null);
+                    return;
+                }
+        }
 
-    public class YieldInstruction { }
+        /// <summary>SendMessage to one object: every component with a method of that name gets it, with the value
+        /// when the method takes one parameter. No receiver: nothing happens.</summary>
+        internal static void Send(GameObject go, string name, object value)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (var c in go.components.ToArray()) {
+                if (c.destroyed) continue;
+                foreach (var m in Methods(c.GetType(), name)) {
+                    var ps = m.GetParameters();
+                    if (ps.Length == 0) {
+                        Call(c, m, null);
+                        break;
+                    }
+                    if (Fit(ps[0].ParameterType, ref value)) {
+                        Call(c, m, new[] { value });
+                        break;
+                    }
+                }
+            }
+        }
 
-    public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
+        static bool Fit(Type type, ref object value)
+        {
+            if (value == null) return !type.IsValueType;
+            if (type.IsInstanceOfType(value)) return true;
+            if (!(value is IConvertible) || !typeof(IConvertible).IsAssignableFrom(type) || type.IsEnum) return false;
+            try {
+                value = Convert.ChangeType(value, type);
+                return true;
+            } catch (Exception) {
+                return false;
+            }
+        }
 
-    public sealed class GameObject : Object
-    {
-        public Transform transform;
-        public GameObject gameObject;
-        public Renderer renderer;
-        public Rigidbody rigidbody;
-        public Collider collider;
-        public bool active { get; set; }
-        public bool isStatic { get; set; }
-        public int layer { get; set; }
-        public void SetActive(bool value) { }
-        public void SetActiveRecursively(bool state) { }
-        public T GetComponent<T>() where T : Component { return default; }
-        public Component GetComponent(string type) { return default; }
-        public T[] GetComponentsInChildren<T>() where T : Component { return default; }
-        public T AddComponent<T>() where T : Component { return default; }
-        public Component AddComponent(string className) { return default; }
-        public void SendMessage(string methodName) { }
-        public void SendMessage(string methodName, object value) { }
-        public void SendMessageUpwards(string methodName, object value) { }
-        public static GameObject Find(string name) { return default; }
-    }
+        /// <summary>Brings the lifecycle of a hierarchy up to date with its activity: Awake the first time the object is
+        /// active, then OnEnable/OnDisable as a component goes live or stops; deactivation ends its coroutines.</summary>
+        internal static void Refresh(GameObject go)
+        {
+            bool act = go.activeInHierarchy;
+            foreach (var c in go.components.ToArray()) {
+                if (c.destroyed) continue;
+                if (act && !c.awoken) {
+                    c.awoken = true;
+                    Message(c, "Awake");
+                    if (c.destroyed) continue;
+                }
+                bool on = go.activeInHierarchy && c.awoken && c.isEnabled;
+                if (on != c.isOn) {
+                    c.isOn = on;
+                    Message(c, on ? "OnEnable" : "OnDisable");
+                }
+                if (!go.activeInHierarchy) StopCoroutines(c, null);
+            }
+            foreach (var t in go.transform.children.ToArray()) Refresh(t.gameObject);
+        }
 
-    public class Transform : Component, IEnumerable
-    {
-        public Vector3 position { get; set; }
-        public Vector3 localPosition { get; set; }
-        public Vector3 localScale { get; set; }
-        public Vector3 localEulerAngles { get; set; }
-        public Quaternion rotation { get; set; }
-        public Transform parent { get; set; }
-        public int childCount;
-        public Transform GetChild(int index) { return default; }
-        public Transform Find(string name) { return default; }
-        public Transform FindChild(string name) { return default; }
-        public void Rotate(Vector3 eulerAngles) { }
-        public void LookAt(Vector3 worldPosition) { }
-        public IEnumerator GetEnumerator() { return default; }
-    }
+        internal static void StopCoroutines(Component owner, string name)
+        {
+            foreach (var co in coroutines)
+                if (co.owner == owner && (name == null || co.name == name)) co.done = true;
+        }
 
-    public class Renderer : Component
-    {
-        public Material material { get; set; }
-        public Material[] materials { get; set; }
-    }
+        /// <summary>Calls a lifecycle method on every live component (started ones only unless starting).</summary>
+        internal static void Pass(string name)
+        {
+            bool start = name == "Start";
+            foreach (var go in objects.ToArray())
+                foreach (var c in go.components.ToArray()) {
+                    if (c.destroyed || !c.isOn || c.started != !start) continue;
+                    if (start) c.started = true;
+                    Message(c, name);
+                }
+        }
 
-    public class Material : Object
-    {
-        public Color color { get; set; }
-    }
+        /// <summary>Resumes the coroutines whose wait is over (not those that yielded in this frame).</summary>
+        internal static void RunCoroutines()
+        {
+            foreach (var co in coroutines.ToArray()) {
+                if (co.done) continue;
+                if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) {
+                    co.done = true;
+                    continue;
+                }
+                if (co.frame < Time.frameCount && Time.now >= co.waitUntil && (co.waitFor == null || co.waitFor.done))
+                    Resume(co);
+            }
+            coroutines.RemoveAll(co => co.done);
+        }
 
-    public class Texture : Object { }
+        /// <summary>Runs a coroutine to its next wait: null (next frame), WaitForSeconds, a Coroutine (until it
+        /// ends) or an IEnumerator (run nested).</summary>
+        internal static void Resume(Coroutine co)
+        {
+            while (!co.done) {
+                var top = co.stack.Peek();
+                bool more;
+                try {
+                    more = top.MoveNext();
+                } catch (Exception e) {
+                    Debug.LogError(e.ToString());
+                    co.done = true;
+                    return;
+                }
+                if (co.done) return;
+                if (!more) {
+                    co.stack.Pop();
+                    if (co.stack.Count == 0) co.done = true;
+                    continue;
+                }
+                var y = top.Current;
+                if (y is IEnumerator nested) {
+                    co.stack.Push(nested);
+                    continue;
+                }
+                co.frame = Time.frameCount;
+                co.waitUntil = y is WaitForSeconds w ? Time.now + w.seconds : 0;
+                co.waitFor = y as Coroutine;
+                return;
+            }
+        }
 
-    public class Texture2D : Texture { public Texture2D(int width, int height) { } }
+        internal static void Destroy(Object obj)
+        {
+            if (obj != null && !pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
+        }
 
-    public class TextAsset : Object { public string text; }
+        /// <summary>End of frame: pending destroys, then a pending level load.</summary>
+        internal static void EndFrame()
+        {
+            while (pendingDestroy.Count > 0) {
+                var list = pendingDestroy.ToArray();
+                pendingDestroy.Clear();
+                foreach (var o in list) DestroyNow(o);
+            }
+            if (pendingLevel != null) {
+                var level = pendingLevel;
+                pendingLevel = null;
+                LoadLevel(level);
+            }
+        }
 
-    public sealed class Animation : Behaviour { public void CrossFade(string animation) { } }
+        internal static void DestroyNow(Object o)
+        {
+            if (o.destroyed) return;
+            if (o is GameObject go) {
+                go.transform.Unlink();
+                DestroyTree(go);
+            } else if (o is Component c) {
+                if (c is Transform) return;
+                Kill(c);
+                c.gameObject.components.Remove(c);
+            } else o.destroyed = true;
+        }
 
-    public sealed class NavMeshAgent : Behaviour
-    {
-        public bool SetDestination(Vector3 target) { return default; }
-        public void Stop() { }
-    }
+        static void DestroyTree(GameObject go)
+        {
+            foreach (var c in go.components.ToArray()) Kill(c);
+            foreach (var t in go.transform.children.ToArray()) DestroyTree(t.gameObject);
+            objects.Remove(go);
+            go.destroyed = true;
+        }
 
-    public sealed class ParticleSystem : Component { }
+        static void Kill(Component c)
+        {
+            if (c.destroyed) return;
+            if (c.isOn) {
+                c.isOn = false;
+                Message(c, "OnDisable");
+            }
+            if (c.awoken) Message(c, "OnDestroy");
+            StopCoroutines(c, null);
+            c.destroyed = true;
+        }
 
-    public struct Vector2
-    {
-        public float x, y;
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 right;
-        public float magnitude;
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return default; }
-        public static implicit operator Vector3(Vector2 v) { return default; }
-    }
-
-    public struct Vector3
-    {
-        public float x, y, z;
-        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero;
-        public static Vector3 forward;
-        public void Normalize() { }
-        public static Vector3 Normalize(Vector3 value) { return default; }
-        public static float Distance(Vector3 a, Vector3 b) { return default; }
-        public static Vector3 Scale(Vector3 a, Vector3 b) { return default; }
-        public static float Magnitude(Vector3 a) { return default; }
-        public static float Angle(Vector3 from, Vector3 to) { return default; }
-        public static Vector3 operator +(Vector3 a, Vector3 b) { return default; }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return default; }
-        public static Vector3 operator *(Vector3 a, float d) { return default; }
-        public static Vector3 operator /(Vector3 a, float d) { return default; }
-    }
-
-    public struct Vector4 { public float w; }
-
-    public struct Quaternion { }
-
-    public struct Matrix4x4 { }
-
-    public struct Color
-    {
-        public float a;
-        public Color(float r, float g, float b) { a = 1; }
-        public Color(float r, float g, float b, float a) { this.a = a; }
-        public static Color red;
-        public static Color green;
-        public static Color white;
-        public static Color gray;
-        public static Color operator /(Color a, float b) { return default; }
-    }
-
-    public struct Rect
-    {
-        public Rect(float x, float y, float width, float height) { }
-        public float x { get; set; }
-        public float y { get; set; }
-        public float width { get; set; }
-        public float height { get; set; }
-    }
-
-    public class Time
-    {
-        public static float time;
-        public static float deltaTime;
-        public static float timeScale { get; set; }
-    }
-
-    public struct Mathf
-    {
-        public const float Infinity = float.PositiveInfinity;
-        public static int Min(int a, int b) { return default; }
-        public static float Max(float a, float b) { return default; }
-        public static int Clamp(int value, int min, int max) { return default; }
-        public static float Clamp(float value, float min, float max) { return default; }
-        public static int FloorToInt(float f) { return default; }
-        public static float Floor(float f) { return default; }
-        public static float Abs(float f) { return default; }
-        public static float Round(float f) { return default; }
-    }
-
-    public sealed class Random { public static float value; }
-
-    public sealed class Debug
-    {
-        public static void Log(object message) { }
-        public static void LogWarning(object message) { }
-    }
-
-    public sealed class Resources
-    {
-        public static Object Load(string path) { return default; }
-        public static Object Load(string path, Type systemTypeInstance) { return default; }
-    }
-
-    public enum RuntimePlatform { Android }
-
-    public enum NetworkReachability { NotReachable }
-
-    public sealed class Application
-    {
-        public static string loadedLevelName;
-        public static RuntimePlatform platform;
-        public static NetworkReachability internetReachability;
-        public static void Quit() { }
-    }
-
-    public sealed class Screen
-    {
-        public static int width;
-        public static int height;
-        public static int sleepTimeout { get; set; }
+        internal static void LoadLevel(string name)
+        {
+            foreach (var go in objects.ToArray())
+                if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+            Application.loadedLevelName = name;
+            if (Host.scenes.TryGetValue(name, out var build)) build();
+            else Debug.LogError("Level '" + name + "' couldn't be loaded");
+        }
     }
 }

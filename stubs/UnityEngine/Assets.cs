@@ -1,0 +1,153 @@
+// Stand-in for the Unity engine: renderers, materials, textures, text assets, animation, navigation, particles
+// and Resources.Load. Nothing is drawn, played or baked; they keep their state.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public partial class Renderer : Component
+    {
+        Material[] shared = new Material[0];
+        Renderer materialsOwner;
+
+        public bool enabled { get; set; } = true;
+
+        public Material sharedMaterial {
+            get { return shared.Length > 0 ? shared[0] : null; }
+            set { sharedMaterials = new[] { value }; }
+        }
+
+        public Material[] sharedMaterials {
+            get { return (Material[])shared.Clone(); }
+            set { shared = (Material[])value.Clone(); materialsOwner = null; }
+        }
+
+        /// <summary>This renderer's own copy of its first material (made on first use, as in Unity).</summary>
+        public Material material {
+            get { return materials.Length > 0 ? shared[0] : null; }
+            set { sharedMaterial = value; materialsOwner = this; }
+        }
+
+        /// <summary>This renderer's own copies of its materials.</summary>
+        public Material[] materials {
+            get {
+                if (materialsOwner != this) {
+                    if (shared.Length == 0) shared = new[] { new Material() };
+                    for (int i = 0; i < shared.Length; i++)
+                        if (shared[i] != null) shared[i] = new Material(shared[i]);
+                    materialsOwner = this;
+                }
+                return (Material[])shared.Clone();
+            }
+            set { sharedMaterials = value; materialsOwner = this; }
+        }
+    }
+
+    public partial class Material : Object
+    {
+        internal Material() { name = "Default-Material"; }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            color = source.color;
+            mainTexture = source.mainTexture;
+        }
+
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+    }
+
+    public partial class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public partial class Texture2D : Texture
+    {
+        Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public partial class TextAsset : Object { public string text; }
+
+    /// <summary>Remembers the clip it plays; nothing moves.</summary>
+    public sealed partial class Animation : Behaviour
+    {
+        string playing;
+        public bool isPlaying { get { return playing != null; } }
+        public bool IsPlaying(string name) { return playing == name; }
+        public bool Play(string animation) { playing = animation; return true; }
+        public void CrossFade(string animation) { playing = animation; }
+        public void Stop() { playing = null; }
+    }
+
+    /// <summary>Walks its object straight toward the destination at its speed, each frame.</summary>
+    public sealed partial class NavMeshAgent : Behaviour
+    {
+        bool walking;
+        public float speed { get; set; } = 3.5f;
+        public Vector3 destination { get; set; }
+        public bool hasPath { get { return walking; } }
+        public float remainingDistance { get { return walking ? Vector3.Distance(transform.position, destination) : 0; } }
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            walking = true;
+            return true;
+        }
+
+        public void Stop() { walking = false; }
+        public void Resume() { walking = true; }
+
+        void Update()
+        {
+            if (!walking) return;
+            transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+            if (transform.position == destination) walking = false;
+        }
+    }
+
+    public sealed partial class ParticleSystem : Component { }
+
+    public sealed partial class Resources
+    {
+        internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        internal static void Reset()
+        {
+            registered.Clear();
+            loaded.Clear();
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        /// <summary>What the host registered for the path; else the text of Resources/path.xml|.txt|.html beside the
+        /// game; else a blank placeholder of the type (a GameObject prefab when any type will do) named after the
+        /// path's last part.</summary>
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (registered.TryGetValue(path, out var asset) && systemTypeInstance.IsInstanceOfType(asset)) return asset;
+            var key = path + "|" + systemTypeInstance.FullName;
+            if (loaded.TryGetValue(key, out asset)) return asset;
+            var name = path.Substring(path.LastIndexOf('/') + 1);
+            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+                foreach (var ext in new[] { ".xml", ".txt", ".html" }) {
+                    var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+                    if (File.Exists(file)) asset = new TextAsset { name = name, text = File.ReadAllText(file) };
+                    if (asset != null) break;
+                }
+            if (asset == null) {
+                var type = systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance;
+                asset = type == typeof(GameObject) ? new GameObject(name, false) : (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+            }
+            return loaded[key] = asset;
+        }
+    }
+}

@@ -1,0 +1,134 @@
+// Stand-in for the Unity engine: Transform — the hierarchy and local/world position, rotation and scale.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parentValue;
+
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        public Vector3 position {
+            get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
+            set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation {
+            get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
+            set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+        public Vector3 lossyScale {
+            get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
+        }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+
+        /// <summary>Setting the parent keeps the world position, rotation and scale; the child goes last.</summary>
+        public Transform parent {
+            get { return parentValue; }
+            set {
+                if (value == parentValue) return;
+                Vector3 p = position, s = lossyScale;
+                Quaternion r = rotation;
+                Unlink();
+                if (value != null) Link(value);
+                position = p;
+                rotation = r;
+                var ps = value == null ? Vector3.one : value.lossyScale;
+                localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
+                Runtime.Refresh(gameObject);
+            }
+        }
+
+        internal void Link(Transform newParent)
+        {
+            parentValue = newParent;
+            newParent.children.Add(this);
+        }
+
+        internal void Unlink()
+        {
+            if (parentValue != null) parentValue.children.Remove(this);
+            parentValue = null;
+        }
+
+        public Transform root { get { return parentValue == null ? this : parentValue.root; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+
+        /// <summary>A child by name, or a descendant by "a/b" path (inactive ones too).</summary>
+        public Transform Find(string name)
+        {
+            var t = this;
+            foreach (var part in name.Split('/')) {
+                t = t.children.Find(c => c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+
+        public Transform FindChild(string name) { return Find(name); }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (var t = this; t != null; t = t.parentValue)
+                if (t == parent) return true;
+            return false;
+        }
+
+        public void DetachChildren()
+        {
+            foreach (var c in children.ToArray()) c.parent = null;
+        }
+
+        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            var q = localPosition + localRotation * Vector3.Scale(localScale, p);
+            return parentValue == null ? q : parentValue.TransformPoint(q);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var q = Quaternion.Inverse(localRotation) * ((parentValue == null ? p : parentValue.InverseTransformPoint(p)) - localPosition);
+            var s = localScale;
+            return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+
+        /// <summary>Turns by Euler angles about its own axes.</summary>
+        public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+
+        /// <summary>Moves along its own axes.</summary>
+        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+
+        /// <summary>Turns the forward axis toward the point, keeping the top toward world up.</summary>
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var d = worldPosition - position;
+            if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
+        }
+
+        public void LookAt(Transform target) { LookAt(target.position); }
+
+        static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
+    }
+}
