@@ -84,9 +84,11 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return Host.DataPath; } }
 
-        /// <summary>Logs and sets Host.QuitCalled; the host decides what quitting means.</summary>
+        /// <summary>Sends OnApplicationQuit to the scene, logs and sets Host.QuitCalled; the host decides what
+        /// quitting means.</summary>
         public static void Quit()
         {
+            Runtime.SendAll("OnApplicationQuit", Runtime.NoValue);
             Debug.Log("Application.Quit");
             Host.QuitCalled = true;
         }

@@ -66,25 +66,34 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>SendMessage to one object: every component with a method of that name gets it, with the value
-        /// when the method takes one parameter. No receiver: nothing happens.</summary>
+        /// <summary>Stands for "no argument" in Send (SendMessage(name) rather than SendMessage(name, null)).</summary>
+        internal static readonly object NoValue = new object();
+
+        /// <summary>SendMessage to one active object: each component with a method of that name gets it — with the value
+        /// when the method takes one parameter, or without it when the method takes none. No receiver: nothing.</summary>
         internal static void Send(GameObject go, string name, object value)
         {
             if (!go.activeInHierarchy) return;
             foreach (var c in go.components.ToArray()) {
                 if (c.destroyed) continue;
+                MethodInfo none = null, one = null;
+                var arg = value;
                 foreach (var m in Methods(c.GetType(), name)) {
-                    var ps = m.GetParameters();
-                    if (ps.Length == 0) {
-                        Call(c, m, null);
-                        break;
-                    }
-                    if (Fit(ps[0].ParameterType, ref value)) {
-                        Call(c, m, new[] { value });
-                        break;
-                    }
+                    if (m.GetParameters().Length == 0) none = none ?? m;
+                    else if (value != NoValue && one == null && Fit(m.GetParameters()[0].ParameterType, ref arg)) one = m;
                 }
+                if (one != null) Call(c, one, new[] { arg });
+                else if (none != null) Call(c, none, null);
+                else if (value == NoValue && Methods(c.GetType(), name).Length > 0)
+                    Debug.LogError("Failed to call function " + name + " of class " + c.GetType().Name
+                        + ": calling it with no parameters but the function requires 1.");
             }
+        }
+
+        /// <summary>Sends a message to every live object (the player's own notices, such as OnApplicationQuit).</summary>
+        internal static void SendAll(string name, object value)
+        {
+            foreach (var go in objects.ToArray()) Send(go, name, value);
         }
 
         static bool Fit(Type type, ref object value)

@@ -156,18 +156,22 @@ namespace UnityEngine
             return AddComponent(type);
         }
 
-        public void SendMessage(string methodName) { Runtime.Send(this, methodName, null); }
+        public void SendMessage(string methodName) { Runtime.Send(this, methodName, Runtime.NoValue); }
 
         public void SendMessage(string methodName, object value) { Runtime.Send(this, methodName, value); }
 
+        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, Runtime.NoValue); }
+
         /// <summary>Sends the message to this object and then to each parent.</summary>
-        public void SendMessageUpwards(string methodName, object value = null)
+        public void SendMessageUpwards(string methodName, object value)
         {
             for (var t = transform; t != null; t = t.parent) Runtime.Send(t.gameObject, methodName, value);
         }
 
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, Runtime.NoValue); }
+
         /// <summary>Sends the message to this object and all its children.</summary>
-        public void BroadcastMessage(string methodName, object value = null)
+        public void BroadcastMessage(string methodName, object value)
         {
             Runtime.Send(this, methodName, value);
             foreach (var t in transform.children.ToArray()) t.gameObject.BroadcastMessage(methodName, value);

@@ -105,6 +105,9 @@ namespace UnityEngine
         /// <summary>Registers what builds a scene when Application.LoadLevel loads it.</summary>
         public static void Scene(string name, Action build) { scenes[name] = build; }
 
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to the scene.</summary>
+        public static void Pause(bool paused) { Runtime.SendAll("OnApplicationPause", paused); }
+
         /// <summary>Sets Screen.width and Screen.height.</summary>
         public static void SetScreen(int width, int height)
         {
