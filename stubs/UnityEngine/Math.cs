@@ -159,6 +159,12 @@ namespace UnityEngine
             return n == 0 ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
+        internal Quaternion Normalized()
+        {
+            var n = (float)Math.Sqrt(Dot(this, this));
+            return n < 1e-6f ? identity : new Quaternion(x / n, y / n, z / n, w / n);
+        }
+
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
         public static float Angle(Quaternion a, Quaternion b)
@@ -214,9 +220,7 @@ namespace UnityEngine
                 wa = Math.Sin((1 - t) * th) / s;
                 wb = Math.Sin(t * th) / s;
             }
-            var q = new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb));
-            var n = (float)Math.Sqrt(Dot(q, q));
-            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+            return new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)).Normalized();
         }
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }

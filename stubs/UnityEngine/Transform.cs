@@ -9,9 +9,14 @@ namespace UnityEngine
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentValue;
+        Quaternion localRotationValue = Quaternion.identity;
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        /// <summary>Kept normalised (an all-zero quaternion, as new Quaternion() gives, counts as no rotation).</summary>
+        public Quaternion localRotation {
+            get { return localRotationValue; }
+            set { localRotationValue = value.Normalized(); }
+        }
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 position {
