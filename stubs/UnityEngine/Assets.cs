@@ -10,7 +10,7 @@ namespace UnityEngine
     public partial class Renderer : Component
     {
         Material[] shared = new Material[0];
-        Renderer materialsOwner;
+        [NonSerialized] Renderer materialsOwner;
 
         public bool enabled { get; set; } = true;
 
@@ -77,7 +77,7 @@ namespace UnityEngine
     /// <summary>Remembers the clip it plays; nothing moves.</summary>
     public sealed partial class Animation : Behaviour
     {
-        string playing;
+        [NonSerialized] string playing;
         public bool isPlaying { get { return playing != null; } }
         public bool IsPlaying(string name) { return playing == name; }
         public bool Play(string animation) { playing = animation; return true; }
@@ -88,7 +88,7 @@ namespace UnityEngine
     /// <summary>Walks its object straight toward the destination at its speed, each frame.</summary>
     public sealed partial class NavMeshAgent : Behaviour
     {
-        bool walking;
+        [NonSerialized] bool walking;
         public float speed { get; set; } = 3.5f;
         public Vector3 destination { get; set; }
         public bool hasPath { get { return walking; } }

@@ -125,17 +125,32 @@ namespace UnityEngine
             return go;
         }
 
-        // As Unity's serialization: the engine's own components copy all their state, game scripts their public
-        // (or [SerializeField]) fields; the rest keep the values a new instance starts with.
-        static void CopyFields(Component from, Component to, Dictionary<object, object> map)
+        // As Unity's serialization: the engine's own components copy their state, game scripts the fields Unity
+        // serializes (public or [SerializeField], of a type it can store); the rest, and [NonSerialized] fields,
+        // keep the values a new instance starts with. [Serializable] classes are copied, not shared.
+        static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(flags)) {
-                    bool engine = t.Assembly == typeof(Object).Assembly;
-                    if (engine || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) || f.IsDefined(typeof(SerializeField)))
+                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    if (t.Assembly == typeof(Object).Assembly || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Stored(f.FieldType))
                         f.SetValue(to, Remap(f.GetValue(from), map));
                 }
+        }
+
+        static bool Stored(Type t)
+        {
+            if (t.IsArray) return Stored(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Stored(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || (t.IsValueType ? t.Assembly == typeof(Object).Assembly : PlainSerializable(t));
+        }
+
+        static bool PlainSerializable(Type t)
+        {
+            return t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
+                && !t.Assembly.GetName().Name.StartsWith("System");
         }
 
         static object Remap(object value, Dictionary<object, object> map)
@@ -153,7 +168,10 @@ namespace UnityEngine
                 foreach (var item in (IList)value) list.Add(Remap(item, map));
                 return list;
             }
-            return value;
+            if (!PlainSerializable(type)) return value;
+            copy = Activator.CreateInstance(type, true);
+            CopyFields(value, copy, map);
+            return copy;
         }
     }
 
