@@ -72,7 +72,7 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public partial class TextAsset : Object { public string text; }
+    public partial class TextAsset : Object { public string text = ""; }
 
     /// <summary>Remembers the clip it plays; nothing moves.</summary>
     public sealed partial class Animation : Behaviour
