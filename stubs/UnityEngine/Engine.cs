@@ -126,7 +126,7 @@ namespace UnityEngine
                     c.isOn = on;
                     Message(c, on ? "OnEnable" : "OnDisable");
                 }
-                if (!go.activeInHierarchy) StopCoroutines(c, null);
+                if (!go.activeInHierarchy && c is MonoBehaviour) StopCoroutines(c, null);
             }
             foreach (var t in go.transform.children.ToArray()) Refresh(t.gameObject);
         }
@@ -134,7 +134,7 @@ namespace UnityEngine
         internal static void StopCoroutines(Component owner, string name)
         {
             foreach (var co in coroutines)
-                if (co.owner == owner && (name == null || co.name == name)) co.done = true;
+                if (ReferenceEquals(co.owner, owner) && (name == null || co.name == name)) co.done = true;
         }
 
         /// <summary>Calls a lifecycle method on every live component (started ones only unless starting).</summary>
