@@ -1,10 +1,12 @@
-using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+/// <summary>
+/// Game-wide numbers: the daily bonus in crystals and the upgrade coefficients of the constants table.
+/// </summary>
 public class GameConstantsBase
 {
-    public int dailyBonus;
-    public float GetCoef(string id) { return default; }
+    public int dailyBonus = 10;
+
+    public float GetCoef(string id)
+    {
+        return ConstantsData.GetValue(id);
+    }
 }
