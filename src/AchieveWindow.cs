@@ -44,7 +44,7 @@ public class AchieveWindow : BaseWindowScript
         UserDataStorage.SetAchieveShowed(id);
 
         if (!isShown) {
-            WindowManager.ShowWindow("AchieveWindow");
+            Show();
         }
     }
 }

@@ -249,9 +249,10 @@ public class DataTests : TestBase
         Assert.Same(window, AchieveWindow.instance);
 
         UserDataStorage.AddAchiveState("levComplete", 2);
-        Assert.Equal(string.Empty, Label(window, "titleTF").text ?? string.Empty);
+        Assert.False(window.isShown);
 
         UserDataStorage.AddAchiveState("levComplete", 1);
+        Assert.True(window.isShown);
         Assert.Equal("Conqueror", Label(window, "titleTF").text);
         Assert.Equal("Capture 3 levels.", Label(window, "textTF").text);
         Assert.Equal("+5", Label(window, "rewardTF").text);
