@@ -3,4 +3,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-public class BankWindowScript : BaseWindowScript { }
+/// <summary>
+/// The bank: currency packs for sale (nothing is sold here, no store answers).
+/// </summary>
+public class BankWindowScript : BaseWindowScript
+{
+    void Start()
+    {
+        Init();
+        AddFuncToButton(Util.GetChildByName(transform, "BtnClose"), OnCloseBtnClicked);
+    }
+}

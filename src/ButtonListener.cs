@@ -3,7 +3,29 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// Passes NGUI's click, press and release on its object to receiver as ButtonClick, ButtonMouseDown
+/// and ButtonOnRelease, each with this object. A disabled listener passes nothing.
+/// </summary>
 public class ButtonListener : UnityEngine.MonoBehaviour
 {
     public UnityEngine.GameObject receiver;
+
+    void OnClick()
+    {
+        Send("ButtonClick");
+    }
+
+    void OnPress(bool isDown)
+    {
+        Send(isDown ? "ButtonMouseDown" : "ButtonOnRelease");
+    }
+
+    void Send(string message)
+    {
+        if (enabled)
+        {
+            receiver.SendMessage(message, gameObject, SendMessageOptions.DontRequireReceiver);
+        }
+    }
 }

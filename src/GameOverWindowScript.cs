@@ -3,8 +3,41 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// End-of-level window for a win or a loss: the title "titleTF" and one line a row in "linesTF"
+/// (name, value and points; a loser's rows score nothing). Its button leads back to the map.
+/// </summary>
 public class GameOverWindowScript : BaseWindowScript
 {
     public bool winner;
-    public void AddLineData(string name, string value, int points, bool total = false) { }  // called with 3 and 4 arguments
+
+    private string _lines = string.Empty;
+
+    void Start()
+    {
+        Init();
+        AddFuncToButton(Util.GetChildByName(transform, "BtnClose"), OnCloseBtnClicked);
+    }
+
+    /// <summary>
+    /// Adds a row; the total row is set apart by an empty line.
+    /// </summary>
+    public void AddLineData(string name, string value, int points, bool total = false)
+    {
+        _lines += (total ? "\n" : string.Empty) + name + " " + value + " " + (winner ? points : 0) + "\n";
+    }
+
+    public override void Show()
+    {
+        Util.GetChildByName(transform, "titleTF").GetComponent<UILabel>().text = Localization.instance.Get(winner ? "#Victory" : "#Defeat");
+        Util.GetChildByName(transform, "linesTF").GetComponent<UILabel>().text = _lines;
+        _lines = string.Empty;
+        base.Show();
+    }
+
+    public override void OnCloseBtnClicked()
+    {
+        Hide();
+        SceneManager.LoadLocation(true);
+    }
 }

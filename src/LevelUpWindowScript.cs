@@ -3,4 +3,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-public class LevelUpWindowScript : BaseWindowScript { }
+/// <summary>
+/// Shown when the player reaches a new level.
+/// </summary>
+public class LevelUpWindowScript : BaseWindowScript
+{
+    void Start()
+    {
+        Init();
+        AddFuncToButton(Util.GetChildByName(transform, "BtnClose"), OnCloseBtnClicked);
+    }
+}
