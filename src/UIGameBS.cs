@@ -14,6 +14,8 @@ public class UIGameBS : UnityEngine.MonoBehaviour
     public static UIGameBS Instance;
     public static bool added;
     public bool ui_ready;
+    /// <summary>The widgets FadeFast hid, which ShowUI fades in again.</summary>
+    private List<UIWidget> _hidden = new List<UIWidget>();
 
     /// <summary>
     /// Takes the scene's "UI" (else the "UI" prefab) under parent, hides it and keeps the UI
@@ -36,7 +38,6 @@ public class UIGameBS : UnityEngine.MonoBehaviour
             cam.enabled = false;
     }
 
-
     void OnDestroy()
     {
         added = false;
@@ -46,8 +47,9 @@ public class UIGameBS : UnityEngine.MonoBehaviour
     /// <summary>Fades the UI in over time seconds; the first call begins the battle unless a lab waits.</summary>
     public void ShowUI(float time)
     {
-        foreach (UIWidget w in gameObject.GetComponentsInChildren<UIWidget>())
+        foreach (UIWidget w in _hidden)
             HOTween.To(w, time, new TweenParms().Prop("alpha", 1f));
+        _hidden.Clear();
         if (gameObject.GetComponentsInChildren<LevelLabItemInfo>().Length == 0)
             StartBattle();
     }
@@ -63,8 +65,10 @@ public class UIGameBS : UnityEngine.MonoBehaviour
     /// <summary>Hides the UI at once, so that the next ShowUI fades it in from nothing.</summary>
     public void FadeFast()
     {
-        foreach (UIWidget w in gameObject.GetComponentsInChildren<UIWidget>())
+        foreach (UIWidget w in gameObject.GetComponentsInChildren<UIWidget>()) {
             w.alpha = 0f;
+            _hidden.Add(w);
+        }
     }
 
     /// <summary>Turns the UI camera on (towers call it when they initialise).</summary>
