@@ -65,7 +65,10 @@ public class EffectsTests : TestBase
     {
         var cloud = new GameObject("Cloud");
         cloud.SetActive(false);
-        cloud.AddComponent<UISprite>().sprite = new UIAtlas.Sprite { outer = new Rect(0, 0, 64, 32) };
+        var sprite = cloud.AddComponent<UISprite>();
+        sprite.atlas = cloud.AddComponent<UIAtlas>();
+        foreach (var n in new[] { "cloud_1", "cluod_2", "cloud_3", "cloud_4" })
+            sprite.atlas.spriteList.Add(new UIAtlas.Sprite { name = n, outer = new Rect(0, 0, 64, 32) });
         cloud.AddComponent<CloudBS>();
         Host.Prefab("Cloud", cloud);
         var gen = Make<CloudGeneratorBS>("Clouds");
