@@ -26,13 +26,12 @@ public class CollisionKiller : MonoBehaviour
 			}
 			// Air squads pass over the hazard; ground squads are killed and the chess turn
 			// switches.
-			c.gameObject.SendMessage("KillAll");
-			ChessModeTimer.SwitchTurn();
-			
 			if (_killer != null)
 			{
-				_killer.SendMessage("Killer");
+				_killer.SendMessage("Killer", squad);
 			}
+			c.gameObject.SendMessage("KillAll");
+			ChessModeTimer.SwitchTurn();
 		}
 	}
 	
@@ -52,12 +51,12 @@ public class CollisionKiller : MonoBehaviour
 
 			// Here the turn switches before KillAll, the reverse of the trigger path.
 			ChessModeTimer.SwitchTurn();
-			c.gameObject.SendMessage("KillAll");
 			if (_killer != null)
 			{
 
-				_killer.SendMessage("Killer");
+				_killer.SendMessage("Killer", squadbs);
 			}
+			c.gameObject.SendMessage("KillAll");
 		}
 	}
 

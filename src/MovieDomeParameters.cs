@@ -1,9 +1,10 @@
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
-public class MovieDomeParameters : UnityEngine.MonoBehaviour
+/// <summary>
+/// A tower's owner, units, capacity and type during the first attack movie, in place of the mode
+/// presets.
+/// </summary>
+public class MovieDomeParameters : MonoBehaviour
 {
     public SquadData.OwnerType defaultOwner;
     public float units;

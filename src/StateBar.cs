@@ -1,11 +1,11 @@
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
-public class StateBar : UnityEngine.MonoBehaviour
+/// <summary>
+/// The parts of a bar that ExpBarBS stretches: the fill, its frame and the right edge.
+/// </summary>
+public class StateBar : MonoBehaviour
 {
-    public UnityEngine.GameObject right_edge;
-    public UnityEngine.GameObject fill_part;
-    public UnityEngine.GameObject frame;
+    public GameObject right_edge;
+    public GameObject fill_part;
+    public GameObject frame;
 }
