@@ -62,9 +62,9 @@ public static class LevelScene
     }
 
     /// <summary>
-    /// Builds a level scene and loads it (its name's third '_' part is the level number): a player tower (MELEE)
-    /// on the left, a neutral one (SHOOTING) in the middle and an enemy one (AIR, with a cannon) on the right, under
-    /// "Domes"; cameras, ground, managers, and the UI (LevelUI.Build).
+    /// Builds a level scene and loads it (its name's third '_' part is the level number): under "Domes" a player
+    /// tower (MELEE) on the left, a neutral SHOOTING one near it, a neutral MELEE one near the enemy tower (AIR, with
+    /// a cannon) on the right; cameras, ground, managers, and the UI (LevelUI.Build).
     /// </summary>
     public static void Build(string sceneName)
     {
@@ -75,9 +75,10 @@ public static class LevelScene
     static void Objects()
     {
         Transform domes = new GameObject("Domes").transform;
-        Tower(domes, new Vector3(-40, 0, 0), SquadData.OwnerType.PLAYER, SquadData.SquadType.MELEE, 10);
-        Tower(domes, Vector3.zero, SquadData.OwnerType.NEUTRAL, SquadData.SquadType.SHOOTING, 5);
-        Tower(domes, new Vector3(40, 0, 0), SquadData.OwnerType.ENEMY, SquadData.SquadType.AIR, 10).defaultBulletType = BulletData.BulletType.SPLASH;
+        Tower(domes, new Vector3(-60, 0, 0), SquadData.OwnerType.PLAYER, SquadData.SquadType.MELEE, 10);
+        Tower(domes, new Vector3(-20, 0, 20), SquadData.OwnerType.NEUTRAL, SquadData.SquadType.SHOOTING, 5);
+        Tower(domes, new Vector3(20, 0, -20), SquadData.OwnerType.NEUTRAL, SquadData.SquadType.MELEE, 5);
+        Tower(domes, new Vector3(60, 0, 0), SquadData.OwnerType.ENEMY, SquadData.SquadType.AIR, 10).defaultBulletType = BulletData.BulletType.SPLASH;
 
         // The main camera looks straight down on the ground (y = 0) and shows 213 x 120 of it.
         Camera main = new GameObject("MainCamera").AddComponent<Camera>();
