@@ -286,6 +286,10 @@ public class Drag_Zoom : MonoBehaviour
                 mouseUpPos = Input.mousePosition;
                 if(Math.Abs(deltaHorizontal)>300f || Math.Abs(deltaVertical)>300f)
                     SoundManager.Play(SoundManager.MAP_SLIDE, 10, false, .2f);
+                // A press on the map released without a drag taps what lies under the pointer.
+                GameObject tapped = Util.GetMouseObjectInfo(mapCamComponent).gameObj;
+                if (mouseDown && tapped != null && !LocationMapManager.isJustDragged)
+                    tapped.SendMessage("OnVirtualClick");
                 mouseDown = false;
                 slide = true;
             }

@@ -1,6 +1,9 @@
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
-public class PremiumIslandScript : UnityEngine.MonoBehaviour { }
+/// <summary>
+/// The lock over the premium island (child "IslandLock_Premium" of the map); the map offers it
+/// once no locked island is left.
+/// </summary>
+public class PremiumIslandScript : MonoBehaviour
+{
+}
