@@ -241,12 +241,11 @@ public class LocationMapManager : MonoBehaviour {
         foreach (DictionaryEntry pair in Levels)
         {
             Level lev = pair.Value as Level;
-            // On opened islands, a level becomes unlocked when it has no previous level or the
-            // previous one is captured. This also turns captured levels with a captured
-            // predecessor back into UNLOCKED.
+            // On opened islands, a locked level becomes unlocked when it has no previous level or
+            // the previous one is captured.
             if (UserDataStorage.isIslandOpened(lev.unlockIsland))
             {
-                if ((lev._prev_level == null) || lev._prev_level.State == Level.StateType.CAPTURED)
+                if (lev.State == Level.StateType.LOCKED && ((lev._prev_level == null) || lev._prev_level.State == Level.StateType.CAPTURED))
                 {
                     lev.State = Level.StateType.UNLOCKED;
                 }
