@@ -87,6 +87,7 @@ public class LabItemManager : MonoBehaviour
         _instance = this;
         
         initResetButton();
+        checkForNewSkillOpened();
     }
     
     public static void ResetLabItems()
@@ -130,8 +131,11 @@ public class LabItemManager : MonoBehaviour
 			if (UserDataStorage.Just_Completed_Level!=0)
 			{
 				Level _just_lvl_completed = LocationMapManager.GetLevel(UserDataStorage.Just_Completed_Level);
+				// The first skill of the group that this level's completion opens.
 				for (int i=0; i<AllLaboratoryItems.Count; i++)
 				{
+					if (AllLaboratoryItems[i].ItemGroup.lock_level == _just_lvl_completed.number_real)
+						return AllLaboratoryItems[i].id;
 				}
 			}
 			return string.Empty;

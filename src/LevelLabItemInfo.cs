@@ -86,6 +86,14 @@ public class LevelLabItemInfo : MonoBehaviour
                 SoundManager.Play(SoundManager.PRESS_BUTTON, SoundManager.click_distance, false, SoundManager.click_sound);
                 WindowManager.ShowWindow("BankWindow", true);
                 break;
+
+            // Apply charges the chosen items first; either way the lab closes and the battle begins.
+            case "ApplyBtn":
+            case "SkipBtn":
+                if (button.name == "ApplyBtn") UserDataStorage.applyChosenActiveLabItems();
+                gameObject.active = false;
+                UIGameBS.Instance.StartBattle();
+                break;
         }
     }
 
