@@ -1,0 +1,421 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Movies (J29), text effects (J31), in-level texts (J28) and the flow puzzle (J32).</summary>
+public class MovieTests : TestBase
+{
+    static GameObject Go(string name, GameObject parent = null)
+    {
+        var go = new GameObject(name);
+        if (parent != null)
+            go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static T Add<T>(string name, GameObject parent = null) where T : Component
+    {
+        return Go(name, parent).AddComponent<T>();
+    }
+
+    static void Click(Vector3 at)
+    {
+        Host.Mouse(at, true);
+        Host.Step(0.02f);
+        Host.Mouse(at, false);
+        Host.Step(0.02f);
+    }
+
+    static Camera OrthoCamera(string name)
+    {
+        var cam = Add<Camera>(name);
+        cam.orthographic = true;
+        cam.orthographicSize = 5;
+        cam.transform.position = new Vector3(0, 0, -10);
+        return cam;
+    }
+
+    // ---- J29: the intro slideshow ----
+
+    static List<UISprite> IntroPrefab()
+    {
+        var root = Go("NewGameMovieUI");
+        var movie = Add<MovieInGameStart>("StartGameMovie", root);
+        movie.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+        movie.MovieText = Add<UILabel>("Text", root);
+        movie.MovieFrames = new List<UISprite>();
+        for (int i = 0; i < 3; i++)
+            movie.MovieFrames.Add(Add<UISprite>("Frame" + i, root));
+        Host.Prefab("NewGameMovieUI", root);
+        return movie.MovieFrames;
+    }
+
+    static float Alpha(UIWidget w) { return w.color.a; }
+
+    [Fact]
+    public void IntroFadesFramesInTurnClickSkipsAheadAndEndRemovesIt()
+    {
+        OrthoCamera("Camera").gameObject.AddComponent<UICamera>();
+        IntroPrefab();
+        UserDataStorage.mode = Level.LevelMode.ATTACK;
+
+        MovieInGameStart.ShowStartMovie();
+        var movie = MovieInGameStart.instance;
+        var frames = movie.MovieFrames;
+        Assert.Equal(0, Alpha(frames[0]));
+        Run(1.4f);
+        Assert.Equal(1, Alpha(frames[0]), 2);
+        Assert.Equal(0, Alpha(frames[1]), 2);
+        Assert.Equal(Localization.instance.Get("#MovieIntro_1"), movie.MovieText.text);
+
+        // Without a click frame 2 would be in only after its show time (about 3.3 s); the click
+        // starts the change at once.
+        Click(new Vector3(640, 360, 0));
+        Run(1.1f);
+        Assert.Equal(0, Alpha(frames[0]), 2);
+        Assert.Equal(1, Alpha(frames[1]), 2);
+        Assert.Equal(Localization.instance.Get("#MovieIntro_2"), movie.MovieText.text);
+
+        Run(6f);
+        Assert.Equal(1, Alpha(frames[2]), 2);
+        Assert.Null(GameObject.Find("NewGameMovieUI"));
+        Assert.Equal(Level.LevelMode.DEFAULT, UserDataStorage.mode);
+    }
+
+    // ---- J29: level movies ----
+
+    class LevelMovie
+    {
+        public MovieAtLevel movie;
+        public UISprite hero;
+        public UILabel speech;
+        public Transform camera;
+    }
+
+    static LevelMovie BuildLevelMovie(string scene, string name)
+    {
+        Application.loadedLevelName = scene;
+        var ui = Add<UIGameBS>("UI");
+        UIGameBS.Instance = ui;
+        ui.ui_ready = true;
+        var timer = Add<LevelTimer>("Timer", ui.gameObject);
+        timer.gameObject.AddComponent<UILabel>();
+
+        var m = new LevelMovie();
+        m.movie = Add<MovieAtLevel>(name);
+        var go = m.movie.gameObject;
+        m.movie.mfade = Add<UISprite>("Fade", go).gameObject;
+        m.hero = Add<UISprite>("Hero", go);
+        m.speech = Add<UILabel>("Speech", go);
+        m.speech.gameObject.AddComponent<UILocalize>();
+        m.movie.widgets = new UIWidget[] { m.hero, m.speech };
+        m.movie.speech_keys = new[] { "", "#speech_1" };
+        m.movie.leftAppearence = new UIWidget[0];
+        m.movie.skipBtn = Go("SkipBtn", go);
+        m.movie.ui_camera = Add<Camera>("MovieUICamera", go);
+        m.movie.ui_camera.gameObject.SetActive(false);
+        m.movie.spline_controller = Add<SplineController>("MovieCamera", go);
+        m.camera = m.movie.spline_controller.transform;
+        m.movie.spline_controller.points = new[] { Go("P0").transform, Go("P1").transform, Go("P2").transform };
+        for (int i = 0; i < 3; i++)
+            m.movie.spline_controller.points[i].position = new Vector3(i * 10, 0, 0);
+        m.movie.spline_controller.duration = 2;
+        Host.Step(0.02f);
+        LevelTimer.Resume();
+        return m;
+    }
+
+    [Fact]
+    public void LevelMoviePlaysWidgetsWithTimerHaltedAndSkipRecordsItSeen()
+    {
+        var m = BuildLevelMovie("Level_x_5", "5Movie");
+        Movie.StartMovie("5Movie");
+        Assert.False(LevelTimer.Stopped());
+        Run(1f);
+        Assert.True(LevelTimer.Stopped());
+        Assert.True(m.camera.position.x > 0 && m.camera.position.x < 20);
+        Run(1.1f);
+        Assert.True(m.movie.ui_camera.gameObject.activeSelf);
+        Assert.Equal(20, m.camera.position.x, 3);
+        Assert.False(m.hero.gameObject.activeSelf);
+        Run(1f);
+        Assert.True(m.hero.gameObject.activeSelf);
+        Assert.False(m.speech.gameObject.activeSelf);
+        Run(1.1f);
+        Assert.True(m.speech.gameObject.activeSelf);
+        Assert.Equal(Localization.instance.Get("#speech_1"), m.speech.text);
+        Assert.False(UserDataStorage.IsMovieComplete(5));
+
+        Click(new Vector3(10, 10, 0));
+        Assert.True(UserDataStorage.IsMovieComplete(5));
+        Assert.Null(Movie.GetMovie("5Movie"));
+    }
+
+    [Fact]
+    public void LevelMovieWatchedThroughIsShownAndClicksBeforeTheWidgetsDoNotSkip()
+    {
+        var m = BuildLevelMovie("Level_x_6", "6Movie");
+        Movie.StartMovie("6Movie");
+        Click(new Vector3(10, 10, 0));
+        Assert.NotNull(Movie.GetMovie("6Movie"));
+        Run(12.5f);
+        Assert.True(m.movie.IsShown);
+        Assert.True(UserDataStorage.IsMovieComplete(6));
+        Assert.False(m.movie.mfade.activeSelf);
+    }
+
+    [Fact]
+    public void HiddenMovieIsFoundByNameStartedAndDestroyedAtOnce()
+    {
+        Application.loadedLevelName = "Level_x_31";
+        var last = Add<MovieAtLastLevel>("31Movie");
+        last.mfade = Go("Fade", last.gameObject);
+        last.widgets = new UIWidget[0];
+        last.skipBtn = Go("SkipBtn", last.gameObject);
+        Host.Step(0.02f);
+        Assert.False(last.gameObject.activeSelf);
+        Assert.Same(last, Movie.GetMovie("31Movie"));
+        Assert.False(last.IsShown);
+
+        Movie.StartMovie("31Movie");
+        Assert.True(last.gameObject.activeSelf);
+
+        Movie.DestroyMovie("31Movie");
+        Assert.Null(Movie.GetMovie("31Movie"));
+        Assert.Null(Movie.GetMovie("7Movie"));
+    }
+
+    [Fact]
+    public void StandartMovieFliesTheCameraThenShowsTheUIAndEnds()
+    {
+        var ui = Add<UIGameBS>("UI");
+        UIGameBS.Instance = ui;
+        var movie = Add<StandartMovie>("StandartMovie");
+        movie.spline_controller = Add<SplineController>("Cam", movie.gameObject);
+        movie.spline_controller.points = new[] { Go("A").transform, Go("B").transform };
+        movie.spline_controller.points[1].position = new Vector3(0, 8, 0);
+        movie.spline_controller.duration = 1;
+        Host.Step(0.02f);
+        Assert.False(StandartMovie.IsPlaying());
+
+        Movie.GetMovie("StandartMovie").StartMovie();
+        Run(0.5f);
+        Assert.True(StandartMovie.IsPlaying());
+        float y = movie.spline_controller.transform.position.y;
+        Assert.True(y > 0 && y < 8);
+        Run(0.6f);
+        Assert.False(StandartMovie.IsPlaying());
+        Assert.Equal(8, movie.spline_controller.transform.position.y, 3);
+        Assert.Null(Movie.GetMovie("StandartMovie"));
+    }
+
+    // ---- J31: text effects ----
+
+    static UILabel Label(string name)
+    {
+        var label = Add<UILabel>(name);
+        label.transform.localScale = new Vector3(2, 2, 1);
+        return label;
+    }
+
+    [Fact]
+    public void SparksTextScalesTheTextInBesideASparkThenCallsBack()
+    {
+        var parent = Go("Panel");
+        var label = Label("Title");
+        label.transform.parent = parent.transform;
+        label.gameObject.active = false;
+        var spark = Go("SparkPrefab");
+        int calls = 0;
+
+        EffectsScript.ShowSparksText(label.gameObject, spark, "Victory", () => calls++);
+        Assert.True(label.gameObject.active);
+        Assert.Equal("Victory", label.text);
+        Assert.Equal(0, label.transform.localScale.x);
+        Assert.Equal(8, spark.layer);
+        var copy = parent.transform.Find("spark");
+        Assert.NotNull(copy);
+        Assert.Equal(-5, copy.position.z, 3);
+
+        Run(0.32f);
+        Assert.Equal(2, label.transform.localScale.x, 3);
+        Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void TextScaleAndScaleAppearanceGrowToTheirScaleThenCallBack()
+    {
+        var label = Label("Text");
+        var panel = Label("Panel");
+        int calls = 0;
+        EffectsScript.ShowTextScale(label.gameObject, "Go", () => calls++);
+        EffectsScript.ShowScaleAppearance(panel.gameObject, () => calls += 10);
+        Run(0.3f);
+        Assert.Equal(0, calls);
+        Run(0.22f);
+        Assert.Equal(11, calls);
+        Assert.Equal("Go", label.text);
+        Assert.Equal(2, label.transform.localScale.y, 3);
+        Assert.Equal(2, panel.transform.localScale.y, 3);
+    }
+
+    [Fact]
+    public void WriteTextShowsLettersOneByOneThenCallsBack()
+    {
+        var label = Label("Text");
+        bool done = false;
+        EffectsScript.WriteTextInFieldWithEffect(label.gameObject, "Hello", () => done = true);
+        Host.Step(0.021f);
+        Host.Step(0.021f);
+        Assert.Equal("He", label.text);
+        Assert.False(done);
+        Run(0.1f, 0.021f);
+        Assert.Equal("Hello", label.text);
+        Assert.True(done);
+    }
+
+    [Fact]
+    public void EffectsWithNoTargetStillCallBack()
+    {
+        int calls = 0;
+        EffectsScript.ShowSparksText(null, null, "x", () => calls++);
+        EffectsScript.ShowTextScale(null, "x", () => calls++);
+        EffectsScript.WriteTextInFieldWithEffect(null, "x", () => calls++);
+        Assert.Equal(3, calls);
+    }
+
+    // ---- J28: in-level texts ----
+
+    [Fact]
+    public void FirstCaptureTextFadesInThenOutAgain()
+    {
+        var label = Add<UILabel>("FirstCaptureText");
+        label.gameObject.AddComponent<FirstCaptureTextBS>();
+        Host.Step(0.02f);
+        Assert.False(label.gameObject.active);
+
+        FirstCaptureTextBS.Show("First capture!");
+        Assert.True(label.gameObject.active);
+        Assert.Equal("First capture!", label.text);
+        Run(1.1f);
+        Assert.Equal(1, label.alpha, 2);
+        Run(4.1f);
+        Assert.Equal(0, label.alpha, 2);
+    }
+
+    [Fact]
+    public void RightOrWrongTextShowsInItsColorAndHidesAfterTwoSeconds()
+    {
+        var label = Add<UILabel>("CorrectWrongText");
+        var text = label.gameObject.AddComponent<CorrectWrongText>();
+        Host.Step(0.02f);
+        Assert.Equal(0, label.alpha);
+
+        CorrectWrongText.ShowCorrect(false);
+        Assert.Equal(Localization.instance.Get("#wrong"), label.text);
+        Assert.Equal(text.wrong_color, label.color);
+        CorrectWrongText.ShowCorrect(true);
+        Assert.Equal(Localization.instance.Get("#correct"), label.text);
+        Assert.Equal(1, label.alpha);
+        Run(2.05f);
+        Assert.Equal(0, label.alpha);
+    }
+
+    // ---- J32: the flow puzzle ----
+
+    static Obstacle Thing(string name, Tile tile)
+    {
+        var thing = Add<Obstacle>(name, tile.gameObject);
+        thing.gameObject.AddComponent<UISprite>();
+        thing.gameObject.AddComponent<BoxCollider>();
+        return thing;
+    }
+
+    /// <summary>Tiles 1 unit wide along x at 0..4: a crystal on 1, an obstacle on 2, a destination on 3.</summary>
+    static Tile[] Field()
+    {
+        Go("MainCamera").AddComponent<Camera>();
+        var cam = Camera.main;
+        cam.orthographic = true;
+        cam.orthographicSize = 5;
+        cam.transform.position = new Vector3(0, 0, -10);
+        Add<UILabel>("CrystalStateTf");
+        Add<MainFieldController>("Field");
+        var tiles = new Tile[5];
+        for (int i = 0; i < tiles.Length; i++) {
+            tiles[i] = Add<Tile>("Tile" + i);
+            tiles[i].transform.position = new Vector3(i, 0, 0);
+            tiles[i].transform.localScale = new Vector3(1, 1, 1);
+        }
+        tiles[1].resource = Thing("Crystal", tiles[1]);
+        tiles[2].obstacle = Thing("Rock", tiles[2]);
+        tiles[3].destination = Add<Destination>("Home", tiles[3].gameObject);
+        return tiles;
+    }
+
+    static PlayerController Piece(Vector3 at)
+    {
+        var piece = Add<PlayerController>("Piece_3");
+        piece.transform.position = at;
+        Host.Step(0.02f);
+        return piece;
+    }
+
+    /// <summary>Presses the piece (ButtonListener's message) and drags over the tiles; then lets go if asked.</summary>
+    static void Drag(PlayerController piece, bool release, params Tile[] over)
+    {
+        piece.gameObject.SendMessage("ButtonMouseDown", piece.gameObject);
+        foreach (var tile in over) {
+            Host.Mouse(Camera.main.WorldToScreenPoint(tile.transform.position), true);
+            Host.Step(0.02f);
+        }
+        if (release) {
+            Host.Mouse(Camera.main.WorldToScreenPoint(over[over.Length - 1].transform.position), false);
+            Host.Step(0.02f);
+        }
+    }
+
+    [Fact]
+    public void PathToADestinationCollectsTheCrystalAndSpendsItOnTheObstacle()
+    {
+        var tiles = Field();
+        var piece = Piece(tiles[0].transform.position);
+        Drag(piece, true, tiles[0], tiles[1], tiles[2], tiles[3]);
+
+        Assert.Equal(0, FlowLevelData.resources);
+        Assert.Equal("0", GameObject.Find("CrystalStateTf").GetComponent<UILabel>().text);
+        Assert.False(tiles[1].resource.GetComponent<UISprite>().enabled);
+        Assert.False(tiles[2].obstacle.GetComponent<BoxCollider>().enabled);
+        Assert.All(new[] { tiles[0], tiles[1], tiles[2], tiles[3] }, t => Assert.Equal(3, t.Marked));
+        Assert.Equal(3, piece.transform.position.x, 3);
+        Assert.Equal(0, tiles[4].Marked);
+    }
+
+    [Fact]
+    public void PathWithoutADestinationClears()
+    {
+        var tiles = Field();
+        var piece = Piece(new Vector3(4, 3, 0));
+        Drag(piece, false, tiles[4]);
+        Assert.Equal(3, tiles[4].Marked);
+        Assert.Equal(0, piece.transform.position.y, 3);
+
+        Host.Mouse(Camera.main.WorldToScreenPoint(tiles[4].transform.position), false);
+        Host.Step(0.02f);
+        Assert.Empty(piece.path);
+        Assert.Equal(0, tiles[4].Marked);
+        Assert.Equal(3, piece.transform.position.y, 3);
+        Assert.Equal(0, FlowLevelData.resources);
+    }
+
+    [Fact]
+    public void TileHoldsPointsWithinItsSquareOnly()
+    {
+        var tile = Add<Tile>("Tile");
+        tile.transform.position = new Vector3(2, 1, 0);
+        tile.transform.localScale = new Vector3(2, 1, 1);
+        Assert.True(tile.pointInTile(new Vector3(2.9f, 1.4f, -10)));
+        Assert.False(tile.pointInTile(new Vector3(3.1f, 1, 0)));
+        Assert.False(tile.pointInTile(new Vector3(2, 0.4f, 0)));
+    }
+}
