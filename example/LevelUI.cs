@@ -4,7 +4,10 @@ using UnityEngine;
 
 public static class LevelUI
 {
-    /// <summary>Where the UI stands, away from the battlefield; its camera "Camera" looks at it from 100 in front.</summary>
+    /// <summary>
+    /// Where the UI stands, away from the battlefield; its camera "Camera" (drawn over the main one, UI layer only)
+    /// looks at it from 100 in front, one unit a screen pixel.
+    /// </summary>
     public static readonly Vector3 Position = new Vector3(0, 5000, 0);
 
     /// <summary>Builds the object "UI" with the children LevelUIManager and the in-level scripts look up.</summary>
@@ -16,6 +19,8 @@ public static class LevelUI
         cam.transform.localPosition = new Vector3(0, 0, -100);
         cam.orthographic = true;
         cam.orthographicSize = 360;
+        cam.depth = 1;
+        cam.cullingMask = 1 << 20;
 
         GameObject center = Add(ui, "centerUI", 0, 0);
         Add(center, "Fade", 0, 0, typeof(UISprite));

@@ -124,7 +124,7 @@ public class LevelTests : TestBase
         Assert.True(PauseBS.Pause);
         Run(10, 0.1f);
         Assert.Equal("00:03", Text("topUI.LevelTimer"));
-        Window<PauseWindowScript>("PauseWindow").Hide();
+        Tap("centerUI.PauseWindow.BtnClose");
         Run(2, 0.1f);
         Assert.False(PauseBS.Pause);
         Assert.Equal("00:05", Text("topUI.LevelTimer"));
