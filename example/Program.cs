@@ -14,6 +14,7 @@ public static class Program
         LevelScene.RegisterPrefabs();
         UserDataStorage.AddTutorialComplete(1);
         LevelScene.Build("Level_default_31");
+        Host.Step(Frame);
         DomeBehaviourScript[] domes = GameObject.Find("Domes").GetComponentsInChildren<DomeBehaviourScript>();
         DomeBehaviourScript player = domes[0], neutral = domes[1];
         int enemySquads = 0;
