@@ -38,6 +38,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value); }
         public void SendMessageUpwards(string methodName) { gameObject.SendMessageUpwards(methodName); }
         public void SendMessageUpwards(string methodName, object value) { gameObject.SendMessageUpwards(methodName, value); }
         public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }

@@ -160,6 +160,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value) { Runtime.Send(this, methodName, value); }
 
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
+
         public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, Runtime.NoValue); }
 
         /// <summary>Sends the message to this object and then to each parent.</summary>
@@ -197,4 +199,7 @@ namespace UnityEngine
             return null;
         }
     }
+
+    /// <summary>Whether a message needs a receiver; here a message without one is always just dropped.</summary>
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -1,4 +1,5 @@
 using System.Threading;
+using Holoville.HOTween;
 using UnityEngine;
 using Xunit;
 
@@ -63,9 +64,12 @@ public class EffectsTests : TestBase
     [Fact]
     public void CloudGeneratorSendsCloudsThatDriftAndEndPastTheirDeathDistance()
     {
+        var atlas = Make<UIAtlas>("Atlas");
+        foreach (var n in new[] { "cloud_1", "cluod_2", "cloud_3", "cloud_4" })
+            atlas.spriteList.Add(new UIAtlas.Sprite { name = n, outer = new Rect(0, 0, 64, 32) });
         var cloud = new GameObject("Cloud");
         cloud.SetActive(false);
-        cloud.AddComponent<UISprite>().sprite = new UIAtlas.Sprite { outer = new Rect(0, 0, 64, 32) };
+        cloud.AddComponent<UISprite>().atlas = atlas;
         cloud.AddComponent<CloudBS>();
         Host.Prefab("Cloud", cloud);
         var gen = Make<CloudGeneratorBS>("Clouds");
@@ -110,5 +114,54 @@ public class EffectsTests : TestBase
         Assert.Equal("50.00", label.text);
         Run(1, 0.025f);
         Assert.Equal("40.00", label.text);
+    }
+
+    [Fact]
+    public void TweenUpAndHideMovesUpFadesAndDestroysTheObject()
+    {
+        var obj = new GameObject("Text");
+        obj.AddComponent<Renderer>();
+        obj.transform.position = new Vector3(1, 2, 3);
+        AutoHideThing.TweenUpAndHide(obj, new Vector3(0, 10, 0), 1, 0.5f);
+        Run(0.4f);
+        Assert.Equal(new Vector3(1, 2, 3), obj.transform.position);
+        Assert.Equal(1, obj.renderer.material.color.a);
+
+        Run(0.6f);
+        Assert.InRange(obj.transform.position.y, 2.5f, 11.5f);
+        Assert.InRange(obj.renderer.material.color.a, 0.21f, 0.99f);
+        var material = obj.renderer.material;
+        Run(0.6f);
+        Assert.False(obj);
+        Assert.Equal(0.2f, material.color.a, 3);
+    }
+
+    [Fact]
+    public void DrawLineDrawsTheLineTextureScaledAndRestoresTheGuiState()
+    {
+        Drawing.DrawLine(new Vector2(10, 10), new Vector2(110, 10), Color.red, 2);
+        Assert.Contains("GUI.DrawTexture 10,10 1x1 at 10,9.5 colour 1,0,0,1", Host.Log);
+        Assert.Equal(Matrix4x4.identity, GUI.matrix);
+        Assert.Equal(Color.white, GUI.color);
+
+        var texture = Drawing.lineTex;
+        Drawing.DrawLine(new Rect(0, 0, 30, 40));
+        Assert.Same(texture, Drawing.lineTex);
+        Assert.Contains(Host.Log, l => l.EndsWith("colour 1,1,1,1"));
+    }
+
+    [Fact]
+    public void GonfalonTurnsToFaceTheMainCamera()
+    {
+        var cam = Make<Camera>("MainCamera");
+        cam.transform.position = new Vector3(0, 10, -10);
+        var flag = Make<GonfalonBS>("Flag");
+        flag.transform.position = new Vector3(5, 0, 0);
+        Host.Step(0.02f);
+        Assert.True((flag.transform.forward - new Vector3(-5, 10, -10).normalized).magnitude < 1e-4f);
+
+        cam.transform.position = new Vector3(5, 0, 20);
+        Host.Step(0.02f);
+        Assert.True((flag.transform.forward - Vector3.forward).magnitude < 1e-4f);
     }
 }
