@@ -53,23 +53,17 @@ namespace UnityEngine
         {
             name = source.name;
             color = source.color;
-            mainTexture = source.mainTexture;
         }
 
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
 
-    public partial class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public partial class Texture : Object { }
 
     public partial class Texture2D : Texture
     {
         Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public partial class TextAsset : Object { public string text = ""; }
@@ -79,7 +73,6 @@ namespace UnityEngine
     {
         [NonSerialized] string playing;
         public bool isPlaying { get { return playing != null; } }
-        public bool IsPlaying(string name) { return playing == name; }
         public bool Play(string animation) { playing = animation; return true; }
         public void CrossFade(string animation) { playing = animation; }
         public void Stop() { playing = null; }
@@ -91,8 +84,6 @@ namespace UnityEngine
         [NonSerialized] bool walking;
         public float speed { get; set; } = 3.5f;
         public Vector3 destination { get; set; }
-        public bool hasPath { get { return walking; } }
-        public float remainingDistance { get { return walking ? Vector3.Distance(transform.position, destination) : 0; } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -102,7 +93,6 @@ namespace UnityEngine
         }
 
         public void Stop() { walking = false; }
-        public void Resume() { walking = true; }
 
         void Update()
         {

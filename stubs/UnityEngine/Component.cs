@@ -19,17 +19,13 @@ namespace UnityEngine
         public Renderer renderer { get { return gameObject.renderer; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Collider collider { get { return gameObject.collider; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         /// <summary>Unity 4's obsolete shortcut of gameObject.active.</summary>
         public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
 
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {

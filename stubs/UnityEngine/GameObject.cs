@@ -15,11 +15,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-
         /// <summary>A live scene object, or (live false) an asset that is not in the scene.</summary>
         internal GameObject(string name, bool live)
         {
@@ -36,9 +31,6 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public bool isStatic { get; set; }
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         /// <summary>Unity 4: reads whether the object is active in the hierarchy; writing is SetActive.</summary>
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -90,14 +82,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() where T : Component
-        {
-            var list = new List<T>();
-            foreach (var c in components)
-                if (!c.destroyed && c is T t) list.Add(t);
-            return list.ToArray();
-        }
-
         /// <summary>Components of a type on this object and its children, depth first (active ones only unless asked).</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
@@ -112,12 +96,6 @@ namespace UnityEngine
             foreach (var c in go.components)
                 if (!c.destroyed && c is T t) list.Add(t);
             foreach (var child in go.transform.children) Collect(child.gameObject, includeInactive, list);
-        }
-
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            var all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : null;
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

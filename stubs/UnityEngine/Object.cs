@@ -105,7 +105,6 @@ namespace UnityEngine
             go.activeSelf = source.activeSelf;
             go.isStatic = source.isStatic;
             go.layer = source.layer;
-            go.tag = source.tag;
             Transform s = source.transform, t = go.transform;
             t.localPosition = s.localPosition;
             t.localRotation = s.localRotation;

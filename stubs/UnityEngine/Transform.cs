@@ -29,7 +29,6 @@ namespace UnityEngine
             set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 lossyScale {
@@ -37,8 +36,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         /// <summary>Setting the parent keeps the world position, rotation and scale; the child goes last.</summary>
         public Transform parent {
@@ -86,18 +83,6 @@ namespace UnityEngine
 
         public Transform FindChild(string name) { return Find(name); }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (var t = this; t != null; t = t.parentValue)
-                if (t == parent) return true;
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (var c in children.ToArray()) c.parent = null;
-        }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 TransformPoint(Vector3 p)
@@ -113,15 +98,9 @@ namespace UnityEngine
             return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         /// <summary>Turns by Euler angles about its own axes.</summary>
         public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        /// <summary>Moves along its own axes.</summary>
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
         /// <summary>Turns the forward axis toward the point, keeping the top toward world up.</summary>
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -132,7 +111,6 @@ namespace UnityEngine
             if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
         }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
     }
