@@ -15,6 +15,11 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
         /// <summary>A live scene object, or (live false) an asset that is not in the scene.</summary>
         internal GameObject(string name, bool live)
         {
