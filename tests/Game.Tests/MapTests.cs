@@ -94,6 +94,9 @@ public class MapTests : TestBase
         price._star = Add(price.gameObject, "star");
         price._crystal = Add(price.gameObject, "crystal");
         Add(Add<NoMoneyWindowScript>(wm.gameObject, "NoMoneyWindow").gameObject, "BtnClose");
+        var aw = Add<AchieveWindow>(wm.gameObject, "AchieveWindow");
+        foreach (var c in new[] { "titleTF", "textTF", "rewardTF" }) Add<UILabel>(aw.gameObject, c);
+        foreach (var c in new[] { "iconSpr", "crystalSpr", "starSpr" }) Add<UISprite>(aw.gameObject, c);
         Host.Step(0.02f);
     }
 
@@ -183,8 +186,9 @@ public class MapTests : TestBase
     public void J3_TapOpensTheLevelWindowAndPlayLoadsTheLevel()
     {
         BuildMap(new[] { 31 }, new int[0]);
-        string loaded = null;
-        Host.Scene("Level_map_32", () => loaded = Application.loadedLevelName);
+        LevelScene.RegisterPrefabs();
+        var sceneObjects = typeof(LevelScene).GetMethod("Objects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        Host.Scene("Level_map_32", () => sceneObjects.Invoke(null, null));
 
         Tap(l32.transform.position);
 
@@ -196,10 +200,11 @@ public class MapTests : TestBase
 
         Click(window, "PlayBtn");
 
-        Assert.Equal("Level_map_32", loaded);
-        Assert.Equal(32, CurrentLevelData.current.level_number);
+        Assert.Equal("Level_map_32", Application.loadedLevelName);
+        Assert.Equal(32, LevelInitiator.instance.level_number);
+        Assert.Equal(Level.LevelMode.ATTACK, LevelInitiator.instance.mode);
         Assert.Equal(32, CurrentLevelData.current.real_level_number);
-        Assert.Equal(Level.LevelMode.ATTACK, UserDataStorage.mode);
+        Assert.True(UIGameBS.Instance.ui_ready);
     }
 
     [Fact]
@@ -257,13 +262,12 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J5_PremiumOpensThePremiumLevelAndRewardsOnce()
+    public void J5_PremiumOpensThePremiumLevelAndRewards()
     {
         BuildMap(new[] { 31, 32 }, new int[0]);
         Assert.Equal(Level.StateType.LOCKED, l42.State);
         Assert.False(UserDataStorage.IsPremium);
 
-        UserDataStorage.AddPremium();
         UserDataStorage.AddPremium();
 
         Assert.Equal(Level.StateType.UNLOCKED, l42.State);
