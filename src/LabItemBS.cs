@@ -184,8 +184,7 @@ public class LabItemBS : MonoBehaviour
 
             if (_isUltimate)
             {
-                // Ultimate items are priced in group activations. The State setter later reprices
-                // them in CRYSTAL while below max level.
+                // Ultimate items are priced in group activations.
                 pricer.SetData(UserDataStorage.MoneyType.ACTIVATED, price);
             }
         }
@@ -373,7 +372,7 @@ public class LabItemBS : MonoBehaviour
                     ItemTitle.enabled = true;
                     passive_TF.enabled = true;
 
-                    // Below max, the price is in CRYSTAL for ultimate items and STARS otherwise;
+                    // Below max, the price is in activations for ultimate items and STARS otherwise;
                     // at max, the max badge replaces the price and the icon stops taking clicks.
                     if (level < max_level)
                     {
@@ -381,7 +380,7 @@ public class LabItemBS : MonoBehaviour
                         SetIconInteractive(true);
                         pricer.unsetMaxState();
 
-                        UserDataStorage.MoneyType moneyType = isUltimate ? UserDataStorage.MoneyType.CRYSTAL : UserDataStorage.MoneyType.STARS;
+                        UserDataStorage.MoneyType moneyType = isUltimate ? UserDataStorage.MoneyType.ACTIVATED : UserDataStorage.MoneyType.STARS;
                         pricer.SetData(moneyType, price);
                     }
                     else

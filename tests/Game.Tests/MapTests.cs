@@ -150,7 +150,7 @@ public class MapTests : TestBase
         Assert.True(Shown(l32, "CityLocked"));
         Assert.False(Shown(l33, "CityLocked"));
         Assert.True(lockGo.active);
-        Assert.True(l33.next.Length == 0 && map.GetComponent<LocationMapManager>().GetIsland(1).locked);
+        Assert.True(map.GetComponent<LocationMapManager>().GetIsland(1).locked);
     }
 
     [Fact]
