@@ -25,7 +25,7 @@ public class ButtonListener : UnityEngine.MonoBehaviour
     {
         if (enabled)
         {
-            receiver.SendMessage(message, gameObject, SendMessageOptions.DontRequireReceiver);
+            receiver.SendMessage(message, gameObject);
         }
     }
 }
