@@ -9,12 +9,14 @@ using Xunit;
 /// </summary>
 public class WindowTests : TestBase
 {
-    readonly GameObject root = new GameObject("Windows");
+    readonly GameObject root;
     readonly Camera cam;
     int buttons;
 
     public WindowTests()
     {
+        UserDataStorage.LoadUser();
+        root = new GameObject("Windows");
         cam = new GameObject("Camera").AddComponent<Camera>();
         cam.orthographic = true;
         cam.orthographicSize = 360;
@@ -148,6 +150,15 @@ public class WindowTests : TestBase
 
     static float Money() { return UserDataStorage.stars + UserDataStorage.crystals; }
 
+    static PriceBS Price(GameObject parent, string path)
+    {
+        PriceBS p = Add<PriceBS>(parent, path);
+        p._txt = Add<UILabel>(p.gameObject, "Txt");
+        p._star = Node(p.gameObject, "Star");
+        p._crystal = Node(p.gameObject, "Crystal");
+        return p;
+    }
+
     static bool Shown(BaseWindowScript w) { return w.isShown && w.gameObject.active; }
 
     // ---- J25 reward pop-ups
@@ -239,6 +250,7 @@ public class WindowTests : TestBase
         Begin();
 
         pause.Show();
+        Settle();
         Assert.True(PauseBS.Pause);
         Click(Util.GetChildByName(pause.transform, "BtnClose"));
         Settle();
@@ -457,10 +469,15 @@ public class WindowTests : TestBase
         PremiumAccountWindowScript premium = Plain<PremiumAccountWindowScript>("PremiumAccountWindow");
         Button(premium.gameObject, "BuyBtn");
         TutorialWindowScript tutorial = Tutorial();
+        GameObject lab = new GameObject("LabMainContainer");
+        LabItemManager manager = lab.AddComponent<LabItemManager>();
+        manager.Items = new System.Collections.Generic.List<LabItemBS>();
+        manager.AdjustDragPanelHeight = false;
+        Add<UILabel>(lab, "ResetBtn/BuyOrUpgLabel");
+        Price(lab, "ResetBtn/ResetLabPrice");
         Begin();
         Assert.True(info._mapBtn.active);
         Assert.True(info._questionLabBtn.active);
-        Assert.False(info._premiumAccBtn.active);
         Assert.Equal(Loc("#more_stars"), info._bankBtn.transform.Find("Label").GetComponent<UILabel>().text);
 
         Click(info._bankBtn);
@@ -471,6 +488,7 @@ public class WindowTests : TestBase
         Settle();
         Assert.False(tutorial.isShown);
         Click(Util.GetChildByName(bank.transform, "BtnClose"));
+        Settle();
         Click(info._questionLabBtn);
         Settle();
         Assert.True(Shown(tutorial));
@@ -490,6 +508,7 @@ public class WindowTests : TestBase
 
         SceneManager.curScene = SceneManager.Scene.LABORATORY;
         info.initButtonsAndTexts();
+        Assert.False(info._premiumAccBtn.active);
         Host.Scene(SceneManager.LOCATIONS_SCENE, () => { });
         Click(info._mapBtn);
         Assert.Equal(SceneManager.LOCATIONS_SCENE, Application.loadedLevelName);
@@ -558,10 +577,7 @@ public class WindowTests : TestBase
     [Fact]
     public void PriceShowsItsIconHidesWhenDisabledAndShowsMax()
     {
-        PriceBS price = Add<PriceBS>(root, "Price");
-        price._txt = Add<UILabel>(root, "Price/Txt");
-        price._star = Node(root, "Price/Star");
-        price._crystal = Node(root, "Price/Crystal");
+        PriceBS price = Price(root, "Price");
 
         price.SetData(UserDataStorage.MoneyType.CRYSTAL, 40);
         Assert.Equal("40", price._txt.text);
