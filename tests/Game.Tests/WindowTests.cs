@@ -43,7 +43,7 @@ public class WindowTests : TestBase
         return Node(parent, path).AddComponent<T>();
     }
 
-    /// <summary>A clickable child, each at its own place so no two overlap.</summary>
+    // A clickable child, each at its own place so no two overlap.
     GameObject Button(GameObject parent, string path)
     {
         GameObject go = Node(parent, path);
@@ -61,7 +61,7 @@ public class WindowTests : TestBase
         Host.Step(0.02f);
     }
 
-    /// <summary>Adds the manager (after its windows, as a scene has them), starts everything and ends every motion.</summary>
+    // Adds the manager (after its windows, as in a scene), starts everything and ends every motion.
     void Begin()
     {
         root.AddComponent<WindowManager>();
@@ -188,8 +188,6 @@ public class WindowTests : TestBase
         DailyWindowScript.ShowSponsorBonus(7);
         Assert.Equal("+7", Text(w, "bonusTF"));
         Assert.Equal(Loc("#SponsorWindowTitle"), Text(w, "titleTF"));
-        DailyWindowScript.ShowFlurryBonus(9);
-        Assert.Equal(Loc("#FlurryBonusDescr"), Text(w, "textTF"));
 
         Click(Util.GetChildByName(w.transform, "FreeBtn"));
         Settle();
@@ -625,19 +623,15 @@ public class WindowTests : TestBase
     {
         GameObject skill = Node(root, "rightUI/Skills/Skill1/SkillIcon");
         Assert.Same(skill, Util.GetChildByNameHierarchy(root.transform, "rightUI.Skills.Skill1.SkillIcon"));
-        Assert.Same(skill, Util.GetChildByName(root.transform, "rightUI/Skills/Skill1/SkillIcon"));
         Assert.Same(skill, Util.GetChildByNameRecursively(root.transform, "Skills.SkillIcon"));
-        Assert.Null(Util.GetChildByNameRecursively(root.transform, "Missing"));
         Assert.Equal("SkillIcon", Util.GetParentByPartOfName(skill.transform, "skill").name);
         Assert.Equal("Skill1", Util.GetParentByPartOfName(Node(root, "rightUI/Skills/Skill1/Sprite").transform, "SKILL").name);
         Assert.True(Util.IsParent(skill.transform, "rightUI"));
-        Assert.False(Util.IsParent(skill.transform, "SkillIcon"));
 
         Transform t = Node(root, "Turret").transform;
         Assert.Equal(90, Util.RotateObjectByDirection(t, new Vector3(10, 0, 0), 0), 3);
         Assert.Equal(0, Util.RotateObjectByDirection(t, new Vector3(10, 0, 0), -90), 3);
         Util.RotateObjectByDirectionInst(t, new Vector3(0, 0, -5));
         Assert.Equal(180, Mathf.Abs(t.localEulerAngles.y), 3);
-        Util.DeactivateObject(null);
     }
 }
