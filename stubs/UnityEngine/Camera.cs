@@ -38,7 +38,7 @@ namespace UnityEngine
                 var list = new List<Camera>();
                 foreach (Object o in FindObjectsOfType(typeof(Camera))) {
                     var c = (Camera)o;
-                    if (c.enabled && c.gameObject.activeInHierarchy)
+                    if (c.enabled)
                         list.Add(c);
                 }
                 return list.ToArray();
@@ -47,26 +47,24 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            position.z = 1;
             if (orthographic)
-                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), Axis(0, 0, 1));
-            return new Ray(transform.position, ScreenToWorldPoint(position) - transform.position);
+                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), transform.rotation * Vector3.forward);
+            return new Ray(transform.position, ScreenToWorldPoint(new Vector3(position.x, position.y, 1)) - transform.position);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            // x, y from -1 to 1 across the screen, turned into the camera's own axes.
-            float x = 2 * position.x / Screen.width - 1, y = 2 * position.y / Screen.height - 1;
+            // x, y from -1 to 1 across the screen, scaled to the view's half size and turned with the camera.
             float half = HalfHeight(position.z);
-            return transform.position + Axis(x * half * aspect, y * half, position.z);
+            var local = new Vector3((2 * position.x / Screen.width - 1) * half * aspect, (2 * position.y / Screen.height - 1) * half, position.z);
+            return transform.position + transform.rotation * local;
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 d = position - transform.position;
-            float x = Dot(d, Axis(1, 0, 0)), y = Dot(d, Axis(0, 1, 0)), z = Dot(d, Axis(0, 0, 1));
-            float half = HalfHeight(z);
-            return new Vector3((x / (half * aspect) + 1) * Screen.width / 2, (y / half + 1) * Screen.height / 2, z);
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float half = HalfHeight(local.z);
+            return new Vector3((local.x / (half * aspect) + 1) * Screen.width / 2, (local.y / half + 1) * Screen.height / 2, local.z);
         }
 
         // Half the view's height in world units at the given distance.
@@ -74,9 +72,5 @@ namespace UnityEngine
         {
             return orthographic ? orthographicSize : distance * (float)Math.Tan(fieldOfView * Math.PI / 360);
         }
-
-        Vector3 Axis(float x, float y, float z) { return transform.rotation * new Vector3(x, y, z); }
-
-        static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     }
 }

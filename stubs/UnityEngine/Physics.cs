@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public new bool enabled { get; set; } = true;
+        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
         // The shape in world space: a sphere of Radius or an axis-aligned box of half size Extents, at WorldCentre.
@@ -132,7 +132,7 @@ namespace UnityEngine
         static float HitSphere(Ray ray, Vector3 c, float r)
         {
             Vector3 m = ray.origin - c;
-            float b = Dot(m, ray.direction), k = Dot(m, m) - r * r;
+            float b = Vector3.Dot(m, ray.direction), k = Vector3.Dot(m, m) - r * r;
             if (k <= 0 || b > 0)
                 return -1;
             float disc = b * b - k;
@@ -159,14 +159,12 @@ namespace UnityEngine
             return near > 0 && near <= far ? near : -1;
         }
 
-        static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
         static List<Collider> Colliders()
         {
             var list = new List<Collider>();
-            foreach (Object o in Object.FindObjectsOfType(typeof(Collider))) {
+            foreach (Object o in Object.FindObjectsOfType(typeof(Collider))) {  // active objects only
                 var c = (Collider)o;
-                if (c.enabled && c.gameObject.activeInHierarchy)
+                if (c.enabled)
                     list.Add(c);
             }
             return list;
@@ -217,13 +215,13 @@ namespace UnityEngine
             if (a.IsSphere && b.IsSphere) {
                 Vector3 d = ca - cb;
                 float r = a.Radius + b.Radius;
-                return Dot(d, d) <= r * r;
+                return Vector3.Dot(d, d) <= r * r;
             }
             Vector3 eb = b.Extents;
             if (a.IsSphere) {
                 // The point of the box nearest to the sphere's centre.
                 Vector3 p = new Vector3(Clamp(ca.x, cb.x, eb.x), Clamp(ca.y, cb.y, eb.y), Clamp(ca.z, cb.z, eb.z)) - ca;
-                return Dot(p, p) <= a.Radius * a.Radius;
+                return Vector3.Dot(p, p) <= a.Radius * a.Radius;
             }
             Vector3 ea = a.Extents;
             return Math.Abs(ca.x - cb.x) <= ea.x + eb.x && Math.Abs(ca.y - cb.y) <= ea.y + eb.y && Math.Abs(ca.z - cb.z) <= ea.z + eb.z;
