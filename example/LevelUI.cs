@@ -57,7 +57,9 @@ public static class LevelUI
     /// <summary>A child on the UI layer (20) at (x, y) in screen pixels from its parent.</summary>
     static GameObject Add(GameObject parent, string name, float x, float y, params Type[] components)
     {
-        GameObject go = new GameObject(name, components);
+        GameObject go = new GameObject(name);
+        foreach (Type c in components)
+            go.AddComponent(c);
         go.layer = 20;
         if (parent != null)
             go.transform.parent = parent.transform;
