@@ -26,6 +26,12 @@ public class MovieTests : TestBase
         Host.Step(0.02f);
     }
 
+    static void Scene(string name)
+    {
+        Host.Scene(name, () => { });
+        Application.LoadLevel(name);
+    }
+
     static Camera OrthoCamera(string name)
     {
         var cam = Add<Camera>(name);
@@ -55,7 +61,7 @@ public class MovieTests : TestBase
     [Fact]
     public void IntroFadesFramesInTurnClickSkipsAheadAndEndRemovesIt()
     {
-        OrthoCamera("Camera").gameObject.AddComponent<UICamera>();
+        OrthoCamera("Camera");
         IntroPrefab();
         UserDataStorage.mode = Level.LevelMode.ATTACK;
 
@@ -94,7 +100,7 @@ public class MovieTests : TestBase
 
     static LevelMovie BuildLevelMovie(string scene, string name)
     {
-        Application.loadedLevelName = scene;
+        Scene(scene);
         var ui = Add<UIGameBS>("UI");
         UIGameBS.Instance = ui;
         ui.ui_ready = true;
@@ -167,7 +173,7 @@ public class MovieTests : TestBase
     [Fact]
     public void HiddenMovieIsFoundByNameStartedAndDestroyedAtOnce()
     {
-        Application.loadedLevelName = "Level_x_31";
+        Scene("Level_x_31");
         var last = Add<MovieAtLastLevel>("31Movie");
         last.mfade = Go("Fade", last.gameObject);
         last.widgets = new UIWidget[0];
