@@ -11,12 +11,12 @@ public class Tile : MonoBehaviour {
     public Obstacle obstacle;
 
     /// <summary>
-    /// Whether the world point lies within the tile's square (its scale around its position), seen
+    /// Whether the world point lies within the tile's square (its world scale around its position), seen
     /// along z.
     /// </summary>
     public bool pointInTile(Vector3 point)
     {
-        Vector3 size = transform.localScale;
+        Vector3 size = transform.lossyScale;
         return Mathf.Abs(point.x - transform.position.x) <= size.x / 2 && Mathf.Abs(point.y - transform.position.y) <= size.y / 2;
     }
 }
