@@ -95,7 +95,8 @@ public class LabTests : TestBase
     static GameObject Lab(params string[] groups)
     {
         SceneManager.curScene = SceneManager.Scene.LABORATORY;
-        var main = Child(new GameObject("Panel", typeof(UIPanel)), "LabMainContainer");
+        var main = Child(new GameObject("Panel"), "LabMainContainer");
+        main.transform.parent.gameObject.AddComponent<UIPanel>();
         Make(main, "ResetBtn/BuyOrUpgLabel:L ResetBtn/ResetLabPrice:P ResetBtn:B");
         Find(main, "ResetBtn").GetComponent<ButtonListener>().receiver = main;
         foreach (string g in groups) {
