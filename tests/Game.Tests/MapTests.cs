@@ -186,6 +186,7 @@ public class MapTests : TestBase
     public void J3_TapOpensTheLevelWindowAndPlayLoadsTheLevel()
     {
         BuildMap(new[] { 31 }, new int[0]);
+        // The scene the play button loads is the example's level scene.
         LevelScene.RegisterPrefabs();
         var sceneObjects = typeof(LevelScene).GetMethod("Objects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
         Host.Scene("Level_map_32", () => sceneObjects.Invoke(null, null));
@@ -196,7 +197,7 @@ public class MapTests : TestBase
         Assert.True(window.isShown);
         Assert.Equal(32, window.level_number);
         Assert.Equal(Localization.instance.Get("#name_level_32"), Util.GetChildByName(window.transform, "titleTF").GetComponent<UILabel>().text);
-        Assert.Equal(IconModeData.GetNormalName(Level.LevelMode.ATTACK), Util.GetChildByName(window.transform, "ModeIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("mode_attack", Util.GetChildByName(window.transform, "ModeIcon").GetComponent<UISprite>().spriteName);
 
         Click(window, "PlayBtn");
 
