@@ -51,6 +51,14 @@ public static class LevelUI
         Add(state, "Balance", 0, 0, typeof(UIFilledSprite));
 
         Add(Add(ui, "GameManagers", 0, 0), "DomeAttackManager", 0, 0, typeof(DomeAttackBS));
+
+        // Outside centerUI: LevelUIManager registers only the windows WindowManager opens by name.
+        GameObject achieve = Add(ui, "AchieveWindow", 0, 0, typeof(AchieveWindow));
+        foreach (string n in new[] { "titleTF", "textTF", "rewardTF" })
+            Add(achieve, n, 0, 0, typeof(UILabel));
+        foreach (string n in new[] { "iconSpr", "crystalSpr", "starSpr" })
+            Add(achieve, n, 0, 0, typeof(UISprite));
+        Button(achieve, "BtnClose", 250, 150);
         return ui;
     }
 
