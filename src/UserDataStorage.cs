@@ -393,8 +393,7 @@ public class UserDataStorage : MonoBehaviour {
         SaveUser();
     }
     public static bool IsPremium {
-        // Reads NUserData.defPremium, not the premium field set in AddPremium.
-        get {return NUserData.defPremium;}
+        get {return _dataobj.premium || NUserData.defPremium;}
     }
 
     /// <summary>
@@ -539,8 +538,7 @@ public class UserDataStorage : MonoBehaviour {
     public static int allSpentStars {
         get {
             int _count = 0;
-            // Starts at index 1, so the first lab item's cost is never counted.
-            for (int i = 1; i < _dataobj.lab_items.Count; i ++) {
+            for (int i = 0; i < _dataobj.lab_items.Count; i ++) {
                 NUserData.LabItemsData item_ = _dataobj.lab_items[i];
                 for (int ii = 0; ii < item_.level; ii++) {
                     _count += LabData.GetPrice(item_.id, ii+1);

@@ -197,7 +197,7 @@ public class LabTests : TestBase
     [Fact]
     public void J22_ResetRefundsStarsChargesCrystalsAndReloadsTheLab()
     {
-        Player(0, 500, "attMele", 0, "spMele", 2, "critMele", 1);
+        Player(0, 500, "spMele", 2, "critMele", 1);
         Complete31();
         var lab = Lab("group_meele");
         bool reloaded = false;

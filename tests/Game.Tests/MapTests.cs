@@ -263,7 +263,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J5_PremiumOpensThePremiumLevelAndRewards()
+    public void J5_PremiumOpensThePremiumLevelAndRewardsOnce()
     {
         BuildMap(new[] { 31, 32 }, new int[0]);
         Assert.Equal(Level.StateType.LOCKED, l42.State);
@@ -275,5 +275,9 @@ public class MapTests : TestBase
         Assert.True(Shown(l42, "CityCanCapture"));
         Assert.Equal(50, UserDataStorage.stars);
         Assert.Equal(500, UserDataStorage.crystals);
+
+        UserDataStorage.AddPremium();
+        Assert.True(UserDataStorage.IsPremium);
+        Assert.Equal(50, UserDataStorage.stars);
     }
 }
