@@ -10,18 +10,17 @@ namespace UnityEngine
 {
     public partial class Time
     {
-        internal static double now, realNow;
+        internal static double now;
 
         /// <summary>Seconds of game time since the start (scaled by timeScale).</summary>
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static float realtimeSinceStartup { get { return (float)realNow; } }
         public static int frameCount { get; internal set; }
 
         internal static void Reset()
         {
-            now = realNow = 0;
+            now = 0;
             deltaTime = 0;
             timeScale = 1;
             frameCount = 0;
@@ -30,7 +29,6 @@ namespace UnityEngine
         internal static void Advance(float seconds)
         {
             frameCount++;
-            realNow += seconds;
             deltaTime = seconds * timeScale;
             now += deltaTime;
         }

@@ -140,14 +140,14 @@ public class EffectsTests : TestBase
     public void DrawLineDrawsTheLineTextureScaledAndRestoresTheGuiState()
     {
         Drawing.DrawLine(new Vector2(10, 10), new Vector2(110, 10), Color.red, 2);
-        Assert.Contains("GUI.DrawTexture 10,10 1x1 at 10,9.5 colour 1,0,0,1", Host.Log);
+        Assert.Contains("GUI.DrawTexture (x:10.00, y:10.00, width:1.00, height:1.00) at (10.0, 9.5, 0.0) RGBA(1.000, 0.000, 0.000, 1.000)", Host.Log);
         Assert.Equal(Matrix4x4.identity, GUI.matrix);
         Assert.Equal(Color.white, GUI.color);
 
         var texture = Drawing.lineTex;
         Drawing.DrawLine(new Rect(0, 0, 30, 40));
         Assert.Same(texture, Drawing.lineTex);
-        Assert.Contains(Host.Log, l => l.EndsWith("colour 1,1,1,1"));
+        Assert.EndsWith("RGBA(1.000, 1.000, 1.000, 1.000)", Host.Log[1]);
     }
 
     [Fact]
