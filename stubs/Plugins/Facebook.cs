@@ -4,11 +4,11 @@ using UnityEngine;
 
 public class FacebookAndroid
 {
-    /// <summary>Logged; the login fails at once (FacebookManager.loginFailedEvent).</summary>
+    /// <summary>Logged; the login fails in the next frame (FacebookManager.loginFailedEvent).</summary>
     public static void loginWithRequestedPermissions(string[] permissions)
     {
         Host.Log.Add("Facebook: login " + string.Join(",", permissions));
-        FacebookManager.LoginFailed("offline: no connection to Facebook");
+        Host.nextFrame += () => FacebookManager.LoginFailed("offline: no connection to Facebook");
     }
 }
 

@@ -20,6 +20,9 @@ namespace UnityEngine
         /// <summary>Application.persistentDataPath (prefs and saves); Reset points it at a new temporary folder.</summary>
         public static string DataPath;
 
+        /// <summary>What the plugin stand-ins answer in the next frame, as a service answers after the call that asked.</summary>
+        internal static Action nextFrame;
+
         /// <summary>Set when the game calls Application.Quit.</summary>
         public static bool QuitCalled;
 
@@ -37,6 +40,7 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             QuitCalled = false;
+            nextFrame = null;
             SetScreen(1280, 720);
             Screen.sleepTimeout = -2;
             if (tempDataPath != null && Directory.Exists(tempDataPath)) Directory.Delete(tempDataPath, true);
@@ -57,6 +61,9 @@ namespace UnityEngine
             try {
                 Time.Advance(seconds);
                 Input.BeginFrame();
+                Action answers = nextFrame;
+                nextFrame = null;
+                if (answers != null) answers();
                 foreach (var go in Runtime.objects.ToArray())
                     if (go.transform.parent == null) Runtime.Refresh(go);
                 Runtime.Pass("Start");

@@ -355,8 +355,6 @@ public class WindowTests : TestBase
         Click(offers);
         Assert.Contains("SponsorPay: offer wall (no offers)", Host.Log);
         GameObject facebook = w.transform.Find("FacebookBtn/Image Button").gameObject;
-        // The login handlers are added after the stand-in's login has already failed, so the second tap alerts.
-        Click(facebook);
         Click(facebook);
         Run(4);
         Assert.Contains(Host.Log, l => l.StartsWith("Etcetera: alert " + Loc("#ErrorTitle") + ": " + Loc("#FacebookLoginFailed")));
