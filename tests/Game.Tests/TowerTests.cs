@@ -132,10 +132,14 @@ public class TowerTests : TestBase
     public void ADefenceThatHoldsKeepsItsSurvivors()
     {
         // AIR defends twice over against MELEE: 20 x 2 - 5 x 1 = 35, so 17 units remain.
-        Level(() => { Place(enemy, -40, 0); enemy.defaultUnits = enemy.defaultMaxUnits = 20; });
+        Level(() => {
+            Place(enemy, -40, 0);
+            enemy.defaultUnits = enemy.defaultMaxUnits = 20;
+            enemy.defaultBulletType = BulletData.BulletType.NONE;
+        });
         SquadBS squad = Send(player, enemy);
         Assert.Equal(5, squad.Units);
-        Run(6f, 0.04f);
+        Run(3f, 0.04f);
         Assert.Equal(E, enemy.Owner);
         Assert.Equal(17, enemy.Units);
         Assert.Empty(Squads(P));
@@ -146,7 +150,7 @@ public class TowerTests : TestBase
     {
         // MELEE attacks SHOOTING twice over: 5 x 1 - 5 x 2 = -5, so 2 attackers survive; the first capture adds 5.
         // The captured towers have no room to breed, so only what the fights give is counted.
-        Level(() => { Place(b, -40, -20); b.defaultType = SquadData.SquadType.AIR; a.defaultMaxUnits = b.defaultMaxUnits = 0; });
+        Level(() => { Place(b, -20, 0); b.defaultType = SquadData.SquadType.AIR; a.defaultMaxUnits = b.defaultMaxUnits = 0; });
         Send(player, a);
         Run(10f, 0.04f);
         Assert.Equal(P, a.Owner);
@@ -209,9 +213,9 @@ public class TowerTests : TestBase
     [Fact]
     public void ThornsKillGroundSquadsButNotAirSquads()
     {
-        Level(() => { Place(enemy, 20, 20); a.defaultType = SquadData.SquadType.MELEE; });
+        Level(() => { Place(enemy, 10, 20); a.defaultType = SquadData.SquadType.MELEE; });
         Obstacle("thorns", new Vector3(-40, 0, 10)).AddComponent<CollisionKiller>();
-        Obstacle("thorns", new Vector3(0, 0, 20)).AddComponent<CollisionKiller>();
+        Obstacle("thorns", new Vector3(-5, 0, 20)).AddComponent<CollisionKiller>();
         SquadBS ground = Send(player, a);
         Run(6f, 0.04f);
         Assert.True(ground == null);
