@@ -128,8 +128,8 @@ public class NAIManager : MonoBehaviour
     /// <summary>
     /// Picks the enemy tower and target with the best margin: a hostile tower the squad beats by
     /// units times type bonus against the garrison's units times defence and type bonus, or an
-    /// own tower that still has fewer units than the sender keeps. The target must be the first
-    /// thing on the way. In chess the enemy must move, so it sends its best squad even at a loss.
+    /// own tower with fewer units than the sender keeps. The target must be the first thing on
+    /// the way. In chess the enemy must move, so it sends its best squad even at a loss.
     /// </summary>
     void Move()
     {
@@ -137,13 +137,15 @@ public class NAIManager : MonoBehaviour
         float best = float.MinValue;
         foreach (DomeBehaviourScript d in _domes)
         {
-            if (d == null || d.Owner != SquadData.OwnerType.ENEMY || d.Units <= 0) continue;
+            if (d == null || d.Owner != SquadData.OwnerType.ENEMY) continue;
+            // The share of the garrison SendSquad takes.
             float squad = Mathf.Round(d.Units * ConstantsData.UnitsPart);
+            if (squad < 1) continue;
             foreach (DomeBehaviourScript t in _domes)
             {
                 if (t == null || t == d || FirstOnWay(d, t.transform.position) != t.gameObject) continue;
                 float margin = t.Owner == SquadData.OwnerType.ENEMY
-                    ? d.Units - squad - (t.Units + squad)
+                    ? d.Units - squad - t.Units
                     : squad * d.DataObj.BonusAginstType(t.Type) - t.Units * t.DataObj.Defence * t.DataObj.BonusAginstType(d.Type);
                 if (margin <= best) continue;
                 best = margin;

@@ -198,6 +198,21 @@ public class TowerTests : TestBase
     }
 
     [Fact]
+    public void TheEnemyReinforcesAWeakTowerWhenItCanTakeNothing()
+    {
+        // 5 AIR units beat neither 11 MELEE (5 x 2 - 11) nor 5 SHOOTING (5 - 5 x 2); tower B keeps 1.
+        Level(() => { b.defaultOwner = E; b.defaultUnits = b.defaultMaxUnits = 1; enemy.defaultMaxUnits = 10; }, ai: true);
+        Run(2.5f, 0.04f);
+        SquadBS squad = Assert.Single(Squads(E));
+        Assert.True(squad.transform.position.z < -1);
+        Run(7.5f, 0.04f);
+        Assert.True(squad == null);
+        Assert.True(b.Units > 1);
+        Assert.Equal(P, player.Owner);
+        Assert.Equal(N, a.Owner);
+    }
+
+    [Fact]
     public void InChessEachSideMovesOnlyOnItsTurn()
     {
         Level(mode: global::Level.LevelMode.CHESS, ai: true);
