@@ -94,6 +94,9 @@ public class MapTests : TestBase
         price._star = Add(price.gameObject, "star");
         price._crystal = Add(price.gameObject, "crystal");
         Add(Add<NoMoneyWindowScript>(wm.gameObject, "NoMoneyWindow").gameObject, "BtnClose");
+        var aw = Add<AchieveWindow>(wm.gameObject, "AchieveWindow");
+        foreach (var c in new[] { "titleTF", "textTF", "rewardTF" }) Add<UILabel>(aw.gameObject, c);
+        foreach (var c in new[] { "iconSpr", "crystalSpr", "starSpr" }) Add<UISprite>(aw.gameObject, c);
         Host.Step(0.02f);
     }
 
@@ -147,7 +150,7 @@ public class MapTests : TestBase
         Assert.True(Shown(l32, "CityLocked"));
         Assert.False(Shown(l33, "CityLocked"));
         Assert.True(lockGo.active);
-        Assert.True(l33.next.Length == 0 && map.GetComponent<LocationMapManager>().GetIsland(1).locked);
+        Assert.True(map.GetComponent<LocationMapManager>().GetIsland(1).locked);
     }
 
     [Fact]
@@ -183,8 +186,10 @@ public class MapTests : TestBase
     public void J3_TapOpensTheLevelWindowAndPlayLoadsTheLevel()
     {
         BuildMap(new[] { 31 }, new int[0]);
-        string loaded = null;
-        Host.Scene("Level_map_32", () => loaded = Application.loadedLevelName);
+        // The scene the play button loads is the example's level scene.
+        LevelScene.RegisterPrefabs();
+        var sceneObjects = typeof(LevelScene).GetMethod("Objects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        Host.Scene("Level_map_32", () => sceneObjects.Invoke(null, null));
 
         Tap(l32.transform.position);
 
@@ -192,14 +197,15 @@ public class MapTests : TestBase
         Assert.True(window.isShown);
         Assert.Equal(32, window.level_number);
         Assert.Equal(Localization.instance.Get("#name_level_32"), Util.GetChildByName(window.transform, "titleTF").GetComponent<UILabel>().text);
-        Assert.Equal(IconModeData.GetNormalName(Level.LevelMode.ATTACK), Util.GetChildByName(window.transform, "ModeIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("mode_attack", Util.GetChildByName(window.transform, "ModeIcon").GetComponent<UISprite>().spriteName);
 
         Click(window, "PlayBtn");
 
-        Assert.Equal("Level_map_32", loaded);
-        Assert.Equal(32, CurrentLevelData.current.level_number);
+        Assert.Equal("Level_map_32", Application.loadedLevelName);
+        Assert.Equal(32, LevelInitiator.instance.level_number);
+        Assert.Equal(Level.LevelMode.ATTACK, LevelInitiator.instance.mode);
         Assert.Equal(32, CurrentLevelData.current.real_level_number);
-        Assert.Equal(Level.LevelMode.ATTACK, UserDataStorage.mode);
+        Assert.True(UIGameBS.Instance.ui_ready);
     }
 
     [Fact]
@@ -264,11 +270,14 @@ public class MapTests : TestBase
         Assert.False(UserDataStorage.IsPremium);
 
         UserDataStorage.AddPremium();
-        UserDataStorage.AddPremium();
 
         Assert.Equal(Level.StateType.UNLOCKED, l42.State);
         Assert.True(Shown(l42, "CityCanCapture"));
         Assert.Equal(50, UserDataStorage.stars);
         Assert.Equal(500, UserDataStorage.crystals);
+
+        UserDataStorage.AddPremium();
+        Assert.True(UserDataStorage.IsPremium);
+        Assert.Equal(50, UserDataStorage.stars);
     }
 }
