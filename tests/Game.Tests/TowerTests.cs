@@ -172,6 +172,8 @@ public class TowerTests : TestBase
         Run(4f, 0.04f);
         Assert.True(mine == null);
         Assert.Equal(2, theirs.Units);
+        Assert.Equal(2, theirs.GetUnitList().Count);
+        Assert.Equal("2", ((SquadTooltippBS)UnityEngine.Object.FindObjectOfType(typeof(SquadTooltippBS)))._txt.text);
     }
 
     [Fact]
