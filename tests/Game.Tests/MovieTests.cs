@@ -207,10 +207,12 @@ public class MovieTests : TestBase
         Movie.GetMovie("StandartMovie").StartMovie();
         Run(0.5f);
         Assert.True(StandartMovie.IsPlaying());
+        Assert.False(ui.ui_ready);
         float y = movie.spline_controller.transform.position.y;
         Assert.True(y > 0 && y < 8);
         Run(0.6f);
         Assert.False(StandartMovie.IsPlaying());
+        Assert.True(ui.ui_ready);
         Assert.Equal(8, movie.spline_controller.transform.position.y, 3);
         Assert.Null(Movie.GetMovie("StandartMovie"));
     }
