@@ -106,7 +106,14 @@ public class MovieTests : TestBase
         ui.ui_ready = true;
         var timer = Add<LevelTimer>("Timer", ui.gameObject);
         timer.gameObject.AddComponent<UILabel>();
+        var m = NewLevelMovie(name);
+        Host.Step(0.02f);
+        LevelTimer.Resume();
+        return m;
+    }
 
+    static LevelMovie NewLevelMovie(string name)
+    {
         var m = new LevelMovie();
         m.movie = Add<MovieAtLevel>(name);
         var go = m.movie.gameObject;
@@ -126,9 +133,41 @@ public class MovieTests : TestBase
         for (int i = 0; i < 3; i++)
             m.movie.spline_controller.points[i].position = new Vector3(i * 10, 0, 0);
         m.movie.spline_controller.duration = 2;
-        Host.Step(0.02f);
-        LevelTimer.Resume();
         return m;
+    }
+
+    /// <summary>Starts the example level 5 with its movie, as the map starts a level.</summary>
+    static LevelMovie StartLevelWithMovie()
+    {
+        LevelScene.RegisterPrefabs();
+        LevelInitiator.StartNormal(false);
+        UserDataStorage.mode = Level.LevelMode.DEFAULT;
+        LevelScene.Build("Level_x_5");
+        var m = NewLevelMovie("5Movie");
+        Host.Step(0.02f);
+        return m;
+    }
+
+    [Fact]
+    public void LevelStartPlaysItsMovieBeforeTheBattle()
+    {
+        var m = StartLevelWithMovie();
+        Run(3.2f);
+        Assert.True(m.hero.gameObject.activeSelf);
+        Assert.False(UIGameBS.Instance.ui_ready);
+        Run(9.5f);
+        Assert.True(UIGameBS.Instance.ui_ready);
+        Assert.Null(Movie.GetMovie("5Movie"));
+    }
+
+    [Fact]
+    public void LevelStartDropsAMovieAlreadySeen()
+    {
+        UserDataStorage.AddMovieComplete(5);
+        StartLevelWithMovie();
+        Assert.Null(Movie.GetMovie("5Movie"));
+        Run(0.1f);
+        Assert.True(UIGameBS.Instance.ui_ready);
     }
 
     [Fact]
