@@ -136,15 +136,21 @@ public class MovieTests : TestBase
         return m;
     }
 
-    /// <summary>Starts the example level 5 with its movie, as the map starts a level.</summary>
-    static LevelMovie StartLevelWithMovie()
+    /// <summary>Starts the example level (scene "Level_x_5") with what the action adds, as the map starts a level.</summary>
+    static void StartLevel(System.Action addMovie)
     {
         LevelScene.RegisterPrefabs();
         LevelInitiator.StartNormal(false);
         UserDataStorage.mode = Level.LevelMode.DEFAULT;
         LevelScene.Build("Level_x_5");
-        var m = NewLevelMovie("5Movie");
+        addMovie();
         Host.Step(0.02f);
+    }
+
+    static LevelMovie StartLevelWithMovie()
+    {
+        LevelMovie m = null;
+        StartLevel(() => m = NewLevelMovie("5Movie"));
         return m;
     }
 
@@ -233,17 +239,15 @@ public class MovieTests : TestBase
     [Fact]
     public void StandartMovieFliesTheCameraThenShowsTheUIAndEnds()
     {
-        var ui = Add<UIGameBS>("UI");
-        UIGameBS.Instance = ui;
-        var movie = Add<StandartMovie>("StandartMovie");
-        movie.spline_controller = Add<SplineController>("Cam", movie.gameObject);
-        movie.spline_controller.points = new[] { Go("A").transform, Go("B").transform };
-        movie.spline_controller.points[1].position = new Vector3(0, 8, 0);
-        movie.spline_controller.duration = 1;
-        Host.Step(0.02f);
-        Assert.False(StandartMovie.IsPlaying());
-
-        Movie.GetMovie("StandartMovie").StartMovie();
+        StandartMovie movie = null;
+        StartLevel(() => {
+            movie = Add<StandartMovie>("StandartMovie");
+            movie.spline_controller = Add<SplineController>("Cam", movie.gameObject);
+            movie.spline_controller.points = new[] { Go("A").transform, Go("B").transform };
+            movie.spline_controller.points[1].position = new Vector3(0, 8, 0);
+            movie.spline_controller.duration = 1;
+        });
+        var ui = UIGameBS.Instance;
         Run(0.5f);
         Assert.True(StandartMovie.IsPlaying());
         Assert.False(ui.ui_ready);
@@ -381,11 +385,7 @@ public class MovieTests : TestBase
     /// <summary>Tiles 1 unit wide along x at 0..4: a crystal on 1, an obstacle on 2, a destination on 3.</summary>
     static Tile[] Field()
     {
-        Go("MainCamera").AddComponent<Camera>();
-        var cam = Camera.main;
-        cam.orthographic = true;
-        cam.orthographicSize = 5;
-        cam.transform.position = new Vector3(0, 0, -10);
+        OrthoCamera("MainCamera");
         Add<UILabel>("CrystalStateTf");
         Add<MainFieldController>("Field");
         var tiles = new Tile[5];
