@@ -49,6 +49,8 @@ namespace UnityEngine
             Input.Reset();
             Physics.Reset();
             Holoville.HOTween.HOTween.Reset();
+            GUI.color = GUI.contentColor = Color.white;
+            GUI.matrix = Matrix4x4.identity;
         }
 
         /// <summary>Runs one frame of the given length, in this order: Time advances; Input.BeginFrame(); Awake and
