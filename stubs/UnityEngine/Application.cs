@@ -58,8 +58,8 @@ namespace UnityEngine
 
     public sealed partial class Application
     {
-        /// <summary>The level loaded last (a host may also set it for a scene it builds itself).</summary>
-        public static string loadedLevelName { get; set; } = "";
+        /// <summary>The level loaded last.</summary>
+        public static string loadedLevelName { get; internal set; } = "";
 
         /// <summary>Loads a level: the scene's objects are destroyed (not those kept with DontDestroyOnLoad) and the
         /// host's builder for the name runs. Inside a frame this happens at the end of the frame.</summary>
