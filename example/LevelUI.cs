@@ -56,13 +56,23 @@ public static class LevelUI
         Add(state, "Balance", 0, 0, typeof(UIFilledSprite));
 
         Add(Add(ui, "GameManagers", 0, 0), "DomeAttackManager", 0, 0, typeof(DomeAttackBS));
+
+        // Outside centerUI: LevelUIManager registers only the windows WindowManager opens by name.
+        GameObject achieve = Add(ui, "AchieveWindow", 0, 0, typeof(AchieveWindow));
+        foreach (string n in new[] { "titleTF", "textTF", "rewardTF" })
+            Add(achieve, n, 0, 0, typeof(UILabel));
+        foreach (string n in new[] { "iconSpr", "crystalSpr", "starSpr" })
+            Add(achieve, n, 0, 0, typeof(UISprite));
+        Button(achieve, "BtnClose", 250, 150);
         return ui;
     }
 
     /// <summary>A child on the UI layer (20) at (x, y) in screen pixels from its parent.</summary>
     static GameObject Add(GameObject parent, string name, float x, float y, params Type[] components)
     {
-        GameObject go = new GameObject(name, components);
+        GameObject go = new GameObject(name);
+        foreach (Type c in components)
+            go.AddComponent(c);
         go.layer = 20;
         if (parent != null)
             go.transform.parent = parent.transform;

@@ -10,18 +10,17 @@ namespace UnityEngine
 {
     public partial class Time
     {
-        internal static double now, realNow;
+        internal static double now;
 
         /// <summary>Seconds of game time since the start (scaled by timeScale).</summary>
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static float realtimeSinceStartup { get { return (float)realNow; } }
         public static int frameCount { get; internal set; }
 
         internal static void Reset()
         {
-            now = realNow = 0;
+            now = 0;
             deltaTime = 0;
             timeScale = 1;
             frameCount = 0;
@@ -30,7 +29,6 @@ namespace UnityEngine
         internal static void Advance(float seconds)
         {
             frameCount++;
-            realNow += seconds;
             deltaTime = seconds * timeScale;
             now += deltaTime;
         }
@@ -42,7 +40,6 @@ namespace UnityEngine
         public static void Log(object message) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogException(Exception exception) { Write("Error: ", exception); }
 
         static void Write(string kind, object message)
         {
@@ -61,6 +58,7 @@ namespace UnityEngine
 
     public sealed partial class Application
     {
+        /// <summary>The level loaded last.</summary>
         public static string loadedLevelName { get; internal set; } = "";
 
         /// <summary>Loads a level: the scene's objects are destroyed (not those kept with DontDestroyOnLoad) and the

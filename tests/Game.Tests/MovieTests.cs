@@ -26,6 +26,12 @@ public class MovieTests : TestBase
         Host.Step(0.02f);
     }
 
+    static void Scene(string name)
+    {
+        Host.Scene(name, () => { });
+        Application.LoadLevel(name);
+    }
+
     static Camera OrthoCamera(string name)
     {
         var cam = Add<Camera>(name);
@@ -55,7 +61,7 @@ public class MovieTests : TestBase
     [Fact]
     public void IntroFadesFramesInTurnClickSkipsAheadAndEndRemovesIt()
     {
-        OrthoCamera("Camera").gameObject.AddComponent<UICamera>();
+        OrthoCamera("Camera");
         IntroPrefab();
         UserDataStorage.mode = Level.LevelMode.ATTACK;
 
@@ -94,13 +100,20 @@ public class MovieTests : TestBase
 
     static LevelMovie BuildLevelMovie(string scene, string name)
     {
-        Application.loadedLevelName = scene;
+        Scene(scene);
         var ui = Add<UIGameBS>("UI");
         UIGameBS.Instance = ui;
         ui.ui_ready = true;
         var timer = Add<LevelTimer>("Timer", ui.gameObject);
         timer.gameObject.AddComponent<UILabel>();
+        var m = NewLevelMovie(name);
+        Host.Step(0.02f);
+        LevelTimer.Resume();
+        return m;
+    }
 
+    static LevelMovie NewLevelMovie(string name)
+    {
         var m = new LevelMovie();
         m.movie = Add<MovieAtLevel>(name);
         var go = m.movie.gameObject;
@@ -120,9 +133,47 @@ public class MovieTests : TestBase
         for (int i = 0; i < 3; i++)
             m.movie.spline_controller.points[i].position = new Vector3(i * 10, 0, 0);
         m.movie.spline_controller.duration = 2;
-        Host.Step(0.02f);
-        LevelTimer.Resume();
         return m;
+    }
+
+    /// <summary>Starts the example level (scene "Level_x_5") with what the action adds, as the map starts a level.</summary>
+    static void StartLevel(System.Action addMovie)
+    {
+        LevelScene.RegisterPrefabs();
+        LevelInitiator.StartNormal(false);
+        UserDataStorage.mode = Level.LevelMode.DEFAULT;
+        LevelScene.Build("Level_x_5");
+        addMovie();
+        Host.Step(0.02f);
+    }
+
+    static LevelMovie StartLevelWithMovie()
+    {
+        LevelMovie m = null;
+        StartLevel(() => m = NewLevelMovie("5Movie"));
+        return m;
+    }
+
+    [Fact]
+    public void LevelStartPlaysItsMovieBeforeTheBattle()
+    {
+        var m = StartLevelWithMovie();
+        Run(3.2f);
+        Assert.True(m.hero.gameObject.activeSelf);
+        Assert.False(UIGameBS.Instance.ui_ready);
+        Run(9.5f);
+        Assert.True(UIGameBS.Instance.ui_ready);
+        Assert.Null(Movie.GetMovie("5Movie"));
+    }
+
+    [Fact]
+    public void LevelStartDropsAMovieAlreadySeen()
+    {
+        UserDataStorage.AddMovieComplete(5);
+        StartLevelWithMovie();
+        Assert.Null(Movie.GetMovie("5Movie"));
+        Run(0.1f);
+        Assert.True(UIGameBS.Instance.ui_ready);
     }
 
     [Fact]
@@ -167,7 +218,7 @@ public class MovieTests : TestBase
     [Fact]
     public void HiddenMovieIsFoundByNameStartedAndDestroyedAtOnce()
     {
-        Application.loadedLevelName = "Level_x_31";
+        Scene("Level_x_31");
         var last = Add<MovieAtLastLevel>("31Movie");
         last.mfade = Go("Fade", last.gameObject);
         last.widgets = new UIWidget[0];
@@ -188,23 +239,23 @@ public class MovieTests : TestBase
     [Fact]
     public void StandartMovieFliesTheCameraThenShowsTheUIAndEnds()
     {
-        var ui = Add<UIGameBS>("UI");
-        UIGameBS.Instance = ui;
-        var movie = Add<StandartMovie>("StandartMovie");
-        movie.spline_controller = Add<SplineController>("Cam", movie.gameObject);
-        movie.spline_controller.points = new[] { Go("A").transform, Go("B").transform };
-        movie.spline_controller.points[1].position = new Vector3(0, 8, 0);
-        movie.spline_controller.duration = 1;
-        Host.Step(0.02f);
-        Assert.False(StandartMovie.IsPlaying());
-
-        Movie.GetMovie("StandartMovie").StartMovie();
+        StandartMovie movie = null;
+        StartLevel(() => {
+            movie = Add<StandartMovie>("StandartMovie");
+            movie.spline_controller = Add<SplineController>("Cam", movie.gameObject);
+            movie.spline_controller.points = new[] { Go("A").transform, Go("B").transform };
+            movie.spline_controller.points[1].position = new Vector3(0, 8, 0);
+            movie.spline_controller.duration = 1;
+        });
+        var ui = UIGameBS.Instance;
         Run(0.5f);
         Assert.True(StandartMovie.IsPlaying());
+        Assert.False(ui.ui_ready);
         float y = movie.spline_controller.transform.position.y;
         Assert.True(y > 0 && y < 8);
         Run(0.6f);
         Assert.False(StandartMovie.IsPlaying());
+        Assert.True(ui.ui_ready);
         Assert.Equal(8, movie.spline_controller.transform.position.y, 3);
         Assert.Null(Movie.GetMovie("StandartMovie"));
     }
@@ -334,11 +385,7 @@ public class MovieTests : TestBase
     /// <summary>Tiles 1 unit wide along x at 0..4: a crystal on 1, an obstacle on 2, a destination on 3.</summary>
     static Tile[] Field()
     {
-        Go("MainCamera").AddComponent<Camera>();
-        var cam = Camera.main;
-        cam.orthographic = true;
-        cam.orthographicSize = 5;
-        cam.transform.position = new Vector3(0, 0, -10);
+        OrthoCamera("MainCamera");
         Add<UILabel>("CrystalStateTf");
         Add<MainFieldController>("Field");
         var tiles = new Tile[5];
