@@ -3,47 +3,28 @@ using System;
 using UnityEngine;
 
 /// <summary>Runs for duration seconds from when it is begun, then disables itself.</summary>
-public abstract class UITweener : MonoBehaviour
+public class TweenColor : MonoBehaviour
 {
     public float duration = 1;
+    public Color from, to;
     float factor;
 
-    /// <summary>The tweener of type T on go (added if missing), restarted.</summary>
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
-    {
-        T comp = go.GetComponent<T>() ?? go.AddComponent<T>();
-        comp.duration = duration;
-        comp.factor = 0;
-        comp.enabled = true;
-        return comp;
-    }
-
-    protected void Update()
+    void Update()
     {
         factor = duration > 0 ? Math.Min(1, factor + Time.deltaTime / duration) : 1;
-        Sample(factor);
+        GetComponent<UIWidget>().color = new Color(from.r + (to.r - from.r) * factor, from.g + (to.g - from.g) * factor,
+            from.b + (to.b - from.b) * factor, from.a + (to.a - from.a) * factor);
         if (factor >= 1)
             enabled = false;
     }
 
-    /// <summary>Sets the tweened value at factor 0..1.</summary>
-    protected abstract void Sample(float factor);
-}
-
-public class TweenColor : UITweener
-{
-    public Color from, to;
-
-    protected override void Sample(float t)
-    {
-        GetComponent<UIWidget>().color = new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t,
-            from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
-    }
-
-    /// <summary>Moves the colour of go's widget to color over duration seconds.</summary>
+    /// <summary>Moves the colour of go's widget to color over duration seconds (the tweener added if missing, restarted).</summary>
     public static TweenColor Begin(GameObject go, float duration, Color color)
     {
-        TweenColor comp = Begin<TweenColor>(go, duration);
+        TweenColor comp = go.GetComponent<TweenColor>() ?? go.AddComponent<TweenColor>();
+        comp.duration = duration;
+        comp.factor = 0;
+        comp.enabled = true;
         comp.from = go.GetComponent<UIWidget>().color;
         comp.to = color;
         return comp;

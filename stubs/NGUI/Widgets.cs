@@ -39,8 +39,6 @@ public class UIAtlas : MonoBehaviour
     }
 
     public List<Sprite> spriteList = new List<Sprite>();
-
-    public Sprite GetSprite(string name) { return spriteList.Find(s => s.name == name); }
 }
 
 public class UISprite : UIWidget
@@ -51,7 +49,7 @@ public class UISprite : UIWidget
     /// <summary>The atlas's sprite of this name; missing art is a blank sprite of no size.</summary>
     public UIAtlas.Sprite sprite
     {
-        get { return (atlas != null ? atlas.GetSprite(spriteName) : null) ?? new UIAtlas.Sprite { name = spriteName }; }
+        get { return (atlas != null ? atlas.spriteList.Find(s => s.name == spriteName) : null) ?? new UIAtlas.Sprite { name = spriteName }; }
     }
 
     /// <summary>Also sizes the widget to its sprite's pixels.</summary>

@@ -12,22 +12,10 @@ namespace UnityEngine
         Material[] shared = new Material[0];
         [NonSerialized] Renderer materialsOwner;
 
-        public bool enabled { get; set; } = true;
-
-        public Material sharedMaterial {
-            get { return shared.Length > 0 ? shared[0] : null; }
-            set { sharedMaterials = new[] { value }; }
-        }
-
-        public Material[] sharedMaterials {
-            get { return (Material[])shared.Clone(); }
-            set { shared = (Material[])value.Clone(); materialsOwner = null; }
-        }
-
         /// <summary>This renderer's own copy of its first material (made on first use, as in Unity).</summary>
         public Material material {
             get { return materials.Length > 0 ? shared[0] : null; }
-            set { sharedMaterial = value; materialsOwner = this; }
+            set { materials = new[] { value }; }
         }
 
         /// <summary>This renderer's own copies of its materials.</summary>
@@ -41,7 +29,7 @@ namespace UnityEngine
                 }
                 return (Material[])shared.Clone();
             }
-            set { sharedMaterials = value; materialsOwner = this; }
+            set { shared = (Material[])value.Clone(); materialsOwner = this; }
         }
     }
 
@@ -72,8 +60,6 @@ namespace UnityEngine
     public sealed partial class Animation : Behaviour
     {
         [NonSerialized] string playing;
-        public bool isPlaying { get { return playing != null; } }
-        public bool Play(string animation) { playing = animation; return true; }
         public void CrossFade(string animation) { playing = animation; }
         public void Stop() { playing = null; }
     }

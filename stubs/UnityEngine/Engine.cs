@@ -252,7 +252,7 @@ namespace UnityEngine
         internal static void LoadLevel(string name)
         {
             foreach (var go in objects.ToArray())
-                if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+                if (go.transform.parent == null) DestroyNow(go);
             Application.loadedLevelName = name;
             if (Host.scenes.TryGetValue(name, out var build)) build();
             else Debug.LogError("Level '" + name + "' couldn't be loaded");

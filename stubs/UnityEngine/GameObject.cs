@@ -8,17 +8,10 @@ namespace UnityEngine
     public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfValue = true, isAsset, keepOnLoad;
+        internal bool activeSelfValue = true, isAsset;
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         /// <summary>A live scene object, or (live false) an asset that is not in the scene.</summary>
         internal GameObject(string name, bool live)
@@ -143,17 +136,12 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value) { Runtime.Send(this, methodName, value); }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, Runtime.NoValue); }
 
         /// <summary>Sends the message to this object and then to each parent.</summary>
         public void SendMessageUpwards(string methodName, object value)
         {
             for (var t = transform; t != null; t = t.parent) Runtime.Send(t.gameObject, methodName, value);
         }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, Runtime.NoValue); }
 
         /// <summary>Sends the message to this object and all its children.</summary>
         public void BroadcastMessage(string methodName, object value)
@@ -165,24 +153,15 @@ namespace UnityEngine
         /// <summary>An active scene object by name, or by "a/b" path (a leading "/" asks for a root).</summary>
         public static GameObject Find(string name)
         {
-            int slash = name.IndexOf('/');
+            var path = name.TrimStart('/');
+            int i = path.IndexOf('/');
             foreach (var go in Runtime.objects.ToArray()) {
-                if (!go.activeInHierarchy) continue;
-                if (slash < 0) {
-                    if (go.name == name) return go;
-                    continue;
-                }
-                if (slash == 0 && go.transform.parent != null) continue;
-                var path = name.TrimStart('/');
-                int i = path.IndexOf('/');
-                if (go.name != path.Substring(0, i)) continue;
-                var t = go.transform.Find(path.Substring(i + 1));
+                if (!go.activeInHierarchy || name[0] == '/' && go.transform.parent != null) continue;
+                if (go.name != (i < 0 ? path : path.Substring(0, i))) continue;
+                var t = i < 0 ? go.transform : go.transform.Find(path.Substring(i + 1));
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
         }
     }
-
-    /// <summary>Whether a message needs a receiver; here a message without one is always just dropped.</summary>
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
         /// <summary>What Application.internetReachability answers.</summary>
         public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        /// <summary>Application.persistentDataPath (prefs and saves); Reset points it at a new temporary folder.</summary>
+        /// <summary>Application.persistentDataPath (saves); Reset points it at a new temporary folder.</summary>
         public static string DataPath;
 
         /// <summary>What the plugin stand-ins answer in the next frame, as a service answers after the call that asked.</summary>
@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>Set when the game calls Application.Quit.</summary>
         public static bool QuitCalled;
 
-        /// <summary>A fresh engine: no objects, time 0, no input, no prefabs or scenes registered, prefs and saves in
+        /// <summary>A fresh engine: no objects, time 0, no input, no prefabs or scenes registered, saves in
         /// a new temporary folder (Application.persistentDataPath), Screen 1280x720, reachable internet.
         /// Also calls Input.Reset, Physics.Reset and HOTween.Reset.</summary>
         public static void Reset()
@@ -36,16 +36,16 @@ namespace UnityEngine
             scenes.Clear();
             Log.Clear();
             Time.Reset();
-            Random.seed = 0;
+            Random.source = new System.Random(0);
             Application.loadedLevelName = "";
             Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             QuitCalled = false;
             nextFrame = null;
-            SetScreen(1280, 720);
+            Screen.width = 1280;
+            Screen.height = 720;
             Screen.sleepTimeout = -2;
             if (tempDataPath != null && Directory.Exists(tempDataPath)) Directory.Delete(tempDataPath, true);
             DataPath = tempDataPath = Directory.CreateTempSubdirectory("game-data-").FullName;
-            PlayerPrefs.Reset();
             Input.Reset();
             Physics.Reset();
             Holoville.HOTween.HOTween.Reset();
@@ -114,14 +114,5 @@ namespace UnityEngine
         /// <summary>Registers what builds a scene when Application.LoadLevel loads it.</summary>
         public static void Scene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to the scene.</summary>
-        public static void Pause(bool paused) { Runtime.SendAll("OnApplicationPause", paused); }
-
-        /// <summary>Sets Screen.width and Screen.height.</summary>
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 }

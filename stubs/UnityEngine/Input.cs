@@ -29,10 +29,8 @@ namespace UnityEngine
         static GameObject pressed;
 
         public static Vector3 mousePosition { get; private set; }
-        public static Touch[] touches { get { return current; } }
         public static int touchCount { get { return current.Length; } }
         public static Touch GetTouch(int index) { return current[index]; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 

@@ -23,13 +23,6 @@ namespace UnityEngine
         /// <summary>Destroys the object at the end of the frame (a GameObject with its children and components).</summary>
         public static void Destroy(Object obj) { Runtime.Destroy(obj); }
 
-        /// <summary>Keeps a root object (and its children) when a level loads.</summary>
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-        }
-
         public static Object Instantiate(Object original) { return Clone(original, null, null); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -6,11 +6,10 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    /// <summary>Moves its object by velocity each frame, falling with gravity when useGravity and not kinematic.</summary>
+    /// <summary>Moves its object by velocity each frame, falling with gravity when useGravity.</summary>
     public sealed class Rigidbody : Component
     {
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
     }
 
@@ -19,19 +18,15 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
-        // The shape in world space: a sphere of Radius or an axis-aligned box of half size Extents, at WorldCentre.
+        // The shape in world space: a sphere of Radius or an axis-aligned box of half size Extents, at its position.
         internal virtual bool IsSphere { get { return false; } }
-        internal Vector3 Centre(Vector3 offset) { return transform.position + Vector3.Scale(offset, transform.lossyScale); }
-        internal virtual Vector3 WorldCentre { get { return transform.position; } }
         internal virtual Vector3 Extents { get { return Vector3.zero; } }
         internal virtual float Radius { get { return 0; } }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = new Vector3(1, 1, 1);
-        internal override Vector3 WorldCentre { get { return Centre(center); } }
         internal override Vector3 Extents
         {
             get {
@@ -43,10 +38,8 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         internal override bool IsSphere { get { return true; } }
-        internal override Vector3 WorldCentre { get { return Centre(center); } }
         internal override float Radius
         {
             get {
@@ -60,8 +53,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
-        public Transform transform;
     }
 
     public struct Ray
@@ -89,16 +80,6 @@ namespace UnityEngine
         // Pairs of colliders overlapping since an earlier frame: their contact was sent already.
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>(new SamePair());
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-        {
-            return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
-        }
-
         /// <summary>The nearest hit within distance on a layer in layerMask.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
@@ -120,7 +101,7 @@ namespace UnityEngine
             foreach (Collider c in Colliders()) {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0)
                     continue;
-                float t = c.IsSphere ? HitSphere(ray, c.WorldCentre, c.Radius) : HitBox(ray, c.WorldCentre, c.Extents);
+                float t = c.IsSphere ? HitSphere(ray, c.transform.position, c.Radius) : HitBox(ray, c.transform.position, c.Extents);
                 if (t >= 0 && t <= distance)
                     hits.Add(new RaycastHit { point = ray.GetPoint(t), distance = t, collider = c });
             }
@@ -175,8 +156,6 @@ namespace UnityEngine
         {
             foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody))) {
                 var body = (Rigidbody)o;
-                if (body.isKinematic)
-                    continue;
                 if (body.useGravity)
                     body.velocity += new Vector3(0, Gravity * deltaTime, 0);
                 body.transform.position += body.velocity * deltaTime;
@@ -202,8 +181,8 @@ namespace UnityEngine
                 a.gameObject.SendMessage("OnTriggerEnter", b);
                 b.gameObject.SendMessage("OnTriggerEnter", a);
             } else {
-                a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b, transform = b.transform });
-                b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a, transform = a.transform });
+                a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject });
             }
         }
 
@@ -211,7 +190,7 @@ namespace UnityEngine
         {
             if (!a.IsSphere && b.IsSphere)
                 return Overlap(b, a);
-            Vector3 ca = a.WorldCentre, cb = b.WorldCentre;
+            Vector3 ca = a.transform.position, cb = b.transform.position;
             if (a.IsSphere && b.IsSphere) {
                 Vector3 d = ca - cb;
                 float r = a.Radius + b.Radius;

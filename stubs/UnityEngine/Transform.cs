@@ -66,7 +66,6 @@ namespace UnityEngine
             parentValue = null;
         }
 
-        public Transform root { get { return parentValue == null ? this : parentValue.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
