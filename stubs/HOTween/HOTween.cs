@@ -85,6 +85,7 @@ namespace Holoville.HOTween
         float Eased(float t)
         {
             switch (parms.ease) {
+                case EaseType.EaseOutQuad: return t * (2 - t);
                 case EaseType.EaseInCubic: return t * t * t;
                 case EaseType.EaseOutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
                 case EaseType.EaseOutBack: { const float s = 1.70158f; t -= 1; return t * t * ((s + 1) * t + s) + 1; }
@@ -96,8 +97,6 @@ namespace Holoville.HOTween
         {
             if (a is float fa)
                 return fa + ((float)b - fa) * t;
-            if (a is int ia)
-                return (int)Math.Round(ia + ((int)b - ia) * t);
             if (a is Vector3 va) {
                 var vb = (Vector3)b;
                 return new Vector3(L(va.x, vb.x, t), L(va.y, vb.y, t), L(va.z, vb.z, t));
@@ -133,7 +132,7 @@ namespace Holoville.HOTween
         }
 
         internal readonly List<Property> props = new List<Property>();
-        internal EaseType ease = EaseType.Linear;
+        internal EaseType ease = EaseType.EaseOutQuad;
         internal float delay;
         internal TweenDelegate.TweenCallback onComplete;
 
@@ -148,7 +147,8 @@ namespace Holoville.HOTween
         public TweenParms OnComplete(TweenDelegate.TweenCallback p_function) { onComplete = p_function; return this; }
     }
 
-    public enum EaseType { Linear, EaseInCubic, EaseOutCubic, EaseOutBack }
+    /// <summary>Linear comes first (a field left unset holds it); a tween without Ease() eases out (quad), as in HOTween.</summary>
+    public enum EaseType { Linear, EaseOutQuad, EaseInCubic, EaseOutCubic, EaseOutBack }
 }
 
 namespace Holoville.HOTween.Core

@@ -118,7 +118,7 @@ namespace UnityEngine
         }
 
         // As Unity's serialization: the engine's own components copy their state, game scripts the fields Unity
-        // serializes (public or [SerializeField], of a type it can store); the rest, and [NonSerialized] fields,
+        // serializes (public, of a type it can store); the rest, and [NonSerialized] fields,
         // keep the values a new instance starts with. [Serializable] classes are copied, not shared.
         static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
@@ -126,7 +126,7 @@ namespace UnityEngine
             for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(flags)) {
                     if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (t.Assembly == typeof(Object).Assembly || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Stored(f.FieldType))
+                    if (t.Assembly == typeof(Object).Assembly || f.IsPublic && Stored(f.FieldType))
                         f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
@@ -166,8 +166,4 @@ namespace UnityEngine
             return copy;
         }
     }
-
-    /// <summary>Marks a private field that Instantiate copies.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 }
