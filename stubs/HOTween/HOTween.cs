@@ -1,6 +1,5 @@
 // Stand-in for the HOTween 1 tween library: tweens of fields and properties, advanced with the frame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

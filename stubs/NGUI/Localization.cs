@@ -1,5 +1,4 @@
 // Stand-in for NGUI 2's localization: the texts of Resources/Localization.txt, one "key = value" line each.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

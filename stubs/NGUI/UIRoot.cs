@@ -1,5 +1,4 @@
 // Stand-in for NGUI 2's panel, root and image button.
-using System;
 using UnityEngine;
 
 /// <summary>Holds its widgets' clipping: x, y the centre, z, w the size.</summary>

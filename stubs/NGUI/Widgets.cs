@@ -1,5 +1,4 @@
 // Stand-in for the NGUI 2 widgets: they keep their state (colour, text, sprite, fill) and draw nothing.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Android Java bridge: there is no Java VM here, so every call answers a default value.
-using System;
 
 namespace UnityEngine
 {

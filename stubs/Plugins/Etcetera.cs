@@ -1,5 +1,4 @@
 // Stand-in for the Etcetera native UI plugin (Android): alerts, web views and the e-mail composer are logged.
-using System;
 using UnityEngine;
 
 public class EtceteraAndroid

@@ -1,5 +1,4 @@
 // Stand-in for the SponsorPay offer-wall plugin and its scene object: calls are logged; no offer is ever available.
-using System;
 using UnityEngine;
 
 public class SponsorPayPluginMonoBehaviour : MonoBehaviour

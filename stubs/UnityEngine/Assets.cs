@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: renderers, materials, textures, text assets, animation, navigation, particles
 // and Resources.Load. Nothing is drawn, played or baked; they keep their state.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -50,7 +49,6 @@ namespace UnityEngine
 
     public partial class Texture2D : Texture
     {
-        Texture2D() { }
         public Texture2D(int width, int height) { }
     }
 

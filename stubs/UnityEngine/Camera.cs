@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: cameras and their projections (nothing is rendered).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: the immediate-mode GUI calls. Nothing is drawn; each DrawTexture is logged.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

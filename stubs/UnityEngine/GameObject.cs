@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: GameObject — components, activity (Unity 4 rules), messages, Find.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

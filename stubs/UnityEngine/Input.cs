@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: mouse and touch input, and the press/click events NGUI's UICamera delivers.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: colliders, contacts, rigidbody motion and rays (spheres and axis-aligned boxes).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 

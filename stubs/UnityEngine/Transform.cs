@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Transform — the hierarchy and local/world position, rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
