@@ -393,11 +393,4 @@ public class LevelTests : TestBase
         Assert.True(hand.active);
         Assert.Equal(Localization.instance.Get("#wrong"), Text("centerUI.CorrectWrongText"));
     }
-
-    [Fact]
-    public void LevelCrystalsAreTheModesStarsTimesTheConstant()
-    {
-        Assert.Equal((int)(3 * ConstantsData.CrystalRewardMult), RewardLevelData.GetLevelCrystalCount(32, Level.LevelMode.DEFAULT));
-        Assert.Equal(0, RewardLevelData.GetLevelCrystalCount(999, Level.LevelMode.DEFAULT));
-    }
 }

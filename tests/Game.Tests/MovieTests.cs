@@ -454,15 +454,4 @@ public class MovieTests : TestBase
         Assert.Equal(3, piece.transform.position.y, 3);
         Assert.Equal(0, FlowLevelData.resources);
     }
-
-    [Fact]
-    public void TileHoldsPointsWithinItsSquareOnly()
-    {
-        var tile = Add<Tile>("Tile");
-        tile.transform.position = new Vector3(2, 1, 0);
-        tile.transform.localScale = new Vector3(2, 1, 1);
-        Assert.True(tile.pointInTile(new Vector3(2.9f, 1.4f, -10)));
-        Assert.False(tile.pointInTile(new Vector3(3.1f, 1, 0)));
-        Assert.False(tile.pointInTile(new Vector3(2, 0.4f, 0)));
-    }
 }

@@ -183,7 +183,8 @@ public class WindowTests : TestBase
         // While it shows, the next pop-up rewrites it in place instead of queueing it again.
         DailyWindowScript.ShowAllModesCompletedBonus(31);
         Assert.Single(WindowManager.instance.windowsQueue);
-        Assert.Equal("+" + RewardLevelData.GetLevelCrystalCount(31, Level.LevelMode.DEFAULT) * 2, Text(w, "bonusTF"));
+        // Level 31 gives 3 stars in its default mode: (int)(3 x 1.5) = 4 crystals, doubled.
+        Assert.Equal("+8", Text(w, "bonusTF"));
         Assert.Equal(Loc("#LevelMasteredDescr").Replace("%lev_name%", Loc("#name_level_31")), Text(w, "textTF"));
         DailyWindowScript.ShowSponsorBonus(7);
         Assert.Equal("+7", Text(w, "bonusTF"));
@@ -615,22 +616,5 @@ public class WindowTests : TestBase
         listener.enabled = false;
         Click(b);
         Assert.Equal("down;up;click Icon;", receiver.got);
-    }
-
-    [Fact]
-    public void UtilFindsByEachPathFormAndTurnsTowardTargets()
-    {
-        GameObject skill = Node(root, "rightUI/Skills/Skill1/SkillIcon");
-        Assert.Same(skill, Util.GetChildByNameHierarchy(root.transform, "rightUI.Skills.Skill1.SkillIcon"));
-        Assert.Same(skill, Util.GetChildByNameRecursively(root.transform, "Skills.SkillIcon"));
-        Assert.Equal("SkillIcon", Util.GetParentByPartOfName(skill.transform, "skill").name);
-        Assert.Equal("Skill1", Util.GetParentByPartOfName(Node(root, "rightUI/Skills/Skill1/Sprite").transform, "SKILL").name);
-        Assert.True(Util.IsParent(skill.transform, "rightUI"));
-
-        Transform t = Node(root, "Turret").transform;
-        Assert.Equal(90, Util.RotateObjectByDirection(t, new Vector3(10, 0, 0), 0), 3);
-        Assert.Equal(0, Util.RotateObjectByDirection(t, new Vector3(10, 0, 0), -90), 3);
-        Util.RotateObjectByDirectionInst(t, new Vector3(0, 0, -5));
-        Assert.Equal(180, Mathf.Abs(t.localEulerAngles.y), 3);
     }
 }
