@@ -288,7 +288,7 @@ public class Drag_Zoom : MonoBehaviour
                     SoundManager.Play(SoundManager.MAP_SLIDE, 10, false, .2f);
                 // A press on the map released without a drag taps what lies under the pointer.
                 GameObject tapped = Util.GetMouseObjectInfo(mapCamComponent).gameObj;
-                if (mouseDown && tapped != null && !LocationMapManager.isJustDragged)
+                if (mouseDown && tapped != null && !isJustDragged)
                     tapped.SendMessage("OnVirtualClick");
                 mouseDown = false;
                 slide = true;

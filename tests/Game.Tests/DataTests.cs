@@ -61,7 +61,7 @@ public class DataTests : TestBase
         Assert.Equal(65, LevelData.GetColonizationStartTimeByLevel(32));
         Assert.Equal(10, LevelData.GetColonAddTimeByLevel(32));
         Assert.Equal(0.5f, ConstantsData.UnitsPart);
-        Assert.Equal(1.5f, ConstantsData.CrystalRewardMult);
+        Assert.Equal(5f, ConstantsData.CrystalRewardMult);
         Assert.Equal("Your infantry move 20% faster.", LabData.GetSkillDescr("spMele", 2));
         Assert.Equal("Speed", LabData.GetSkillTitle("spAir"));
         Assert.Equal(25, LabData.GetPrice("spMele", 2));

@@ -183,8 +183,8 @@ public class WindowTests : TestBase
         // While it shows, the next pop-up rewrites it in place instead of queueing it again.
         DailyWindowScript.ShowAllModesCompletedBonus(31);
         Assert.Single(WindowManager.instance.windowsQueue);
-        // Level 31 gives 3 stars in its default mode: (int)(3 x 1.5) = 4 crystals, doubled.
-        Assert.Equal("+8", Text(w, "bonusTF"));
+        // Level 31 gives 3 stars in its default mode: 3 x 5 = 15 crystals, doubled.
+        Assert.Equal("+30", Text(w, "bonusTF"));
         Assert.Equal(Loc("#LevelMasteredDescr").Replace("%lev_name%", Loc("#name_level_31")), Text(w, "textTF"));
         DailyWindowScript.ShowSponsorBonus(7);
         Assert.Equal("+7", Text(w, "bonusTF"));
