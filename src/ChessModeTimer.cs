@@ -49,7 +49,7 @@ public class ChessModeTimer : MonoBehaviour
 	
 	public static void SwitchTurn()
 	{
-		// Turns alternate from last_owner, so after a NONE flag the turn goes to the opposite of
+		// Turns alternate from last_owner, so after a NEUTRAL flag the turn goes to the opposite of
 		// the last real owner.
 		if (last_owner == SquadData.OwnerType.ENEMY)
 		{
