@@ -10,8 +10,8 @@ public class SceneManager
 {
     public enum Scene { LOCATIONS, LABORATORY, ACHIEVE_LIST }
 
-    public const string LOCATIONS_SCENE = "AnimatterWars_locations";
-    public const string LABORATORY_SCENE = "AnimatterWars_laboratory";
+    public const string LOCATIONS_SCENE = "locations";
+    public const string LABORATORY_SCENE = "laboratory";
 
     public static Scene curScene;
     /// <summary>
