@@ -12,7 +12,6 @@ public static class Program
     {
         Host.Reset();
         LevelScene.RegisterPrefabs();
-        UserDataStorage.AddTutorialComplete(1);
         LevelScene.Build("Level_default_31");
         Host.Step(Frame);
         DomeBehaviourScript[] domes = GameObject.Find("Domes").GetComponentsInChildren<DomeBehaviourScript>();

@@ -10,16 +10,16 @@ using Holoville.HOTween;
 /// OnCompleteWindowShow and OnCompleteWindowHide run when those motions end. A button bound with
 /// AddFuncToButton runs its function when clicked.
 /// </summary>
-public class BaseWindowScript : UnityEngine.MonoBehaviour
+public class BaseWindowScript : MonoBehaviour
 {
     public delegate void ButtonFunc();
     public UnityEngine.Camera camera;
     /// <summary>
     /// Shown behind the window while it is open.
     /// </summary>
-    public UnityEngine.GameObject fade;
+    public GameObject fade;
     public bool isShown;
-    public UnityEngine.Transform downPositionContainer;
+    public Transform downPositionContainer;
     public UnityEngine.Vector3 hiddenDownContainerPos;
     public Holoville.HOTween.EaseType downObjectsEaseType;
 
@@ -70,7 +70,7 @@ public class BaseWindowScript : UnityEngine.MonoBehaviour
     /// <summary>
     /// Shows the window; the delayed children stay inactive while it grows.
     /// </summary>
-    public void Show(UnityEngine.GameObject[] delayedChildren)
+    public void Show(GameObject[] delayedChildren)
     {
         Remember();
         isShown = true;
@@ -138,7 +138,7 @@ public class BaseWindowScript : UnityEngine.MonoBehaviour
     /// A click on button runs func; a second binding replaces the first. The button's ButtonListener
     /// (added when it has none) sends the click here.
     /// </summary>
-    public void AddFuncToButton(UnityEngine.GameObject button, ButtonFunc func)
+    public void AddFuncToButton(GameObject button, ButtonFunc func)
     {
         _buttons[button] = func;
         ButtonListener listener = button.GetComponent<ButtonListener>();
@@ -149,7 +149,7 @@ public class BaseWindowScript : UnityEngine.MonoBehaviour
         listener.receiver = gameObject;
     }
 
-    public void RemoveFuncFromButton(UnityEngine.GameObject button)
+    public void RemoveFuncFromButton(GameObject button)
     {
         _buttons.Remove(button);
     }
@@ -166,7 +166,7 @@ public class BaseWindowScript : UnityEngine.MonoBehaviour
     /// <summary>
     /// Puts the effect Resources "Effects/&lt;effectName&gt;" on the target.
     /// </summary>
-    public static void showSpark(UnityEngine.GameObject target, string effectName)
+    public static void showSpark(GameObject target, string effectName)
     {
         GameObject spark = (GameObject) Instantiate(Resources.Load("Effects/" + effectName));
         spark.name = effectName;

@@ -7,9 +7,9 @@ using System.Collections.Generic;
 /// Passes NGUI's click, press and release on its object to receiver as ButtonClick, ButtonMouseDown
 /// and ButtonOnRelease, each with this object. A disabled listener passes nothing.
 /// </summary>
-public class ButtonListener : UnityEngine.MonoBehaviour
+public class ButtonListener : MonoBehaviour
 {
-    public UnityEngine.GameObject receiver;
+    public GameObject receiver;
 
     void OnClick()
     {

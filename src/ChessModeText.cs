@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// The chess turn label: the seconds left of the side whose turn it is, in that side's colour, or
 /// the wait text while a squad is on its way.
 /// </summary>
-public class ChessModeText : UnityEngine.MonoBehaviour
+public class ChessModeText : MonoBehaviour
 {
     public Color player_color = Color.green;
     public Color enemy_color = Color.red;

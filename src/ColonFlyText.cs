@@ -8,7 +8,7 @@ using Holoville.HOTween;
 /// The colonization bonus text: shown where it stands, it flies up by fly_height over fly_time and
 /// disappears.
 /// </summary>
-public class ColonFlyText : UnityEngine.MonoBehaviour
+public class ColonFlyText : MonoBehaviour
 {
     public float fly_height = 100f;
     public float fly_time = 2f;

@@ -9,11 +9,11 @@ using System.Collections.Generic;
 /// hostile squad in range, the state panel shows each side's strength, and a side left with no
 /// towers and no squads loses the level.
 /// </summary>
-public class DomeAttackBS : UnityEngine.MonoBehaviour
+public class DomeAttackBS : MonoBehaviour
 {
     public static bool first_player_capture = true;
     public static bool first_enemy_capture = true;
-    public UnityEngine.GameObject statePanel;
+    public GameObject statePanel;
 
     private List<DomeBehaviourScript> _domes = new List<DomeBehaviourScript>();
     private List<SquadBS> _squads = new List<SquadBS>();

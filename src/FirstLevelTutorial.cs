@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// The first level's lesson: the first squad may only go to second_dome; once a drag is released
 /// on it, every move is free.
 /// </summary>
-public class FirstLevelTutorial : UnityEngine.MonoBehaviour
+public class FirstLevelTutorial : MonoBehaviour
 {
     public GameObject second_dome;
     private static FirstLevelTutorial _instance;
@@ -19,7 +19,7 @@ public class FirstLevelTutorial : UnityEngine.MonoBehaviour
     }
 
     /// <summary>Told of each drag release and the tower it was released on (null for none).</summary>
-    public static void MouseUpCheck(UnityEngine.GameObject target)
+    public static void MouseUpCheck(GameObject target)
     {
         if (_instance != null && target != null && target == _instance.second_dome)
             _instance._done = true;

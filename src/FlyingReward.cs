@@ -7,7 +7,7 @@ using Holoville.HOTween;
 /// <summary>
 /// A granted reward flying off: its labels show "+reward" while it rises, then it removes itself.
 /// </summary>
-public class FlyingReward : UnityEngine.MonoBehaviour
+public class FlyingReward : MonoBehaviour
 {
     public int reward;
 

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// The tutorial hand: it shows after a wrong move and hides when a player squad meets its target.
 /// Levels without it ignore both calls.
 /// </summary>
-public class HandHelper : UnityEngine.MonoBehaviour
+public class HandHelper : MonoBehaviour
 {
     private static HandHelper _instance;
 

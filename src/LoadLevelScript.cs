@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// Marks the level scene as loaded: isReady is set when its object starts and cleared when the
 /// scene goes.
 /// </summary>
-public class LoadLevelScript : UnityEngine.MonoBehaviour
+public class LoadLevelScript : MonoBehaviour
 {
     public static bool isReady;
 

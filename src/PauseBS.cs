@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// squads, bullets and effects stand still while it is set. The component, on the level UI, stops
 /// the level timer for the pause and resumes it after, so a pause is not counted.
 /// </summary>
-public class PauseBS : UnityEngine.MonoBehaviour
+public class PauseBS : MonoBehaviour
 {
     public static bool Pause;
     private bool _paused;

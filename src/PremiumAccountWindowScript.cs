@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Offers the premium account. No store answers here, so buying fails: the window closes and the
-/// error window reports the failed purchase.
+/// Offers the premium account: it shows, and its close button hides it.
 /// </summary>
 public class PremiumAccountWindowScript : BaseWindowScript
 {
@@ -10,12 +9,5 @@ public class PremiumAccountWindowScript : BaseWindowScript
     {
         Init();
         AddFuncToButton(Util.GetChildByName(transform, "BtnClose"), OnCloseBtnClicked);
-        AddFuncToButton(Util.GetChildByName(transform, "BuyBtn"), OnBuyBtnClicked);
-    }
-
-    void OnBuyBtnClicked()
-    {
-        Hide();
-        ErrorWindowScript.ShowErrorWindow(ErrorWindowScript.ERROR_TYPE.PURCHASE_FAILED);
     }
 }

@@ -7,12 +7,12 @@ using System.Collections.Generic;
 /// Price widget: the amount in _txt beside the star or crystal icon (activations show no icon).
 /// A disabled price is hidden; at max level the word max replaces the price.
 /// </summary>
-public class PriceBS : UnityEngine.MonoBehaviour
+public class PriceBS : MonoBehaviour
 {
     public UserDataStorage.MoneyType _money_type;
     public UILabel _txt;
-    public UnityEngine.GameObject _star;
-    public UnityEngine.GameObject _crystal;
+    public GameObject _star;
+    public GameObject _crystal;
 
     private int _price;
     private bool _enabled = true;

@@ -38,7 +38,7 @@ public class SkillLevel
     }
 
     /// <summary>Makes obj the button of the player's skill: it shows the stored count and the time left.</summary>
-    public static void AddGameObjectToSkill(UnityEngine.GameObject obj, Type type)
+    public static void AddGameObjectToSkill(GameObject obj, Type type)
     {
         SkillScript s = obj.GetComponent<SkillScript>();
         if (s == null)

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// A skill button (SkillLevel.AddGameObjectToSkill): its "CountLabel" shows how many of the skill
 /// are stored, its "CoolDown" how much of the running skill is left.
 /// </summary>
-public class SkillScript : UnityEngine.MonoBehaviour
+public class SkillScript : MonoBehaviour
 {
     public SkillLevel.Type type;
     private UILabel _count;

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// and a tap shows the next. While a step shows, towers stand still (allow) and breed only once the
 /// last step is done (Complete), which is saved for the level. A level without it is complete.
 /// </summary>
-public class TutorialScript : UnityEngine.MonoBehaviour
+public class TutorialScript : MonoBehaviour
 {
     public static bool Complete = true;
     public static bool allow = true;

@@ -9,7 +9,7 @@ using Holoville.HOTween;
 /// ShowUI fades it in. The battle begins (ui_ready, level timer started) at the first ShowUI, or,
 /// where the UI holds the pre-level lab, when the lab is applied or skipped (StartBattle).
 /// </summary>
-public class UIGameBS : UnityEngine.MonoBehaviour
+public class UIGameBS : MonoBehaviour
 {
     public static UIGameBS Instance;
     public static bool added;
@@ -21,7 +21,7 @@ public class UIGameBS : UnityEngine.MonoBehaviour
     /// Takes the scene's "UI" (else the "UI" prefab) under parent, hides it and keeps the UI
     /// camera off until the towers are ready (CameraOn).
     /// </summary>
-    public static void AddUI(UnityEngine.Transform parent)
+    public static void AddUI(Transform parent)
     {
         GameObject ui = GameObject.Find("UI");
         if (ui == null) {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// Opens the scene's pop-up windows by name, one at a time. A window is an object below this one
 /// named "&lt;Name&gt;Window" and carrying the component "&lt;Name&gt;WindowScript".
 /// </summary>
-public class WindowManager : UnityEngine.MonoBehaviour
+public class WindowManager : MonoBehaviour
 {
     public static WindowManager instance;
     /// <summary>

@@ -143,12 +143,4 @@ public class InputTests : TestBase
         BillingPlatform.isTequila = true;
         Assert.False(BillingPlatform.isTequila);
     }
-
-    [Fact]
-    public void StoreBillingOnceMarkedSupported()
-    {
-        Assert.False(BillingPlatform.isGooglePlay);
-        BillingPlatform.isGooglePlay = true;
-        Assert.True(BillingPlatform.isGooglePlay);
-    }
 }

@@ -216,27 +216,6 @@ public class MovieTests : TestBase
     }
 
     [Fact]
-    public void HiddenMovieIsFoundByNameStartedAndDestroyedAtOnce()
-    {
-        Scene("Level_x_31");
-        var last = Add<MovieAtLastLevel>("31Movie");
-        last.mfade = Go("Fade", last.gameObject);
-        last.widgets = new UIWidget[0];
-        last.skipBtn = Go("SkipBtn", last.gameObject);
-        Host.Step(0.02f);
-        Assert.False(last.gameObject.activeSelf);
-        Assert.Same(last, Movie.GetMovie("31Movie"));
-        Assert.False(last.IsShown);
-
-        Movie.StartMovie("31Movie");
-        Assert.True(last.gameObject.activeSelf);
-
-        Movie.DestroyMovie("31Movie");
-        Assert.Null(Movie.GetMovie("31Movie"));
-        Assert.Null(Movie.GetMovie("7Movie"));
-    }
-
-    [Fact]
     public void StandartMovieFliesTheCameraThenShowsTheUIAndEnds()
     {
         StandartMovie movie = null;

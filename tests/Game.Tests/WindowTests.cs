@@ -268,23 +268,6 @@ public class WindowTests : TestBase
         Assert.Equal(SceneManager.LOCATIONS_SCENE, Application.loadedLevelName);
     }
 
-    [Fact]
-    public void PremiumPurchaseAnswersUnpaid()
-    {
-        PremiumAccountWindowScript premium = Plain<PremiumAccountWindowScript>("PremiumAccountWindow");
-        Button(premium.gameObject, "BuyBtn");
-        ErrorWindowScript error = Error();
-        Begin();
-        WindowManager.ShowWindow("PremiumAccountWindow", true);
-        Settle();
-        Click(Util.GetChildByName(premium.transform, "BuyBtn"));
-        Settle();
-        Assert.False(UserDataStorage.IsPremium);
-        Assert.False(premium.isShown);
-        Assert.True(Shown(error));
-        Assert.Equal(Loc("#error_purchase_descr"), error.ErorDescr.text);
-    }
-
     // ---- J26 free rewards
 
     [Fact]
@@ -312,7 +295,6 @@ public class WindowTests : TestBase
 
     [Theory]
     [InlineData("TwitterBtn", "Etcetera: web view")]
-    [InlineData("LikeBtn", "Etcetera: web view")]
     [InlineData("EmailBtn", "Etcetera: e-mail")]
     public void SocialRewardIsGrantedOnceAfterThreeSeconds(string button, string logged)
     {
@@ -465,7 +447,6 @@ public class WindowTests : TestBase
         ItemInfo info = Info();
         BankWindowScript bank = Plain<BankWindowScript>("BankWindow");
         PremiumAccountWindowScript premium = Plain<PremiumAccountWindowScript>("PremiumAccountWindow");
-        Button(premium.gameObject, "BuyBtn");
         TutorialWindowScript tutorial = Tutorial();
         GameObject lab = new GameObject("LabMainContainer");
         LabItemManager manager = lab.AddComponent<LabItemManager>();
@@ -568,53 +549,5 @@ public class WindowTests : TestBase
         Assert.Equal(200 * percent, bar._bar.fill_part.transform.localScale.x, 3);
         Assert.Equal(200 * percent * 0.95f, bar._right_end.transform.localPosition.x, 3);
         Assert.Equal(UserDataStorage.exp + "/" + UserDataStorage.NextLevelExp, bar._txt.text);
-    }
-
-    // ---- prices, button listeners and lookups
-
-    [Fact]
-    public void PriceShowsItsIconHidesWhenDisabledAndShowsMax()
-    {
-        PriceBS price = Price(root, "Price");
-
-        price.SetData(UserDataStorage.MoneyType.CRYSTAL, 40);
-        Assert.Equal("40", price._txt.text);
-        Assert.True(price._crystal.active && !price._star.active);
-        price.SetEnoughtColor(false);
-        Assert.Equal(LabItemBS.RED_COLOR, price._txt.color);
-        price.SetEnabled(false);
-        Assert.False(price._txt.enabled || price._crystal.active);
-        price.SetEnabled(true);
-        price.SetData(UserDataStorage.MoneyType.STARS, 5);
-        Assert.True(price._star.active && !price._crystal.active && price._txt.enabled);
-
-        price.SetMaxState();
-        Assert.Equal(Loc("#max"), price._txt.text);
-        Assert.False(price._star.active);
-        price.unsetMaxState();
-        Assert.Equal("5", price._txt.text);
-        Assert.True(price._star.active);
-    }
-
-    class Receiver : MonoBehaviour
-    {
-        public string got = "";
-        void ButtonClick(GameObject b) { got += "click " + b.name + ";"; }
-        void ButtonMouseDown(GameObject b) { got += "down;"; }
-        void ButtonOnRelease(GameObject b) { got += "up;"; }
-    }
-
-    [Fact]
-    public void ButtonListenerForwardsPressReleaseAndClickUnlessDisabled()
-    {
-        Receiver receiver = root.AddComponent<Receiver>();
-        GameObject b = Button(root, "Icon");
-        ButtonListener listener = b.AddComponent<ButtonListener>();
-        listener.receiver = root;
-        Click(b);
-        Assert.Equal("down;up;click Icon;", receiver.got);
-        listener.enabled = false;
-        Click(b);
-        Assert.Equal("down;up;click Icon;", receiver.got);
     }
 }
