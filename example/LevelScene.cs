@@ -98,6 +98,8 @@ public static class LevelScene
         Child("DomeInfoHolder", ui.transform, Vector3.zero).AddComponent<DomeInfoHolder>();
         GameObject balance = Child("AttackBalance", ui.transform, Vector3.zero);
         balance.AddComponent<AttackBalancePicture>()._txt = balance.AddComponent<UILabel>();
+        // Last, so that the loading panel has started before the scene is marked loaded.
+        new GameObject("LoadLevel").AddComponent<LoadLevelScript>();
     }
 
     /// <summary>

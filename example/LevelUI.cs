@@ -24,6 +24,7 @@ public static class LevelUI
 
         GameObject center = Add(ui, "centerUI", 0, 0);
         Add(center, "Fade", 0, 0, typeof(UISprite));
+        Add(Add(center, "LoadingLevelPanel", 0, 0, typeof(LoadingLevelPanelScript)), "Loading_TF", 0, 0, typeof(UILabel));
         Add(center, "mainTitleTF", 0, 200, typeof(UILabel));
         foreach (Type script in new[] { typeof(BankWindowScript), typeof(LevelUpWindowScript), typeof(PauseWindowScript), typeof(GameOverWindowScript) }) {
             GameObject window = Add(center, script.Name.Replace("Script", ""), 0, 0, script);

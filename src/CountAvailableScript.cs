@@ -18,7 +18,7 @@ public class CountAvailableScript : MonoBehaviour
 	}
 	private void Start()
 	{
-		
+		initCount();
 	}
 	
 	public void initCount()

@@ -858,6 +858,7 @@ public class DomeBehaviourScript : MonoBehaviour {
 				volume: 0.3f);
 			
 			GameObject obj	=	Instantiate(_bulletPref, _cannon.transform.position , transform.rotation) as GameObject;
+			obj.GetComponent<BulletBS>().DataObj.Owner = Owner;
 			obj.SendMessage("SetData", defaultBulletType);
 			obj.SendMessage("MoveTo", data_);
 			
@@ -1550,7 +1551,7 @@ public class DomeBehaviourScript : MonoBehaviour {
 				// lab skill afterscore
 				float	defmore	=	UserDataStorage.GetLabItemBonus("unitFC");
 				
-				if(Owner != SquadData.OwnerType.PLAYER)	defmore	=	0f;
+				if(op_owner != SquadData.OwnerType.PLAYER)	defmore	=	0f;
 				
 				if(defmore > 0f)
 				{

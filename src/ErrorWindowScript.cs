@@ -49,7 +49,7 @@ public class ErrorWindowScript : BaseWindowScript
         }
 
         // On this scene every other open window is closed before the error appears.
-        if (Application.loadedLevelName == "AnimatterWars_locations")
+        if (Application.loadedLevelName == SceneManager.LOCATIONS_SCENE)
         {
 
             WindowManager.CloseAllWindows();

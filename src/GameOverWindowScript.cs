@@ -20,11 +20,16 @@ public class GameOverWindowScript : BaseWindowScript
     }
 
     /// <summary>
-    /// Adds a row; the total row is set apart by an empty line.
+    /// Adds a row; the total row is set apart by an empty line, and a winner's total is added to the
+    /// player's experience.
     /// </summary>
     public void AddLineData(string name, string value, int points, bool total = false)
     {
         _lines += (total ? "\n" : string.Empty) + name + " " + value + " " + (winner ? points : 0) + "\n";
+        if (total && winner)
+        {
+            UserDataStorage.exp += points;
+        }
     }
 
     public override void Show()

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Marks the level scene as loaded: isReady is set when its object starts and cleared when the
-/// scene goes.
+/// scene goes; the loading panel may then show.
 /// </summary>
 public class LoadLevelScript : MonoBehaviour
 {
@@ -14,6 +14,7 @@ public class LoadLevelScript : MonoBehaviour
     void Start()
     {
         isReady = true;
+        LoadingLevelPanelScript.isReady = true;
     }
 
     void OnDestroy()

@@ -68,7 +68,7 @@ public class LoadingLevelPanelScript : MonoBehaviour {
     {
         get
         {
-            return (Application.loadedLevelName != "AnimatterWars_locations") && (GameObject.Find("GameOverWindow") != null);
+            return (Application.loadedLevelName != SceneManager.LOCATIONS_SCENE) && (GameObject.Find("GameOverWindow") != null);
         }
     }
 

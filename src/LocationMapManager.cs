@@ -145,7 +145,12 @@ public class LocationMapManager : MonoBehaviour {
     void Start()
     {
         _instance = this;
-        
+        MoveToPosition();
+        if (UserDataStorage.Level_With_Modes_Reward != 0)
+        {
+            DailyWindowScript.ShowAllModesCompletedBonus(UserDataStorage.Level_With_Modes_Reward);
+            UserDataStorage.Level_With_Modes_Reward = 0;
+        }
     }
     public static  void  OpenAll ()
 	{

@@ -320,14 +320,15 @@ public class UserDataStorage : MonoBehaviour {
 
     /// <summary>
     /// Refunds the stars spent on research and charges three times that in crystals; the refund
-    /// must be computed before lab_items is cleared, or both would be zero. Does not save itself
-    /// beyond the currency setters' saves made before the lists are cleared.
+    /// must be computed before lab_items is cleared, or both would be zero. The cleared lists are
+    /// saved.
     /// </summary>
     public static void ResetLabItems () {
         stars += allSpentStars;
         crystals -= ResetLabCrystalPrice;
         _dataobj.lab_items = new List<NUserData.LabItemsData>();
         _dataobj.unlocked_lab_items = new List<string>();
+        SaveUser();
     }
 
 
@@ -811,8 +812,7 @@ public class UserDataStorage : MonoBehaviour {
     }
     //Quests
     public static List<NUserData.QuestItemData> UserQuests {
-        // Quests are initialised lazily on first read; AddQuestProgress reads the list directly,
-        // so it updates nothing until this has run once.
+        // Quests are initialised lazily on first read.
         get {
             if (_dataobj.user_quests.Count == 0) {
                 _dataobj.InitQuests();
@@ -830,8 +830,8 @@ public class UserDataStorage : MonoBehaviour {
     /// target, and completed quests are skipped.
     /// </summary>
     public static void AddQuestProgress(QuestsData.QUEST_TYPE quest_type, int progress, int val_2 = 0, int val_3 = 0) {
-        for (int i = 0; i<_dataobj.user_quests.Count; i++) {
-            NUserData.QuestItemData _quest_data = _dataobj.user_quests[i];
+        for (int i = 0; i<UserQuests.Count; i++) {
+            NUserData.QuestItemData _quest_data = UserQuests[i];
             if (QuestsData.GetType(_quest_data.quest_id) == quest_type) {
                 int val_1 = QuestsData.GetValue_1(_quest_data.quest_id);
                 int val_2_neded = QuestsData.GetValue_2(_quest_data.quest_id);

@@ -12,11 +12,11 @@ namespace Holoville.HOTween
     {
         static readonly List<Tweener> tweens = new List<Tweener>();
 
-        /// <summary>Moves each property named in p_parms from its current value to the given one in p_duration
+        /// <summary>Moves each property named in parms from its current value to the given one in duration
         /// seconds, after the delay, then calls OnComplete.</summary>
-        public static Tweener To(object p_target, float p_duration, TweenParms p_parms)
+        public static Tweener To(object target, float duration, TweenParms parms)
         {
-            var t = new Tweener(p_target, p_duration, p_parms);
+            var t = new Tweener(target, duration, parms);
             tweens.Add(t);
             return t;
         }
@@ -135,15 +135,15 @@ namespace Holoville.HOTween
         internal float delay;
         internal TweenDelegate.TweenCallback onComplete;
 
-        public TweenParms Prop(string p_propName, object p_endVal)
+        public TweenParms Prop(string name, object endValue)
         {
-            props.Add(new Property { name = p_propName, end = p_endVal });
+            props.Add(new Property { name = name, end = endValue });
             return this;
         }
 
-        public TweenParms Ease(EaseType p_easeType) { ease = p_easeType; return this; }
-        public TweenParms Delay(float p_delay) { delay = p_delay; return this; }
-        public TweenParms OnComplete(TweenDelegate.TweenCallback p_function) { onComplete = p_function; return this; }
+        public TweenParms Ease(EaseType easeType) { ease = easeType; return this; }
+        public TweenParms Delay(float seconds) { delay = seconds; return this; }
+        public TweenParms OnComplete(TweenDelegate.TweenCallback callback) { onComplete = callback; return this; }
     }
 
     /// <summary>Linear comes first (a field left unset holds it); a tween without Ease() eases out (quad), as in HOTween.</summary>

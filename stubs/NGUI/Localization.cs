@@ -4,29 +4,29 @@ using UnityEngine;
 
 public class Localization : MonoBehaviour
 {
-    static Localization mInst;
-    Dictionary<string, string> mDictionary;
+    static Localization current;
+    Dictionary<string, string> texts;
 
     /// <summary>The scene's Localization, created on first use if there is none.</summary>
     public static Localization instance
     {
         get {
-            if (mInst == null) {
-                mInst = (Localization)FindObjectOfType(typeof(Localization));
-                if (mInst == null)
-                    mInst = new GameObject("_Localization").AddComponent<Localization>();
+            if (current == null) {
+                current = (Localization)FindObjectOfType(typeof(Localization));
+                if (current == null)
+                    current = new GameObject("Localization").AddComponent<Localization>();
             }
-            return mInst;
+            return current;
         }
     }
 
     /// <summary>The text for key; the key itself when there is none.</summary>
     public string Get(string key)
     {
-        if (mDictionary == null)
-            mDictionary = Load();
-        string val;
-        return mDictionary.TryGetValue(key, out val) ? val : key;
+        if (texts == null)
+            texts = Load();
+        string text;
+        return texts.TryGetValue(key, out text) ? text : key;
     }
 
     // Lines "key = value" ("\n" in a value is a line break); other lines are skipped.
@@ -49,17 +49,17 @@ public class Localization : MonoBehaviour
 public class UILocalize : MonoBehaviour
 {
     public string key;
-    bool mStarted;
+    bool hasStarted;
 
     void OnEnable()
     {
-        if (mStarted)
+        if (hasStarted)
             Localize();
     }
 
     void Start()
     {
-        mStarted = true;
+        hasStarted = true;
         Localize();
     }
 

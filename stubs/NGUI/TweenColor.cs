@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>Runs for duration seconds from when it is begun, then disables itself.</summary>
 public class TweenColor : MonoBehaviour
 {
-    public float duration = 1;
-    public Color from, to;
+    internal float duration = 1;
+    internal Color from, to;
     float factor;
 
     void Update()
@@ -21,12 +21,12 @@ public class TweenColor : MonoBehaviour
     /// <summary>Moves the colour of go's widget to color over duration seconds (the tweener added if missing, restarted).</summary>
     public static TweenColor Begin(GameObject go, float duration, Color color)
     {
-        TweenColor comp = go.GetComponent<TweenColor>() ?? go.AddComponent<TweenColor>();
-        comp.duration = duration;
-        comp.factor = 0;
-        comp.enabled = true;
-        comp.from = go.GetComponent<UIWidget>().color;
-        comp.to = color;
-        return comp;
+        TweenColor tween = go.GetComponent<TweenColor>() ?? go.AddComponent<TweenColor>();
+        tween.duration = duration;
+        tween.factor = 0;
+        tween.enabled = true;
+        tween.from = go.GetComponent<UIWidget>().color;
+        tween.to = color;
+        return tween;
     }
 }

@@ -11,10 +11,10 @@ public class UIPanel : MonoBehaviour
 public class UIRoot : MonoBehaviour
 {
     /// <summary>Sends the message to every object under every active UIRoot.</summary>
-    public static void Broadcast(string funcName)
+    public static void Broadcast(string methodName)
     {
         foreach (UnityEngine.Object root in FindObjectsOfType(typeof(UIRoot)))
-            ((UIRoot)root).BroadcastMessage(funcName);
+            ((UIRoot)root).BroadcastMessage(methodName);
     }
 }
 

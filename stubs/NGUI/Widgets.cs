@@ -5,14 +5,14 @@ using UnityEngine;
 /// <summary>Base of every NGUI widget: a colour whose alpha is the widget's opacity.</summary>
 public class UIWidget : MonoBehaviour
 {
-    Color mColor = Color.white;
+    Color colorValue = Color.white;
 
-    public Color color { get { return mColor; } set { mColor = value; } }
+    public Color color { get { return colorValue; } set { colorValue = value; } }
 
     public float alpha
     {
-        get { return mColor.a; }
-        set { mColor.a = value; }
+        get { return colorValue.a; }
+        set { colorValue.a = value; }
     }
 
     /// <summary>Snaps the widget to whole pixels.</summary>
@@ -64,11 +64,11 @@ public class UISprite : UIWidget
 /// <summary>A sprite shown in part: fillAmount from 0 (empty) to 1 (full).</summary>
 public class UIFilledSprite : UISprite
 {
-    float mFill = 1;
+    float fillValue = 1;
 
     public float fillAmount
     {
-        get { return mFill; }
-        set { mFill = Mathf.Clamp(value, 0, 1); }
+        get { return fillValue; }
+        set { fillValue = Mathf.Clamp(value, 0, 1); }
     }
 }

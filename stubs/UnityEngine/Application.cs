@@ -12,7 +12,7 @@ namespace UnityEngine
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
 
         internal static void Reset()
         {
@@ -35,7 +35,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogError(object message) { Write("Error: ", message); }
+        internal static void LogError(object message) { Write("Error: ", message); }
 
         static void Write(string kind, object message)
         {
@@ -47,10 +47,10 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+        LinuxPlayer, OSXPlayer, WindowsPlayer, Android
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public sealed partial class Application
     {

@@ -34,9 +34,9 @@ namespace UnityEngine
 
     public partial class Material : Object
     {
-        internal Material() { name = "Default-Material"; }
+        internal Material() { name = "Blank material"; }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             name = source.name;
             color = source.color;
@@ -66,8 +66,8 @@ namespace UnityEngine
     public sealed partial class NavMeshAgent : Behaviour
     {
         [NonSerialized] bool walking;
-        public float speed { get; set; } = 3.5f;
-        public Vector3 destination { get; set; }
+        internal float speed { get; set; } = 3.5f;
+        internal Vector3 destination { get; set; }
 
         public bool SetDestination(Vector3 target)
         {

@@ -14,10 +14,10 @@ namespace UnityEngine
     {
         public bool orthographic;
         public float orthographicSize { get; set; } = 5;
-        public float fieldOfView = 60;
+        internal float fieldOfView = 60;
         public float depth;
         public int cullingMask = -1;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        internal float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>The camera on the object named "MainCamera", else the first active one.</summary>
         public static Camera main

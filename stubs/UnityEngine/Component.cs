@@ -69,14 +69,14 @@ namespace UnityEngine
                 }
                 return Start(routine, methodName);
             }
-            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+            Debug.LogError("StartCoroutine: " + GetType().Name + " has no coroutine method named '" + methodName + "'");
             return null;
         }
 
         Coroutine Start(IEnumerator routine, string name)
         {
             if (!gameObject.activeInHierarchy) {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine: '" + gameObject.name + "' is not active, so " + (name ?? "the routine") + " does not run");
                 return null;
             }
             var co = new Coroutine { owner = this, name = name };

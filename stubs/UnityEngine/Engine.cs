@@ -85,8 +85,8 @@ namespace UnityEngine
                 if (one != null) Call(c, one, new[] { arg });
                 else if (none != null) Call(c, none, null);
                 else if (value == NoValue && Methods(c.GetType(), name).Length > 0)
-                    Debug.LogError("Failed to call function " + name + " of class " + c.GetType().Name
-                        + ": calling it with no parameters but the function requires 1.");
+                    Debug.LogError("SendMessage: " + c.GetType().Name + "." + name
+                        + " wants an argument, but the message came without one.");
             }
         }
 
@@ -255,7 +255,7 @@ namespace UnityEngine
                 if (go.transform.parent == null) DestroyNow(go);
             Application.loadedLevelName = name;
             if (Host.scenes.TryGetValue(name, out var build)) build();
-            else Debug.LogError("Level '" + name + "' couldn't be loaded");
+            else Debug.LogError("LoadLevel: the host registered no scene named '" + name + "'");
         }
     }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
         public bool activeSelf { get { return activeSelfValue; } internal set { activeSelfValue = value; } }
 
         /// <summary>Active only if it and all its parents are (assets and destroyed objects never are).</summary>
-        public bool activeInHierarchy {
+        internal bool activeInHierarchy {
             get {
                 var p = transform.parent;
                 return activeSelfValue && !isAsset && !destroyed && (p == null || p.gameObject.activeInHierarchy);
@@ -64,7 +64,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (var c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
@@ -125,7 +125,7 @@ namespace UnityEngine
                 typesByName[className] = type;
             }
             if (type == null) {
-                Debug.LogError("AddComponent: class '" + className + "' not found");
+                Debug.LogError("AddComponent: no component class is called '" + className + "'");
                 return null;
             }
             return AddComponent(type);
@@ -143,23 +143,17 @@ namespace UnityEngine
         }
 
         /// <summary>Sends the message to this object and all its children.</summary>
-        public void BroadcastMessage(string methodName, object value)
+        internal void BroadcastMessage(string methodName, object value)
         {
             Runtime.Send(this, methodName, value);
             foreach (var t in transform.children.ToArray()) t.gameObject.BroadcastMessage(methodName, value);
         }
 
-        /// <summary>An active scene object by name, or by "a/b" path (a leading "/" asks for a root).</summary>
+        /// <summary>The first active scene object of that name.</summary>
         public static GameObject Find(string name)
         {
-            var path = name.TrimStart('/');
-            int i = path.IndexOf('/');
-            foreach (var go in Runtime.objects.ToArray()) {
-                if (!go.activeInHierarchy || name[0] == '/' && go.transform.parent != null) continue;
-                if (go.name != (i < 0 ? path : path.Substring(0, i))) continue;
-                var t = i < 0 ? go.transform : go.transform.Find(path.Substring(i + 1));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
+            foreach (var go in Runtime.objects.ToArray())
+                if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
     }

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>Application.persistentDataPath (saves); Reset points it at a new temporary folder.</summary>
-        public static string DataPath;
+        internal static string DataPath;
 
         /// <summary>What the plugin stand-ins answer in the next frame, as a service answers after the call that asked.</summary>
         internal static Action nextFrame;

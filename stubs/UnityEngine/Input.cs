@@ -7,14 +7,14 @@ namespace UnityEngine
     /// <summary>One finger on the screen in this frame.</summary>
     public struct Touch
     {
-        public int fingerId;
+        internal int fingerId;
         public TouchPhase phase;
         public Vector2 position;
         public Vector2 deltaPosition;
         public float deltaTime;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     /// <summary>
     /// The input of the current frame. The host sets the state for the next frame (Host.Mouse, Host.Touches);

@@ -72,7 +72,7 @@ namespace UnityEngine
         // Instantiate: a copy of the whole hierarchy; references into it point at the copies.
         static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (IsNull(original)) throw new ArgumentException("Instantiate: there is nothing to copy (null or destroyed).");
             var source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null) {
                 var copy = (Object)original.MemberwiseClone();

@@ -56,17 +56,17 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin;
-        public Vector3 direction;
+        internal Vector3 origin;
+        internal Vector3 direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = Vector3.Normalize(direction); }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+        internal Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; set; }
+        internal Collider collider { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 

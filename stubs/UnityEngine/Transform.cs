@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         /// <summary>Kept normalised (an all-zero quaternion, as new Quaternion() gives, counts as no rotation).</summary>
-        public Quaternion localRotation {
+        internal Quaternion localRotation {
             get { return localRotationValue; }
             set { localRotationValue = value.Normalized(); }
         }
@@ -83,13 +83,13 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             var q = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentValue == null ? q : parentValue.TransformPoint(q);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             var q = Quaternion.Inverse(localRotation) * ((parentValue == null ? p : parentValue.InverseTransformPoint(p)) - localPosition);
             var s = localScale;

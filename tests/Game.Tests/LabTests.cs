@@ -206,8 +206,10 @@ public class LabTests : TestBase
         Click(Find(lab, "ResetBtn"));
 
         Assert.True(reloaded);
-        Assert.Equal(45, UserDataStorage.stars);
         Assert.Equal(500 - 135, UserDataStorage.crystals);
+        // The reset is saved: a restart reads it back.
+        NUserData.GetInstance().LoadUser();
+        Assert.Equal(45, UserDataStorage.stars);
         Assert.Equal(0, UserDataStorage.LabItemLevel("spMele"));
         Assert.Equal(0, UserDataStorage.LabItemLevel("critMele"));
     }

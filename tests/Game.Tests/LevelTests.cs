@@ -233,6 +233,23 @@ public class LevelTests : TestBase
     }
 
     [Fact]
+    public void PlayerGunsShootWithTheCannonResearch()
+    {
+        NUserData.GetInstance().AddLabItem("relCan", 3);
+        StartLevel();
+        Closer();
+        Player.defaultBulletType = BulletData.BulletType.SPLASH;
+        Player.SetOwnerView();
+        Enemy.Units = 20;
+        Enemy.SendSquad(Player.transform.position, Player);
+        Assert.True(RunUntil(() => Object.FindObjectOfType(typeof(BulletBS)) != null, 10));
+        BulletData bullet = ((BulletBS)Object.FindObjectOfType(typeof(BulletBS))).DataObj;
+        Assert.Equal(SquadData.OwnerType.PLAYER, bullet.Owner);
+        // 3 s less the level 3 research's 15 %
+        Assert.Equal(2.55f, bullet.ReloadTime, 3);
+    }
+
+    [Fact]
     public void FriendlySquadsAreNotShotNorByTowersWithoutCannons()
     {
         StartLevel();
@@ -264,12 +281,22 @@ public class LevelTests : TestBase
         GameOverWindowScript over = Window<GameOverWindowScript>("GameOverWindow");
         Assert.True(over.isShown && over.winner);
         Assert.Equal(1, CurrentLevelData.current.towers_captured[Enemy.defaultType]);
+        // The total row's points go to experience; the won level counts toward the first quest.
+        Assert.Equal(250, UserDataStorage.exp);
+        Assert.Equal(1, UserDataStorage.GetQuest(1).progress);
 
         CurrentLevelData.HandleGameOver(false);
         Run(0.5f);
         Assert.True(CurrentLevelData.current.victory && over.winner);
         Assert.Equal(1, UserDataStorage.GetLevelCompeleNumber(32));
         Assert.True(LevelTimer.Stopped());
+
+        // The window's button goes back to the map, showing "Loading" meanwhile.
+        GameObject loading = UI("centerUI.LoadingLevelPanel.Loading_TF");
+        Host.Scene(SceneManager.LOCATIONS_SCENE, () => { });
+        Tap("centerUI.GameOverWindow.BtnClose");
+        Assert.True(loading.activeSelf);
+        Assert.Equal(SceneManager.LOCATIONS_SCENE, Application.loadedLevelName);
     }
 
     [Fact]
@@ -285,6 +312,7 @@ public class LevelTests : TestBase
         Assert.False(UserDataStorage.IsLevelCaptured(32));
         GameOverWindowScript over = Window<GameOverWindowScript>("GameOverWindow");
         Assert.True(over.isShown && !over.winner);
+        Assert.Equal(0, UserDataStorage.exp);
     }
 
     [Fact]

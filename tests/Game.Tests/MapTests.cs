@@ -46,10 +46,11 @@ public class MapTests : TestBase
     }
 
     /// <summary>Saves the player, then builds the map (levels 31 -> 32 -> 33 on island 1, premium level 42
-    /// after 32 on island 5), its cameras and windows, and runs the first frame.</summary>
-    void BuildMap(int[] captured, int[] islands, int stars = 0)
+    /// after 32 on island 5), its cameras and windows, and runs the first frame; saved adds to the saved player.</summary>
+    void BuildMap(int[] captured, int[] islands, int stars = 0, System.Action saved = null)
     {
         UserDataStorage.LoadUser();
+        saved?.Invoke();
         UserDataStorage.LevelsCaptured.AddRange(captured);
         NUserData.GetInstance().unlocked_islands.AddRange(islands);
         NUserData.GetInstance().stars = stars;
@@ -97,6 +98,11 @@ public class MapTests : TestBase
         var aw = Add<AchieveWindow>(wm.gameObject, "AchieveWindow");
         foreach (var c in new[] { "titleTF", "textTF", "rewardTF" }) Add<UILabel>(aw.gameObject, c);
         foreach (var c in new[] { "iconSpr", "crystalSpr", "starSpr" }) Add<UISprite>(aw.gameObject, c);
+        var dw = Add<DailyWindowScript>(wm.gameObject, "DailyWindow");
+        foreach (var c in new[] { "titleTF", "textTF", "bonusTF" }) Add<UILabel>(dw.gameObject, c);
+        Add<UILabel>(Add(dw.gameObject, "FreeBtn"), "Label");
+        Add(dw.gameObject, "BtnClose");
+        foreach (var c in new[] { "ArrowlSpr", "crystalSpr" }) Add<UISprite>(dw.gameObject, c);
         Host.Step(0.02f);
     }
 
@@ -154,13 +160,9 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J2_MoveToPositionCentresOnTheLastOpenedLevel()
+    public void J2_MapStartCentresOnTheLastOpenedLevel()
     {
-        BuildMap(new[] { 31 }, new int[0]);
-        UserDataStorage.AddLevelCompleted(31);
-        UserDataStorage.Just_Completed_Level = 0;
-
-        map.GetComponent<LocationMapManager>().MoveToPosition();
+        BuildMap(new[] { 31 }, new int[0], saved: () => { UserDataStorage.AddLevelCompleted(31); UserDataStorage.Just_Completed_Level = 0; });
 
         Assert.Equal(new Vector3(100, 0, 0), cam.transform.position);
         Assert.True(Shown(l32, "CityCanCapture"));
@@ -169,10 +171,7 @@ public class MapTests : TestBase
     [Fact]
     public void J2_AfterAFirstCompletionTheLevelOpensWhenThePanEnds()
     {
-        BuildMap(new[] { 31 }, new int[0]);
-        UserDataStorage.AddLevelCompleted(31);
-
-        map.GetComponent<LocationMapManager>().MoveToPosition();
+        BuildMap(new[] { 31 }, new int[0], saved: () => UserDataStorage.AddLevelCompleted(31));
 
         Assert.True(Shown(l32, "CityLocked"));
         Assert.Equal(0, UserDataStorage.Just_Completed_Level);
@@ -180,6 +179,17 @@ public class MapTests : TestBase
         Assert.Equal(100, cam.transform.position.x, 2);
         Assert.True(Shown(l32, "CityCanCapture"));
         Assert.NotNull(l32.transform.FindChild("open_wave"));
+    }
+
+    [Fact]
+    public void J25_MapStartShowsTheLevelMasteredBonusOnce()
+    {
+        BuildMap(new[] { 31 }, new int[0], saved: () => UserDataStorage.Level_With_Modes_Reward = 31);
+
+        var window = Window<DailyWindowScript>("DailyWindow");
+        Assert.True(window.isShown);
+        Assert.Equal(Localization.instance.Get("#LevelMasteredTitle"), Util.GetChildByName(window.transform, "titleTF").GetComponent<UILabel>().text);
+        Assert.Equal(0, UserDataStorage.Level_With_Modes_Reward);
     }
 
     [Fact]

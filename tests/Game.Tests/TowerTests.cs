@@ -148,13 +148,15 @@ public class TowerTests : TestBase
     [Fact]
     public void ACaptureGivesTheTowerItsSurvivorsAndTheFirstCaptureBonus()
     {
-        // MELEE attacks SHOOTING twice over: 5 x 1 - 5 x 2 = -5, so 2 attackers survive; the first capture adds 5.
-        // The captured towers have no room to breed, so only what the fights give is counted.
+        // MELEE attacks SHOOTING twice over: 5 x 1 - 5 x 2 = -5, so 2 attackers survive; the first capture adds 5,
+        // and 1 more with the first-capture research. The captured towers have no room to breed, so only what the
+        // fights give is counted.
+        NUserData.GetInstance().AddLabItem("unitFC", 1);
         Level(() => { Place(b, -20, 0); b.defaultType = SquadData.SquadType.AIR; a.defaultMaxUnits = b.defaultMaxUnits = 0; });
         Send(player, a);
         Run(10f, 0.04f);
         Assert.Equal(P, a.Owner);
-        Assert.Equal(7, a.Units);
+        Assert.Equal(8, a.Units);
         Assert.False(DomeAttackBS.first_player_capture);
         // SHOOTING attacks AIR twice over; no bonus for a second capture.
         float sent = Send(a, b).Units;

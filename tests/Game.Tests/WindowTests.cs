@@ -9,13 +9,18 @@ using Xunit;
 /// </summary>
 public class WindowTests : TestBase
 {
-    readonly GameObject root;
-    readonly Camera cam;
+    GameObject root;
+    Camera cam;
     int buttons;
 
     public WindowTests()
     {
         UserDataStorage.LoadUser();
+        Build();
+    }
+
+    void Build()
+    {
         root = new GameObject("Windows");
         cam = new GameObject("Camera").AddComponent<Camera>();
         cam.orthographic = true;
@@ -358,12 +363,19 @@ public class WindowTests : TestBase
     [Fact]
     public void ErrorWindowPerTypeDropsASecondErrorAndRestartQuits()
     {
+        // On the map, an error closes the open windows first.
+        Host.Scene(SceneManager.LOCATIONS_SCENE, Build);
+        Application.LoadLevel(SceneManager.LOCATIONS_SCENE);
+        NoMoneyWindowScript other = Plain<NoMoneyWindowScript>("NoMoneyWindow");
         ErrorWindowScript w = Error();
         Begin();
+        WindowManager.ShowWindow("NoMoneyWindow");
+        Settle();
 
         ErrorWindowScript.ShowErrorWindow(ErrorWindowScript.ERROR_TYPE.NO_VIDEO_AVAILABLE);
         Settle();
         Assert.True(Shown(w));
+        Assert.False(other.isShown);
         Assert.Equal(Loc("#error_window_title"), w.ErrorTitle.text);
         Assert.Equal(Loc("#error_no_video_desrc"), w.ErorDescr.text);
         Assert.Equal(Loc("#Ok"), w.ErrorBtnlabel.text);
@@ -495,31 +507,17 @@ public class WindowTests : TestBase
     }
 
     [Fact]
-    public void BadgesBarsLoadingPanelAndCoolDown()
+    public void BadgeCountsWhenItStartsAndCoolDownFills()
     {
         CountAvailableScript count = Add<CountAvailableScript>(root, "Badge");
         Add<UILabel>(count.gameObject, "CountLabel");
         count.type = SceneManager.Scene.LOCATIONS;
-        GameObject panel = Node(root, "LoadingLevelPanel");
-        panel.AddComponent<LoadingLevelPanelScript>();
-        Add<UILabel>(panel, "Loading_TF");
-        UISprite fade = Add<UISprite>(root, "Fade");
-        fade.gameObject.active = false;
         CoolDownScript cool = Add<CoolDownScript>(root, "CoolDown");
         cool.gameObject.AddComponent<UIFilledSprite>();
         Host.Step(0.02f);
 
-        count.initCount();
         Assert.Equal("0", count.transform.Find("CountLabel").GetComponent<UILabel>().text);
         Assert.False(count.gameObject.active);
-
-        Assert.False(panel.transform.Find("Loading_TF").gameObject.active);
-        LoadingLevelPanelScript.isLoading = true;
-        Assert.False(fade.gameObject.active);
-        LoadingLevelPanelScript.isReady = true;
-        Assert.True(panel.transform.Find("Loading_TF").gameObject.active);
-        Assert.True(fade.gameObject.active);
-        Assert.Equal(0.5f, fade.alpha);
 
         Assert.False(cool.gameObject.active);
         cool.Show();
