@@ -13,15 +13,15 @@ using Holoville.HOTween;
 public class BaseWindowScript : MonoBehaviour
 {
     public delegate void ButtonFunc();
-    public UnityEngine.Camera camera;
+    public Camera camera;
     /// <summary>
     /// Shown behind the window while it is open.
     /// </summary>
     public GameObject fade;
     public bool isShown;
     public Transform downPositionContainer;
-    public UnityEngine.Vector3 hiddenDownContainerPos;
-    public Holoville.HOTween.EaseType downObjectsEaseType;
+    public Vector3 hiddenDownContainerPos;
+    public EaseType downObjectsEaseType;
 
     /// <summary>
     /// Seconds the show and hide motions take.
