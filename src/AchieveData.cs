@@ -30,6 +30,7 @@ public class AchieveData
 		int level = Mathf.Min(_level, getMaxLevel(id));
 		
 		Node item = helper.FindItemWithValues("id", id);
+		if (item == null) return 0;
 		string reward_string = item.GetValue("reward_" + level.ToString());
 		
 		// A missing reward column for this level counts as no reward.
@@ -42,6 +43,7 @@ public class AchieveData
 	{
 		level = Mathf.Min(level, getMaxLevel(id));
 		Node item = helper.FindItemWithValues("id", id);
+		if (item == null) return 0;
 		string type_string = item.GetValue("reward_type_" + level);
 		UserDataStorage.MoneyType type = (UserDataStorage.MoneyType)Convert.ToInt32(type_string);
 		
@@ -52,6 +54,7 @@ public class AchieveData
 	{
 		level = Mathf.Min(level, getMaxLevel(id));
 		Node item = helper.FindItemWithValues("id", id);
+		if (item == null) return 0;
 		string val_string = item.GetValue("value_" + level);
 		int val = Convert.ToInt32(val_string);	
 		return val;
@@ -60,8 +63,8 @@ public class AchieveData
 	public static int getMaxLevel(string id)
 	{
 		Node item = helper.FindItemWithValues("id", id);
-		// An unknown id is logged and treated as having one level, so the getters then look up
-		// level one.
+		// An unknown id is logged and treated as having one level; the getters then give 0 (no
+		// reward, no progress needed).
 		if (item == null) {
 			Debug.Log("ACH"+id);
 			return 1;
@@ -91,6 +94,7 @@ public class AchieveData
 	public static string GetIconSpriteName(string id)
 	{
 		Node item = helper.FindItemWithValues("id", id);
+		if (item == null) return string.Empty;
 		string icon_name = item.GetValue("sprite_name");
 		return icon_name;
 	}

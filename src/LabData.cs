@@ -35,6 +35,7 @@ public class LabData {
 		if (item == null) 
 			return 0f;
 		string value_str = item.GetValue ("value_" + level.ToString());
+		if (value_str == string.Empty) return 0f;
 		float value = (float)Convert.ToDouble(value_str);	
 		return value ;
 	}
@@ -45,6 +46,7 @@ public class LabData {
 		Node item = helper.FindItemWithValues("id", id);
 		if (item == null) return 0f;
 		string passive_string = item.GetValue("passive_" + level.ToString());
+		if (passive_string == string.Empty) return 0f;
 		float passiveValue = (float)Convert.ToDouble(passive_string);
 		return passiveValue;
 	}

@@ -126,9 +126,6 @@ public class UserDataStorage : MonoBehaviour {
 
     public static float exp {
         get { 
-            // Reloads stored data on every read, so unsaved in-memory changes to other fields are
-            // replaced by whatever LoadUser restores.
-            _dataobj.LoadUser();
             return _dataobj.exp; 
         }
         set { 
@@ -143,10 +140,11 @@ public class UserDataStorage : MonoBehaviour {
     public static float crystals {
         get { return _dataobj.crystals; }
         set { 
+            int _gained = (int)(value - _dataobj.crystals);
             _dataobj.crystals = value;
-            // Passes the new total, not the amount gained, as progress; 1 marks crystals and 2
+            // Passes the amount gained (nothing when spending) as progress; 1 marks crystals and 2
             // marks stars as the quest's second value.
-            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, (int)value, 1);
+            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, Math.Max(_gained, 0), 1);
             _dataobj.SaveUser();
             BroadcastForMoneyChange();
         }
@@ -156,7 +154,7 @@ public class UserDataStorage : MonoBehaviour {
         get { return _dataobj.stars; }
         set { 
             // Unlike crystals, quest progress is recorded before the new value is stored.
-            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, (int)value, 2);
+            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, Math.Max((int)(value - _dataobj.stars), 0), 2);
             _dataobj.stars = value;
             _dataobj.SaveUser();
             BroadcastForMoneyChange();
@@ -191,6 +189,7 @@ public class UserDataStorage : MonoBehaviour {
     /// 0 and 100 apply.
     /// </summary>
     public static float GetExpBarPercent () {
+        if (_next_level_exp == _cur_level_exp) return 0;
         return ( (_dataobj.exp-_cur_level_exp )/(_next_level_exp-_cur_level_exp) );
     }
 
@@ -585,11 +584,13 @@ public class UserDataStorage : MonoBehaviour {
     }
 
     public static void AddLevelModeFinished (int level_number, Level.LevelMode mode, int stars_num) {
-        // The all-modes reward is checked only when this mode is recorded for the first time, so
-        // replays cannot grant it again.
+        // The all-modes reward is checked when this mode is recorded for the first time or when a
+        // default replay may first reach three stars, so other replays cannot grant it again.
         bool needAddStuffReward = false;
         if (!_dataobj.HasLevelModesData(level_number, mode)) {
             _dataobj.AddLevelModesData(level_number, mode);
+            needAddStuffReward = true;
+        } else if (mode == Level.LevelMode.DEFAULT && GetLevelModeStarsNumber(level_number, mode) < 3) {
             needAddStuffReward = true;
         }
 

@@ -152,6 +152,7 @@ public class DataTests : TestBase
         Assert.Equal(string.Empty, LabData.GetKey("nope", "title"));
         Assert.Equal(1, LabData.GetItemIntId("nope"));
         Assert.Equal(1, AchieveData.getMaxLevel("nope"));
+        Assert.Equal(0, AchieveData.GetReward("nope", 1));
         Assert.Equal(0f, BankData.getRealMoneyById("nope"));
         Assert.Equal(0, BankData.getGameMoneyById("nope"));
         Assert.Equal(-1, BankData.getPurchaseIDForTequila("nope"));
@@ -190,6 +191,10 @@ public class DataTests : TestBase
         UserDataStorage.exp = 50;
         UserDataStorage.CompletedZeroLevel = true;
         UserDataStorage.SetSound(false);
+        // Reading exp keeps what is not saved yet.
+        UserDataStorage.LevelsCaptured.Add(31);
+        Assert.Equal(50f, UserDataStorage.exp);
+        Assert.True(UserDataStorage.IsLevelCaptured(31));
         Restart();
         Assert.Equal(40f, UserDataStorage.stars);
         Assert.Equal(7f, UserDataStorage.crystals);
@@ -216,9 +221,12 @@ public class DataTests : TestBase
         saved.LoadUser();
         Assert.Equal(40f, saved.stars);
         Assert.Equal(30f, saved.crystals);
-        // Each setter adds the new total; the quest stops at its value_1 and completes.
+        // Each setter adds the amount gained, spending adds nothing; the quest stops at its value_1 and completes.
         Assert.Equal(70, UserDataStorage.GetQuest(8).progress);
+        UserDataStorage.crystals = 10;
         UserDataStorage.stars = 45;
+        Assert.Equal(75, UserDataStorage.GetQuest(8).progress);
+        UserDataStorage.stars = 80;
         Assert.Equal(100, UserDataStorage.GetQuest(8).progress);
         Assert.True(UserDataStorage.GetQuest(8).completed);
     }

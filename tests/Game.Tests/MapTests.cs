@@ -190,6 +190,12 @@ public class MapTests : TestBase
         Assert.True(window.isShown);
         Assert.Equal(Localization.instance.Get("#LevelMasteredTitle"), Util.GetChildByName(window.transform, "titleTF").GetComponent<UILabel>().text);
         Assert.Equal(0, UserDataStorage.Level_With_Modes_Reward);
+
+        // Every mode of level 31 is done with 2 default stars: a default replay with 3 masters it, once.
+        UserDataStorage.AddLevelModeFinished(31, Level.LevelMode.DEFAULT, 3);
+        Assert.Equal(31, UserDataStorage.Level_With_Modes_Reward);
+        UserDataStorage.AddLevelModeFinished(31, Level.LevelMode.DEFAULT, 3);
+        Assert.Equal(1, UserDataStorage.GetAchieve("allComplete").progress);
     }
 
     [Fact]
