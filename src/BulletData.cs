@@ -95,15 +95,13 @@ public class BulletData
                 case BulletType.GARBAGE:
                     {
                         // With a lab bonus of 0.25 the multiplier is 1.25, giving damage 1.25,
-                        // radius 25 and speed scaled from its current value.
+                        // radius 25 and speed 25.
                         float power_can_power_change = Owner == SquadData.OwnerType.PLAYER ? 1.0f + UserDataStorage.GetLabItemBonus("powCan") : 1.0f;
                         float power_can_reload_change = Owner == SquadData.OwnerType.PLAYER ? 1.0f - UserDataStorage.GetLabItemBonus("relCan") : 1.0f;
 
                         _units_damage = 1.0f * power_can_power_change;
                         _damage_radius = 20.0f * power_can_power_change;
-                        // Speed is multiplied by its current value rather than a fixed base, so
-                        // assigning Type SPLASH twice compounds the bonus, e.g. 20 to 25 to 31.25.
-                        _speed = _speed * power_can_power_change;
+                        _speed = 20.0f * power_can_power_change;
                         // A reload bonus of 0.2 gives 3 × 0.8 = 2.4; a bonus of 1 or more drops
                         // reload to zero or below.
                         _reload_time = 3.0f * power_can_reload_change;

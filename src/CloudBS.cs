@@ -15,8 +15,7 @@ public class CloudBS : MonoBehaviour
 		switch(type)
 		{
 		case 0: spr.spriteName = "cloud_1";break;
-		// The sprite name is matched exactly against the atlas.
-		case 1: spr.spriteName = "cluod_2";break;
+		case 1: spr.spriteName = "cloud_2";break;
 		case 2: spr.spriteName = "cloud_3";break;
 		case 3: spr.spriteName = "cloud_4";break;
 		}

@@ -125,6 +125,7 @@ public class DomeBehaviourScript : MonoBehaviour {
 
 	private Material	_current_material;
 	public bool			_inited;
+	bool				production_halved;
 	private GameObject	_cannon;
 
 	public float				attackUnits;
@@ -337,9 +338,10 @@ public class DomeBehaviourScript : MonoBehaviour {
 			}
 			case Level.LevelMode.NEED_FOR_SPEED:
 			{
-				// Need for speed halves the player production time. This field is multiplied on
-				// every successful Init, so it is not reset between calls.
-				defaultProduceOneUnitTime	*=	0.5f;
+				// Need for speed halves the player production time once, however often Init
+				// retries.
+				if(!production_halved)	defaultProduceOneUnitTime	*=	0.5f;
+				production_halved	=	true;
 				break;
 			}
 			case Level.LevelMode.CANNON_RUSH :
@@ -504,41 +506,42 @@ public class DomeBehaviourScript : MonoBehaviour {
 			ChangeMaterialAnimation(body, body.renderer.material, GetNeedMaterial());
 			
 			// The cannon is built only once. Later owner changes keep the existing one.
-			if(_cannon != null) return;
-			
-			cannon_holder	=	Util.GetChildByName(tower.transform, "TowerHolder");
-			
-			switch(defaultBulletType)
+			if(_cannon == null)
 			{
-				case BulletData.BulletType.SPLASH:
-				case BulletData.BulletType.GARBAGE:
-				{
-					_cannon =	Instantiate(Resources.Load("Prefabs/Bigcannon"), cannon_holder.transform.position, new Quaternion()) as GameObject;
-					break;
-				}
-				case BulletData.BulletType.FROZEN:
-				case BulletData.BulletType.HYDRANT:
-				{
-					_cannon =	Instantiate(Resources.Load("Prefabs/tower_hydrant2"), cannon_holder.transform.position, new Quaternion()) as GameObject;
-					_cannon.transform.localEulerAngles = new Vector3(-90, 0, 0);
-					break;
-				}
-				case BulletData.BulletType.CACTUS:
-				case BulletData.BulletType.SNIPER:
-				{
-					_cannon =	Instantiate(Resources.Load("Prefabs/tower_cactus 1"), cannon_holder.transform.position, new Quaternion()) as GameObject;
-					_cannon.transform.localEulerAngles = new Vector3(-90, 0, 0);
-					break;
-				}
-			}
+				cannon_holder	=	Util.GetChildByName(tower.transform, "TowerHolder");
 			
-			if(_cannon != null)
-			{		
-				_cannon.transform.parent	=	cannon_holder.transform;
-				_cannon.transform.localPosition	=	new Vector3(0, 0, 0);
-				_cannon.transform.localScale	=	new Vector3(0.6f, 0.6f, 0.6f);
+				switch(defaultBulletType)
+				{
+					case BulletData.BulletType.SPLASH:
+					case BulletData.BulletType.GARBAGE:
+					{
+						_cannon =	Instantiate(Resources.Load("Prefabs/Bigcannon"), cannon_holder.transform.position, new Quaternion()) as GameObject;
+						break;
+					}
+					case BulletData.BulletType.FROZEN:
+					case BulletData.BulletType.HYDRANT:
+					{
+						_cannon =	Instantiate(Resources.Load("Prefabs/tower_hydrant2"), cannon_holder.transform.position, new Quaternion()) as GameObject;
+						_cannon.transform.localEulerAngles = new Vector3(-90, 0, 0);
+						break;
+					}
+					case BulletData.BulletType.CACTUS:
+					case BulletData.BulletType.SNIPER:
+					{
+						_cannon =	Instantiate(Resources.Load("Prefabs/tower_cactus 1"), cannon_holder.transform.position, new Quaternion()) as GameObject;
+						_cannon.transform.localEulerAngles = new Vector3(-90, 0, 0);
+						break;
+					}
+				}
+			
+				if(_cannon != null)
+				{		
+					_cannon.transform.parent	=	cannon_holder.transform;
+					_cannon.transform.localPosition	=	new Vector3(0, 0, 0);
+					_cannon.transform.localScale	=	new Vector3(0.6f, 0.6f, 0.6f);
 				
-				cannon_holder.transform.localScale = new Vector3(1, 1, 1);
+					cannon_holder.transform.localScale = new Vector3(1, 1, 1);
+				}
 			}
 		}
 		
@@ -1109,7 +1112,7 @@ public class DomeBehaviourScript : MonoBehaviour {
 		
 		if(!connected)
 		{
-            if(is_to_obj.name != "Wall")
+            if(is_to_obj == null || is_to_obj.name != "Wall")
             {
 				HilightDomeScript.HilightArrowRed(arrow.transform.Find("Arrow_cursor").gameObject);
             }
@@ -1466,12 +1469,12 @@ public class DomeBehaviourScript : MonoBehaviour {
 		float op_attack	=	opponent.BonusAginstType(_dataobj.Type) 	 * enemy_skill * enemy_lab_bonus;
 		
 		// Only one lab bonus is ever applied per fight. A player tower adds it to its defence, and
-		// any other tower adds it to the attacking squad.
+		// a player squad adds it to its attack on any other tower.
 		if(Owner == SquadData.OwnerType.PLAYER)
 		{
 			my_attack += GetDomeBonusAgainstLab(opponent.Type);
 		}
-		else
+		else if(opponent.Owner == SquadData.OwnerType.PLAYER)
 		{
 			op_attack += GetSquadBonusAgainstLab(opponent);
 		}
@@ -1614,18 +1617,17 @@ public class DomeBehaviourScript : MonoBehaviour {
 	/// </summary>
 	IEnumerator AddUnit()
 	{
-		yield return new WaitForSeconds(0.21f);
-		
-		// The flag is set only after the first wait. A second arrival within that 0.21 s can
-		// therefore start a parallel drip.
+		// The flag is set before the first wait, so a second arrival within that 0.21 s joins
+		// this drip.
 		add_units_started	=	true;
+		yield return new WaitForSeconds(0.21f);
 
 		if(add_units > 3)
 		{
 			Units += 3;
 			add_units -= 3;
 		}
-		else
+		else if(add_units > 0)
 		{
 			Units++;
 			add_units--;

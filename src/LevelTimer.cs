@@ -99,6 +99,7 @@ public class LevelTimer : MonoBehaviour {
 	    _instance._start_time = Time.time;
 	    _instance._pause_time = 0f;
 	    _instance._pause_full_time = 0f;
+	    _instance._pause_start_time = Time.time;
         _delta_time = 0f;
     }
 

@@ -174,10 +174,10 @@ public class MovieInGameStart: MonoBehaviour {
          if (!CanClick)
              return;
          clickTime = Time.time;
-         // Stops pending waits and snaps all running tweens to their end so the chain moves on at
-         // once.
+         // Snaps all running tweens to their end, with the fades their callbacks start, then stops
+         // the waits they leave, so the chain moves on at once from here alone.
+         while (HOTween.Complete() > 0) {}
          instance.StopAllCoroutines();
-         HOTween.Complete();
 
          // Re-enters with no delay; skipClicked is set after this call and is read only once the
          // zero wait ends.

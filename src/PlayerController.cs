@@ -102,6 +102,7 @@ public class PlayerController : MonoBehaviour
 							else 
 							{
 								ClearPath();								
+								break;
 							}
 						}						
 					}
@@ -115,7 +116,7 @@ public class PlayerController : MonoBehaviour
 	
 	/// <summary>
 	/// Moves the piece back, frees its tiles and shows crystals and obstacles again, adjusting the
-	/// count per tile.
+	/// count for each one that CheckPath took (and hid).
 	/// </summary>
 	private void ClearPath() 
 	{
@@ -126,14 +127,14 @@ public class PlayerController : MonoBehaviour
 			tile.Marked = 0;
 			if (tile.resource!=null)
 			{			
-				FlowLevelData.resources--;
+				if (!tile.resource.GetComponent<UISprite>().enabled) FlowLevelData.resources--;
 				tile.resource.Show();
             }
             else 
             {
             	if (tile.obstacle!=null)
             	{
-            		FlowLevelData.resources++;
+            		if (!tile.obstacle.GetComponent<UISprite>().enabled) FlowLevelData.resources++;
 					tile.obstacle.Show();
             	}
             }

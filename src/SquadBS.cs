@@ -242,8 +242,9 @@ public class SquadBS : MonoBehaviour {
 	GameObject smoke;
 
 	IEnumerator DestroySmoke(float time){
+		GameObject _smoke = smoke;
 		yield return new WaitForSeconds(time);
-		Destroy(smoke);
+		Destroy(_smoke);
 	}
 
 	public bool IsThisDomeParent(DomeBehaviourScript data_){
@@ -473,7 +474,7 @@ public class SquadBS : MonoBehaviour {
 			if(data_ != null)
 				_unit.SendMessage("WalkInDome",data_.transform);
 			else
-				_unit.SendMessage("WalkInTeleport",data_.transform);
+				_unit.SendMessage("WalkInTeleport",transform);
 		}
 		if(data_!= null){
 			_life_time = Time.time + 3;

@@ -65,7 +65,7 @@ public class EffectsTests : TestBase
     public void CloudGeneratorSendsCloudsThatDriftAndEndPastTheirDeathDistance()
     {
         var atlas = Make<UIAtlas>("Atlas");
-        foreach (var n in new[] { "cloud_1", "cluod_2", "cloud_3", "cloud_4" })
+        foreach (var n in new[] { "cloud_1", "cloud_2", "cloud_3", "cloud_4" })
             atlas.spriteList.Add(new UIAtlas.Sprite { name = n, outer = new Rect(0, 0, 64, 32) });
         var cloud = new GameObject("Cloud");
         cloud.SetActive(false);
@@ -98,6 +98,12 @@ public class EffectsTests : TestBase
         Run(3);
         Assert.False(sent);
         Assert.Equal(0, gen.transform.childCount);
+
+        // Clouds of every speed find their sprite.
+        for (int i = 0; i < 20; i++) gen.SendMessage("SendCloud", null);
+        Run(0.04f);
+        Assert.Equal(20, gen.transform.childCount);
+        Assert.All(gen.GetComponentsInChildren<UISprite>(), s => Assert.Equal(new Vector3(64, 32, 1), s.transform.localScale));
     }
 
     [Fact]

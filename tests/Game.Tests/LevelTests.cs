@@ -128,6 +128,15 @@ public class LevelTests : TestBase
         Run(2, 0.1f);
         Assert.False(PauseBS.Pause);
         Assert.Equal("00:05", Text("topUI.LevelTimer"));
+
+        // A reset while stopped counts the pause from the reset on.
+        LevelTimer.Stop();
+        Run(2, 0.1f);
+        LevelTimer.Reset();
+        Run(0.2f, 0.1f);
+        LevelTimer.Resume();
+        Run(1.05f, 0.1f);
+        Assert.Equal("00:01", Text("topUI.LevelTimer"));
     }
 
     [Fact]
@@ -281,6 +290,8 @@ public class LevelTests : TestBase
         GameOverWindowScript over = Window<GameOverWindowScript>("GameOverWindow");
         Assert.True(over.isShown && over.winner);
         Assert.Equal(1, CurrentLevelData.current.towers_captured[Enemy.defaultType]);
+        // The enemy's gun tower, now the player's, counts as recaptured once.
+        Assert.Equal(1, CurrentLevelData.current.towers_recaptured[Enemy]);
         // The total row's points go to experience; the won level counts toward the first quest.
         Assert.Equal(250, UserDataStorage.exp);
         Assert.Equal(1, UserDataStorage.GetQuest(1).progress);

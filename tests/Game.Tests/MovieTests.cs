@@ -88,6 +88,25 @@ public class MovieTests : TestBase
         Assert.Equal(Level.LevelMode.DEFAULT, UserDataStorage.mode);
     }
 
+    [Fact]
+    public void AClickDuringAFadeMovesOnOnce()
+    {
+        OrthoCamera("Camera");
+        IntroPrefab();
+        MovieInGameStart.ShowStartMovie();
+        var frames = MovieInGameStart.instance.MovieFrames;
+        Run(1f);
+        // Frame 0 fades in; the click ends the fade and moves on to frame 1, which then shows for twice its time.
+        Click(new Vector3(640, 360, 0));
+        Run(2f);
+        Assert.Equal(1, Alpha(frames[1]), 2);
+        Assert.Equal(0, Alpha(frames[2]), 2);
+        Run(2.2f);
+        Assert.Equal(1, Alpha(frames[2]), 2);
+        Assert.Equal(Localization.instance.Get("#MovieIntro_3"), MovieInGameStart.instance.MovieText.text);
+        Assert.NotNull(GameObject.Find("NewGameMovieUI"));
+    }
+
     // ---- J29: level movies ----
 
     class LevelMovie
@@ -422,7 +441,7 @@ public class MovieTests : TestBase
     {
         var tiles = Field();
         var piece = Piece(new Vector3(4, 3, 0));
-        Drag(piece, false, tiles[4]);
+        Drag(piece, false, tiles[1], tiles[4]);
         Assert.Equal(3, tiles[4].Marked);
         Assert.Equal(0, piece.transform.position.y, 3);
 
@@ -432,5 +451,12 @@ public class MovieTests : TestBase
         Assert.Equal(0, tiles[4].Marked);
         Assert.Equal(3, piece.transform.position.y, 3);
         Assert.Equal(0, FlowLevelData.resources);
+
+        // A path that reaches the destination over the obstacle before the crystal clears, and takes nothing.
+        Drag(piece, true, tiles[2], tiles[1], tiles[3]);
+        Assert.Empty(piece.path);
+        Assert.Equal(0, FlowLevelData.resources);
+        Assert.True(tiles[1].resource.GetComponent<UISprite>().enabled);
+        Assert.True(tiles[2].obstacle.GetComponent<UISprite>().enabled);
     }
 }

@@ -84,6 +84,19 @@ public class TowerTests : TestBase
     }
 
     [Fact]
+    public void NeedForSpeedHalvesPlayerProductionOnceThoughTowersWaitForTheUI()
+    {
+        // Until the UI's info holder wakes, towers retry their set-up every frame.
+        GameObject holder = null;
+        Level(() => { holder = GameObject.Find("DomeInfoHolder"); DomeInfoHolder.ResetDomeHolder(); }, global::Level.LevelMode.NEED_FOR_SPEED);
+        Assert.False(player._inited);
+        holder.SendMessage("Awake");
+        Run(0.1f, 0.04f);
+        Assert.True(player._inited);
+        Assert.Equal(1f, player.defaultProduceOneUnitTime);
+    }
+
+    [Fact]
     public void DragFromAPlayerTowerSendsAShareOfItsUnits()
     {
         Level();
@@ -126,6 +139,12 @@ public class TowerTests : TestBase
         Assert.True(squad == null);
         Assert.Equal(5 + sent, a.Units);
         Assert.Empty(GameObject.FindObjectsOfType(typeof(UnitBS)));
+
+        // Into a teleport (no tower) the soldiers walk to where their squad stands.
+        squad = Send(player, a);
+        squad.WalkInDome(null);
+        Run(3f, 0.04f);
+        Assert.Empty(GameObject.FindObjectsOfType(typeof(UnitBS)));
     }
 
     [Fact]
@@ -163,6 +182,18 @@ public class TowerTests : TestBase
         Run(6f, 0.04f);
         Assert.Equal(P, b.Owner);
         Assert.Equal(Mathf.Floor((sent * 2 - 5) / 2), b.Units);
+    }
+
+    [Fact]
+    public void AnEnemyCaptureGetsNoneOfThePlayersLabBonus()
+    {
+        // AIR attacks MELEE twice over: 5 x 1 - 5 x 2 = -5, so 2 attackers survive, whatever the player's defAir.
+        UserDataStorage.AddActiveLabItem("defAir", 3);
+        Level(() => b.defaultMaxUnits = 0);
+        Send(enemy, b);
+        Run(10f, 0.04f);
+        Assert.Equal(E, b.Owner);
+        Assert.Equal(2, b.Units);
     }
 
     [Fact]
