@@ -60,20 +60,15 @@ public class ErrorWindowScript : BaseWindowScript
 	    {
             case ERROR_TYPE.NO_INTERNET:
                 {
-                    // The internet error is only filled in when the device really reports no
-                    // reachability; otherwise the labels keep whatever the previous error left in
-                    // them.
-                    if (!HasInternetConnection())
-                    {
-                        window.ErrorTitle.text = Localization.instance.Get("#error_window_title");
-                        window.ErorDescr.text = Localization.instance.Get("#error_no_inet_descr");
-                        window.ErrorBtnlabel.text = Localization.instance.Get("#restart_game");
+                    // Filled whenever the caller raises it, whatever the device reports.
+                    window.ErrorTitle.text = Localization.instance.Get("#error_window_title");
+                    window.ErorDescr.text = Localization.instance.Get("#error_no_inet_descr");
+                    window.ErrorBtnlabel.text = Localization.instance.Get("#restart_game");
 
-                        // OkBtn is rebound on every call, so its action depends on which error was
-                        // shown last.
-                        window.AddFuncToButton(Util.GetChildByName(window.transform, "OkBtn"),
-                            window.onRestartGameClicked);
-                    }
+                    // OkBtn is rebound on every call, so its action depends on which error was
+                    // shown last.
+                    window.AddFuncToButton(Util.GetChildByName(window.transform, "OkBtn"),
+                        window.onRestartGameClicked);
                 break;
                 }
             case ERROR_TYPE.NO_ADS_AVAILABLE:

@@ -472,8 +472,8 @@ public class LabItemBS : MonoBehaviour
     {
         get
         {
-            // GROUP_LOCKED counts as buyable here; only NO_UPGRADE and max level block it.
-            return State != LabItemState.NO_UPGRADE && level < max_level;
+            // Only an upgradable item below its max level can be bought.
+            return State == LabItemState.CAN_UPGRADE && level < max_level;
         }
     }
 }

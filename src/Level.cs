@@ -340,7 +340,7 @@ public class Level : MonoBehaviour {
         initModes();
 
         // Copies next before any State change, because setting CAPTURED walks next_lev. A null
-        // entry in next stays null here and would throw there.
+        // entry in next stays null here and is passed over there.
         next_lev = new Level[next.Length];
         for (int i = 0; i < next.Length; i++)
         {
@@ -372,7 +372,7 @@ public class Level : MonoBehaviour {
                     // spreads out in order.
                     for (int i = 0; i < next_lev.Length; i++)
                     {
-                        if (next_lev[i].State != StateType.CAPTURED)
+                        if (next_lev[i] != null && next_lev[i].State != StateType.CAPTURED)
                         {
                             next_lev[i].State = StateType.UNLOCKED;
                         }

@@ -371,7 +371,7 @@ public class LevelLabItemBS : MonoBehaviour
     private void setPriceColor()
     {
         // Locked items keep the grey set by setColors instead of the affordability colour.
-        if (State == LevelLabItemState.LOCKED)
+        if (State == LevelLabItemState.LOCKED || State == LevelLabItemState.GROUP_LOCKED)
         {
             return;
         }

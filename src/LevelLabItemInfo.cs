@@ -147,6 +147,8 @@ public class LevelLabItemInfo : MonoBehaviour
                 _descr = UserDataStorage.TotalActiveLabItemsPrice <= 0 ? Localization.instance.Get("#level_lab_info") : String.Empty;
             }
         }
+        tooltipTitleTF.text = _title;
+        tooltippTF.text = _descr;
     }
 
     public static void ShowItem(LevelLabItemBS script)

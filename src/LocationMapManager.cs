@@ -178,9 +178,8 @@ public class LocationMapManager : MonoBehaviour {
                     Levels.Add(l.number, l);
                 }
 
-                // The mapping is filled only while it is empty, so the first pass through the loop
-                // fills it and later Init calls keep the first mapping.
-                if ((Level_Scene_Numbers == null) || (Level_Scene_Numbers.Count == 0))
+                // Each level's mapping is added once, so later Init calls keep it.
+                if (!Level_Scene_Numbers.ContainsKey(l.number))
                 {
                     Level_Scene_Numbers.Add(l.number, l.number_real);
                 }
@@ -217,13 +216,13 @@ public class LocationMapManager : MonoBehaviour {
         }
 
         // Links each level back to the level before it, which the unlock pass and MoveToPosition
-        // rely on. A null entry in next throws here.
+        // rely on. Empty entries in next are passed over.
         foreach (DictionaryEntry pair in Levels)
         {
             Level level = pair.Value as Level;
             for (int i = 0; i < level.next.Length; i++)
             {
-                level.next[i]._prev_level = level;
+                if (level.next[i] != null) level.next[i]._prev_level = level;
             }
         }
 

@@ -237,6 +237,8 @@ public class MovieAtLastLevel : Movie {
         LevelInitiator.InitLevelAfterMovie();
 
         int level_id = Convert.ToInt32(Application.loadedLevelName.Split(new char[] { '_' })[2]);
+        // Skipping still records the scene as seen, the same as watching it through.
+        UserDataStorage.AddMovieComplete(level_id);
 
         Util.DeactivateObject(gameObject);
         Destroy(gameObject);

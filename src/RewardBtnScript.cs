@@ -68,6 +68,22 @@ public class RewardBtnScript : MonoBehaviour
 	
 	bool AdAlreadyRecieved = false;
 	
+	void onAdAvailableForSpace(string cookies)
+	{
+		Debug.Log("Avail adAvailableForSpaceEvent");
+		FlurryAndroid.displayAd("VideoAds", FlurryAdSize.FULLSCREEN, 1000);							
+	}
+	
+	void onSpaceDidReceiveAd(string cookies)
+	{
+		Debug.Log("Received AD spaceDidReceiveAdEvent");
+		if (!AdAlreadyRecieved)
+		{
+			AdAlreadyRecieved = true;
+			FlurryAndroid.displayAd("VideoAds", FlurryAdSize.FULLSCREEN, 1000);	
+		}
+	}
+	
 	void onRewardBtnClick()
 	{
 		if (!ErrorWindowScript.HasInternetConnection())
@@ -102,21 +118,13 @@ public class RewardBtnScript : MonoBehaviour
 				FlurryAndroid.checkIfAdIsAvailable("VideoAds", FlurryAdSize.FULLSCREEN, 1000);
 			}
 			
-			// Handlers are added on every click and never removed, so they accumulate across
-			// clicks.
-			FlurryAndroidManager.adAvailableForSpaceEvent += (string cookies) => {
-				Debug.Log("Avail adAvailableForSpaceEvent");
-				FlurryAndroid.displayAd("VideoAds", FlurryAdSize.FULLSCREEN, 1000);							
-			};
+			// The handlers are taken off before they are added, so each event shows the ad once
+			// however often the button was clicked.
+			FlurryAndroidManager.adAvailableForSpaceEvent -= onAdAvailableForSpace;
+			FlurryAndroidManager.adAvailableForSpaceEvent += onAdAvailableForSpace;
 			
-			FlurryAndroidManager.spaceDidReceiveAdEvent += (string cookies) => {
-				Debug.Log("Received AD spaceDidReceiveAdEvent");
-				if (!AdAlreadyRecieved)
-				{
-					AdAlreadyRecieved = true;
-					FlurryAndroid.displayAd("VideoAds", FlurryAdSize.FULLSCREEN, 1000);	
-				}
-			};
+			FlurryAndroidManager.spaceDidReceiveAdEvent -= onSpaceDidReceiveAd;
+			FlurryAndroidManager.spaceDidReceiveAdEvent += onSpaceDidReceiveAd;
 		}
 		
 		if (reward_name == "facebook_post")

@@ -244,10 +244,12 @@ public class LabTests : TestBase
         LevelScene.RegisterPrefabs();
         LevelScene.Build("Level_x_32");
         Windows();
-        var info = Make(Child(GameObject.Find("UI"), "LevelLab"), "BottomRightAnchor/ApplyBtn:B BottomRightAnchor/SkipBtn:B total:L crystals:L");
+        var info = Make(Child(GameObject.Find("UI"), "LevelLab"), "BottomRightAnchor/ApplyBtn:B BottomRightAnchor/SkipBtn:B total:L crystals:L title:L descr:L");
         var lab = info.AddComponent<LevelLabItemInfo>();
         lab.totalPriceLabel = Find(info, "total").GetComponent<UILabel>();
         lab.userCrystalsLabel = Find(info, "crystals").GetComponent<UILabel>();
+        lab.tooltipTitleTF = Find(info, "title").GetComponent<UILabel>();
+        lab.tooltippTF = Find(info, "descr").GetComponent<UILabel>();
         foreach (var b in new[] { "ApplyBtn", "SkipBtn" }) Find(info, "BottomRightAnchor/" + b).GetComponent<ButtonListener>().receiver = info;
         var group = Make(Child(info, "group_meele"), LEVEL_GROUP);
         for (int i = 1; i <= 4; i++)
@@ -270,6 +272,7 @@ public class LabTests : TestBase
         Toggle(info, 1);
         Assert.Equal(LevelLabItemBS.LevelLabItemState.ACTIVATED, Find(info, "group_meele/SkillItem_1").GetComponent<LevelLabItemBS>().State);
         Assert.Equal("4", Text(info, "total"));
+        Assert.Equal(LabData.GetSkillTitle("spMele"), Text(info, "title"));
         Assert.Equal("1", Text(info, "group_meele/ContainerLeft/LabGroupLevel"));
         Assert.True(Find(info, "BottomRightAnchor/ApplyBtn").active);
         Toggle(info, 2);

@@ -70,7 +70,8 @@ public class MapTests : TestBase
         dz.leftDragLimit = dz.bottomDragLimit = -1000;
         dz.rightDragLimit = dz.topDragLimit = 1000;
         l33 = AddLevel(33, 200, 1);
-        l32 = AddLevel(32, 100, 0, l33);
+        // Level 32's next has an empty slot, as an inspector list may leave.
+        l32 = AddLevel(32, 100, 0, l33, null);
         l31 = AddLevel(31, 0, 0, l32);
         l42 = AddLevel(42, 100, 5);
         l42.transform.position = new Vector3(100, 100, 10);
@@ -144,6 +145,8 @@ public class MapTests : TestBase
         Assert.False(lockGo.active);
         Assert.Equal(Level.StateType.LOCKED, l42.State);
         Assert.False(Shown(l42, "CityLocked"));
+        Assert.Equal(31, LocationMapManager.GetLevelSceneNumber(31));
+        Assert.Equal(42, LocationMapManager.GetLevelSceneNumber(42));
     }
 
     [Fact]

@@ -222,6 +222,21 @@ public class MovieTests : TestBase
     }
 
     [Fact]
+    public void SkippingTheLastLevelSceneRecordsItSeen()
+    {
+        Scene("Level_x_7");
+        var movie = Add<MovieAtLastLevel>("7Movie");
+        movie.mfade = Go("Fade", movie.gameObject);
+        movie.widgets = new UIWidget[0];
+        movie.skipBtn = Go("SkipBtn", movie.gameObject);
+        Host.Step(0.02f);
+        Movie.StartMovie("7Movie");
+        movie.SendMessage("ButtonClick", movie.skipBtn);
+        Assert.True(UserDataStorage.IsMovieComplete(7));
+        Assert.Null(Movie.GetMovie("7Movie"));
+    }
+
+    [Fact]
     public void LevelMovieWatchedThroughIsShownAndClicksBeforeTheWidgetsDoNotSkip()
     {
         var m = BuildLevelMovie("Level_x_6", "6Movie");

@@ -387,7 +387,7 @@ public class WindowTests : TestBase
         Assert.False(w.gameObject.active);
         Assert.False(Host.QuitCalled);
 
-        Host.Reachability = NetworkReachability.NotReachable;
+        // Raised while the device still reports a route (a server that does not answer).
         ErrorWindowScript.ShowErrorWindow(ErrorWindowScript.ERROR_TYPE.NO_INTERNET);
         Settle();
         Assert.Equal(Loc("#error_no_inet_descr"), w.ErorDescr.text);
