@@ -131,8 +131,8 @@ public class LevelTimer : MonoBehaviour {
         {
             return true;
         }
-        // The timer also counts as stopped until the UI is ready, but that wait records no pause,
-        // because _pause_start_time was never set.
+        // The timer also counts as stopped until the UI is ready; StartTime then clears what that
+        // wait measured.
         return _instance._stopped || !UIGameBS.Instance.ui_ready;
     }
 
