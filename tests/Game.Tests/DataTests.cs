@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J24 (the tables through XMLHelper and their readers) and J23 (the player's progress in NUserData
-/// behind UserDataStorage, saved and read back after a restart).
+/// The tables through XMLHelper and their readers, and the player's progress in NUserData
+/// behind UserDataStorage, saved and read back after a restart.
 /// </summary>
 public class DataTests : TestBase
 {
@@ -52,7 +52,7 @@ public class DataTests : TestBase
         return w.transform.FindChild(name).GetComponent<UILabel>();
     }
 
-    // J24: the tables answer their readers, with the localized texts they name.
+    // The tables answer their readers, with the localized texts they name.
     [Fact]
     public void TablesAnswerTheirReaders()
     {
@@ -182,7 +182,7 @@ public class DataTests : TestBase
         Assert.Equal("amz.crystals_1_gold", BankData.getPurchaseNamesAmazon()[0]);
     }
 
-    // J23: currencies, experience, quests and flags are kept, and read the same after a restart.
+    // Currencies, experience, quests and flags are kept, and read the same after a restart.
     [Fact]
     public void ProgressIsSavedAndSurvivesARestart()
     {

@@ -3,7 +3,7 @@ using Holoville.HOTween;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J31: the effects that need only the engine — camera shake, effect lifetimes, clouds, FPS counter,
+/// <summary>The effects that need only the engine — camera shake, effect lifetimes, clouds, FPS counter,
 /// line drawing, flags facing the camera, tween up and hide.</summary>
 public class EffectsTests : TestBase
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Map camera drag and pinch (J2) and the billing platform (J33).</summary>
+/// <summary>Map camera drag and pinch and the billing platform.</summary>
 public class InputTests : TestBase
 {
     const float Frame = 0.02f;

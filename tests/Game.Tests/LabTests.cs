@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The laboratory and the pre-level lab, built from the tables (J18-J22).</summary>
+/// <summary>The laboratory and the pre-level lab, built from the tables.</summary>
 public class LabTests : TestBase
 {
     const string ITEM = "DescrTitle:L DescrPassive:L DescrBoost:L item_frame:S SkillDescrIcon:SB";
@@ -120,7 +120,7 @@ public class LabTests : TestBase
     }
 
     [Fact]
-    public void J19_GroupsLockedByLevelOrBoughtAndMagicComingSoon()
+    public void GroupsLockedByLevelOrBoughtAndMagicComingSoon()
     {
         Player(0, 0, "spMele", 2, "attMele", 1);
         Complete31();
@@ -140,7 +140,7 @@ public class LabTests : TestBase
     }
 
     [Fact]
-    public void J20_ResearchBuysTheNextLevelWithStarsAndIsSaved()
+    public void ResearchBuysTheNextLevelWithStarsAndIsSaved()
     {
         Player(30, 0, "spMele", 1);
         Complete31();
@@ -179,7 +179,7 @@ public class LabTests : TestBase
     }
 
     [Fact]
-    public void J21_GroupUnlocksForStarsOrOpensNoMoney()
+    public void GroupUnlocksForStarsOrOpensNoMoney()
     {
         Player(40, 0);
         var lab = Lab("group_air", "group_sho");
@@ -195,7 +195,7 @@ public class LabTests : TestBase
     }
 
     [Fact]
-    public void J22_ResetRefundsStarsChargesCrystalsAndReloadsTheLab()
+    public void ResetRefundsStarsChargesCrystalsAndReloadsTheLab()
     {
         Player(0, 500, "spMele", 2, "critMele", 1);
         Complete31();
@@ -262,7 +262,7 @@ public class LabTests : TestBase
     static void Toggle(GameObject info, int i) { Click(Find(info, "group_meele/SkillItem_" + i + "/SkillDescrIcon")); }
 
     [Fact]
-    public void J18_PreLevelLabActivatesWithinTheCrystalsThenApplyStartsTheBattle()
+    public void PreLevelLabActivatesWithinTheCrystalsThenApplyStartsTheBattle()
     {
         Player(0, 5, "spMele", 2, "attMele", 1);
         Complete31();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level start, timers, in-level UI and skills, tower guns and the level end (J6, J16, J17, J12, J14).</summary>
+/// <summary>Level start, timers, in-level UI and skills, tower guns and the level end.</summary>
 public class LevelTests : TestBase
 {
     /// <summary>

@@ -132,7 +132,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J1_MapShowsSavedProgress()
+    public void MapShowsSavedProgress()
     {
         BuildMap(new[] { 31, 32 }, new[] { 1 });
 
@@ -163,7 +163,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J2_MapStartCentresOnTheLastOpenedLevel()
+    public void MapStartCentresOnTheLastOpenedLevel()
     {
         BuildMap(new[] { 31 }, new int[0], saved: () => { UserDataStorage.AddLevelCompleted(31); UserDataStorage.Just_Completed_Level = 0; });
 
@@ -172,7 +172,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J2_AfterAFirstCompletionTheLevelOpensWhenThePanEnds()
+    public void AfterAFirstCompletionTheLevelOpensWhenThePanEnds()
     {
         BuildMap(new[] { 31 }, new int[0], saved: () => UserDataStorage.AddLevelCompleted(31));
 
@@ -185,7 +185,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J25_MapStartShowsTheLevelMasteredBonusOnce()
+    public void MapStartShowsTheLevelMasteredBonusOnce()
     {
         BuildMap(new[] { 31 }, new int[0], saved: () => UserDataStorage.Level_With_Modes_Reward = 31);
 
@@ -202,7 +202,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J3_TapOpensTheLevelWindowAndPlayLoadsTheLevel()
+    public void TapOpensTheLevelWindowAndPlayLoadsTheLevel()
     {
         BuildMap(new[] { 31 }, new int[0]);
         // The scene the play button loads is the example's level scene.
@@ -242,7 +242,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J4_UnlockWithEnoughStarsPaysAndOpensTheIsland()
+    public void UnlockWithEnoughStarsPaysAndOpensTheIsland()
     {
         int price = LockedIslandData.GetPrice(1);
         BuildMap(new[] { 31, 32 }, new int[0], price + 5);
@@ -282,7 +282,7 @@ public class MapTests : TestBase
     }
 
     [Fact]
-    public void J5_PremiumOpensThePremiumLevelAndRewardsOnce()
+    public void PremiumOpensThePremiumLevelAndRewardsOnce()
     {
         BuildMap(new[] { 31, 32 }, new int[0]);
         Assert.Equal(Level.StateType.LOCKED, l42.State);

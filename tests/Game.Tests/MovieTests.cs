@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Movies (J29), text effects (J31), in-level texts (J28) and the flow puzzle (J32).</summary>
+/// <summary>Movies, text effects, in-level texts and the flow puzzle.</summary>
 public class MovieTests : TestBase
 {
     static GameObject Go(string name, GameObject parent = null)
@@ -41,7 +41,7 @@ public class MovieTests : TestBase
         return cam;
     }
 
-    // ---- J29: the intro slideshow ----
+    // ---- the intro slideshow ----
 
     static List<UISprite> IntroPrefab()
     {
@@ -107,7 +107,7 @@ public class MovieTests : TestBase
         Assert.NotNull(GameObject.Find("NewGameMovieUI"));
     }
 
-    // ---- J29: level movies ----
+    // ---- level movies ----
 
     class LevelMovie
     {
@@ -273,7 +273,7 @@ public class MovieTests : TestBase
         Assert.Null(Movie.GetMovie("StandartMovie"));
     }
 
-    // ---- J31: text effects ----
+    // ---- text effects ----
 
     static UILabel Label(string name)
     {
@@ -348,7 +348,7 @@ public class MovieTests : TestBase
         Assert.Equal(3, calls);
     }
 
-    // ---- J28: in-level texts ----
+    // ---- in-level texts ----
 
     [Fact]
     public void FirstCaptureTextFadesInThenOutAgain()
@@ -385,7 +385,7 @@ public class MovieTests : TestBase
         Assert.Equal(0, label.alpha);
     }
 
-    // ---- J32: the flow puzzle ----
+    // ---- the flow puzzle ----
 
     static Obstacle Thing(string name, Tile tile)
     {

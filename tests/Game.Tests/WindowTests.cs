@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Windows, buttons, prices and panels (J25-J28 windows, J30). Each test builds the windows it needs below a
+/// Windows, buttons, prices and panels. Each test builds the windows it needs below a
 /// WindowManager object, seen by an orthographic UI camera where one world unit is one pixel.
 /// </summary>
 public class WindowTests : TestBase
@@ -166,7 +166,7 @@ public class WindowTests : TestBase
 
     static bool Shown(BaseWindowScript w) { return w.isShown && w.gameObject.active; }
 
-    // ---- J25 reward pop-ups
+    // ---- reward pop-ups
 
     [Fact]
     public void DailyPopUpsFillTheirTextsAndIconThenClose()
@@ -273,7 +273,7 @@ public class WindowTests : TestBase
         Assert.Equal(SceneManager.LOCATIONS_SCENE, Application.loadedLevelName);
     }
 
-    // ---- J26 free rewards
+    // ---- free rewards
 
     [Fact]
     public void FreeRewardLayoutFollowsTheStore()
@@ -358,7 +358,7 @@ public class WindowTests : TestBase
         Assert.Equal(money, Money());
     }
 
-    // ---- J27 error window
+    // ---- error window
 
     [Fact]
     public void ErrorWindowPerTypeDropsASecondErrorAndRestartQuits()
@@ -396,7 +396,7 @@ public class WindowTests : TestBase
         Assert.True(Host.QuitCalled);
     }
 
-    // ---- J28 tutorial window
+    // ---- tutorial window
 
     [Fact]
     public void LabTutorialShowsOnceAndLabDescriptionLeadsToTheLab()
@@ -432,7 +432,7 @@ public class WindowTests : TestBase
         Assert.Equal(SceneManager.Scene.LABORATORY, SceneManager.curScene);
     }
 
-    // ---- J30 panels and badges
+    // ---- panels and badges
 
     ItemInfo Info()
     {
