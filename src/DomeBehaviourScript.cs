@@ -411,12 +411,12 @@ public class DomeBehaviourScript : MonoBehaviour {
 		Owner	=	currentOwner;
 		// Bobby Fisher enemies get 50% more capacity, floored: 10 becomes 15.
 		if(mode == Level.LevelMode.BOBBY_FISHER_MODE && Owner == SquadData.OwnerType.ENEMY) currentMaxUnits	+= Mathf.FloorToInt(currentMaxUnits * 0.5f);
-		float cvalue = UserDataStorage.GetLabItemBonus("unitStart");
-		if(Owner != SquadData.OwnerType.PLAYER) cvalue = 0;
+		float startBonus = UserDataStorage.GetLabItemBonus("unitStart");
+		if(Owner != SquadData.OwnerType.PLAYER) startBonus = 0;
 		// Hell mode doubles both starting units and capacity for enemies. The lab start bonus only
 		// applies to player towers.
 		if(UserDataStorage.mode == Level.LevelMode.HELL && Owner == SquadData.OwnerType.ENEMY) { currentUnits *= 2; currentMaxUnits *= 2; }
-		Units			=	currentUnits + (int)cvalue;
+		Units			=	currentUnits + (int)startBonus;
 		MaxUnits		=	currentMaxUnits;
 		
 		Type			=	currentType;
@@ -549,15 +549,15 @@ public class DomeBehaviourScript : MonoBehaviour {
 		// history E,P,E,P gives 2.
 		history_owners.Add(Owner);
 		int n		=	0;
-		bool paused	=	false;
+		bool enemyHeld	=	false;
 		foreach(SquadData.OwnerType o in history_owners)
 		{
-			if(o == SquadData.OwnerType.ENEMY && !paused)
+			if(o == SquadData.OwnerType.ENEMY && !enemyHeld)
 			{
-				paused = true;
+				enemyHeld = true;
 			}
 			else 
-			if(paused && o == SquadData.OwnerType.PLAYER)
+			if(enemyHeld && o == SquadData.OwnerType.PLAYER)
 			{
 				n++;
 			}
@@ -738,9 +738,9 @@ public class DomeBehaviourScript : MonoBehaviour {
 				
 				if(mouse_pressed)
 				{
-					Util.MouseObjInfo a	=	Util.GetMouseObjectInfo(Camera.main);
+					Util.MouseObjInfo mouseInfo	=	Util.GetMouseObjectInfo(Camera.main);
 					
-					if(a.gameObj == this.gameObject)
+					if(mouseInfo.gameObj == this.gameObject)
 					{
 						bool	skip	=	true;
 						
@@ -776,20 +776,20 @@ public class DomeBehaviourScript : MonoBehaviour {
 	
 		if(cannon_holder == null || rot_target == null) return;
 		
-		float a_	=	Util.RotateObjectByDirection(cannon_holder.transform, rot_target.transform.position, 1f);
+		float targetAngle	=	Util.RotateObjectByDirection(cannon_holder.transform, rot_target.transform.position, 1f);
 		
 		// The cannon turns toward the target by at most 2 degrees per frame. Within 2 degrees it
 		// snaps to the measured angle.
-		if(Mathf.Abs(cannon_angle - a_) > 2f)
+		if(Mathf.Abs(cannon_angle - targetAngle) > 2f)
 		{
-			float sign_	=	((cannon_angle - a_) / Mathf.Abs(cannon_angle - a_)) * 2f;
+			float sign_	=	((cannon_angle - targetAngle) / Mathf.Abs(cannon_angle - targetAngle)) * 2f;
 			cannon_angle	=	cannon_angle - sign_;
 			
 			Util.RotateObjectByDirection(cannon_holder.transform, rot_target.transform.position, sign_);
 		}
 		else
 		{
-			cannon_angle	=	a_;
+			cannon_angle	=	targetAngle;
 		}
 	}
 	
@@ -818,19 +818,19 @@ public class DomeBehaviourScript : MonoBehaviour {
 	{
 		get
 		{
-			float sal = 0f;
+			float labBonus = 0f;
 			switch(Type)
 			{
-				case SquadData.SquadType.AIR:		sal =	UserDataStorage.GetLabItemBonus("genAir");	break;
-				case SquadData.SquadType.SHOOTING:	sal =	UserDataStorage.GetLabItemBonus("genSho");	break;
-				case SquadData.SquadType.MELEE:		sal =	UserDataStorage.GetLabItemBonus("genMele");	break;
+				case SquadData.SquadType.AIR:		labBonus =	UserDataStorage.GetLabItemBonus("genAir");	break;
+				case SquadData.SquadType.SHOOTING:	labBonus =	UserDataStorage.GetLabItemBonus("genSho");	break;
+				case SquadData.SquadType.MELEE:		labBonus =	UserDataStorage.GetLabItemBonus("genMele");	break;
 			}
 			
 			float m = 1f;
 			if(UserDataStorage.mode == Level.LevelMode.BOBBY_FISHER_MODE && Owner == SquadData.OwnerType.ENEMY) m = 0.5f;
 			// m is rebuilt here, so the Bobby Fisher factor only applies to enemies. For the
-			// player it is always 1 / (1 + sal).
-			if(Owner == SquadData.OwnerType.PLAYER) m = 1 / (m * (1 + sal));
+			// player it is always 1 / (1 + labBonus).
+			if(Owner == SquadData.OwnerType.PLAYER) m = 1 / (m * (1 + labBonus));
 			
 			// Boost production divides by the skill factor but also multiplies by 1.5. The net
 			// speed-up is only factor / 1.5.
@@ -913,7 +913,7 @@ public class DomeBehaviourScript : MonoBehaviour {
 
         if(attack_manager != null)
         {
-            attack_manager.SendMessage("ConnectSquad", (object)d);
+            attack_manager.SendMessage("ConnectSquad", d);
         }
         else
         {
@@ -938,12 +938,12 @@ public class DomeBehaviourScript : MonoBehaviour {
 	
 	public void ShowAAAnimation()
 	{
-		Vector3 textSize	= 	Camera.main.WorldToScreenPoint(textHolder.transform.position + new Vector3(1, 18, 0));	
+		Vector3 textPos	= 	Camera.main.WorldToScreenPoint(textHolder.transform.position + new Vector3(1, 18, 0));	
 		Camera camera		=	Util.GetCamByName("Camera");
-		textSize			=	camera.ScreenToWorldPoint(textSize);
+		textPos			=	camera.ScreenToWorldPoint(textPos);
 		
 		GameObject _aaPref	=	(GameObject)Instantiate(Resources.Load("Prefabs/comic_aa"));
-		_aaPref.transform.position			=	textSize;
+		_aaPref.transform.position			=	textPos;
 		_aaPref.transform.parent			=	transform;
 		_aaPref.name						=	"AA";
 		aa_exist	=	true;
@@ -1313,10 +1313,10 @@ public class DomeBehaviourScript : MonoBehaviour {
         {
             StartCoroutine("WaitForSwithTurn", 1);
         }
-		SquadData.OwnerType 	sod	=	opponent.Owner;
+		SquadData.OwnerType 	op_owner	=	opponent.Owner;
 		
 		// A friendly squad is merged through the AddUnit drip and does not fight.
-		if(sod == Owner)
+		if(op_owner == Owner)
 		{
 			add_units	=	add_units + (int)opponent.Units;
 			if(!add_units_started) StartCoroutine("AddUnit");
@@ -1395,18 +1395,18 @@ public class DomeBehaviourScript : MonoBehaviour {
 	{
 		get
 		{
-			float ammo	=	1f;
+			float defence	=	1f;
 			
-			string sal1 = string.Empty;
+			string labKey = string.Empty;
 			switch(Type)
 			{
-			case SquadData.SquadType.MELEE:		sal1	=	"defMele";		break;
-			case SquadData.SquadType.AIR:		sal1	=	"defAir";		break;
-			case SquadData.SquadType.SHOOTING:	sal1	=	"defSho";		break;
+			case SquadData.SquadType.MELEE:		labKey	=	"defMele";		break;
+			case SquadData.SquadType.AIR:		labKey	=	"defAir";		break;
+			case SquadData.SquadType.SHOOTING:	labKey	=	"defSho";		break;
 			}
-			ammo	+=	UserDataStorage.GetLabItemBonus(sal1);
+			defence	+=	UserDataStorage.GetLabItemBonus(labKey);
 			
-			return ammo;
+			return defence;
 		}
 	}
 
@@ -1418,29 +1418,29 @@ public class DomeBehaviourScript : MonoBehaviour {
     {
         get
         {
-            float ammo = talantDefenceBonus;
+            float defence = talantDefenceBonus;
 
-            string cdfProbE = string.Empty;
-            string sal1 = string.Empty;
+            string critKey = string.Empty;
+            string labKey = string.Empty;
             switch(Type)
             {
-                case SquadData.SquadType.MELEE:		cdfProbE	=	"critdefMele"; break;
-                case SquadData.SquadType.AIR:       cdfProbE    =   "critdefAir";     break;
-                case SquadData.SquadType.SHOOTING:  cdfProbE    =   "critdefSho";   break;
+                case SquadData.SquadType.MELEE:		critKey	=	"critdefMele"; break;
+                case SquadData.SquadType.AIR:       critKey    =   "critdefAir";     break;
+                case SquadData.SquadType.SHOOTING:  critKey    =   "critdefSho";   break;
             }
-            // sal1 stays empty here, so this adds the lab bonus stored under the empty key.
-            ammo	+=	UserDataStorage.GetLabItemBonus(sal1);
+            // labKey stays empty here, so this adds the lab bonus stored under the empty key.
+            defence	+=	UserDataStorage.GetLabItemBonus(labKey);
 
-            float cdfProb = UserDataStorage.GetLabItemBonus(cdfProbE);
+            float critChance = UserDataStorage.GetLabItemBonus(critKey);
 
-            if(Util.GetChance(cdfProb))
+            if(Util.GetChance(critChance))
             {
-                ammo *= 4; 
-                Debug.Log("Defence crit: " + ammo);
+                defence *= 4; 
+                Debug.Log("Defence crit: " + defence);
                 ShowCritEffect();
             }
 
-            return ammo;
+            return defence;
         }
     }
 	
