@@ -18,8 +18,8 @@ public class CameraShake : MonoBehaviour
 		
 		// Dome info panels are hidden for good when shaking starts; StopShake does not show them
 		// again.
-		UnityEngine.Object[] dmos = UnityEngine.Object.FindObjectsOfType(typeof(DomeInfoBS));	
-		foreach(DomeInfoBS item in dmos)
+		UnityEngine.Object[] domeInfos = UnityEngine.Object.FindObjectsOfType(typeof(DomeInfoBS));	
+		foreach(DomeInfoBS item in domeInfos)
 		{
 			item.gameObject.SetActiveRecursively(false);
 		}

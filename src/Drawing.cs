@@ -50,17 +50,17 @@ public class Drawing
 		var matrix = GUI.matrix;
 
 		if (!lineTex) lineTex = new Texture2D(1, 1);
-		var color1 = GUI.color;
+		var savedColor = GUI.color;
 		GUI.color = color;
-		var d = Vector3.Angle(pointB - pointA, Vector2.right);
+		var angle = Vector3.Angle(pointB - pointA, Vector2.right);
 		// Vector3.Angle is unsigned (0..180). GUI y grows downward, so a point B above A needs a
 		// negative angle.
-		if (pointA.y > pointB.y) d = -d;
+		if (pointA.y > pointB.y) angle = -angle;
 		// x scale gives the length and y scale the thickness of the 1x1 texture.
 		GUIUtility.ScaleAroundPivot(new Vector2((pointB - pointA).magnitude, width), new Vector2(pointA.x, pointA.y + 0.5f));
-		GUIUtility.RotateAroundPivot(d, pointA);
+		GUIUtility.RotateAroundPivot(angle, pointA);
 		GUI.DrawTexture(new Rect(pointA.x, pointA.y, 1, 1), lineTex);
 		GUI.matrix = matrix;
-		GUI.color = color1;
+		GUI.color = savedColor;
 	}
 }

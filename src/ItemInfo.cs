@@ -175,7 +175,7 @@ public class ItemInfo : MonoBehaviour {
     public void initButtonsAndTexts()
     {
         string titleTFText = string.Empty, hintTFText = string.Empty;
-        Color gCost = new Color(1f, 1f, 1f);
+        Color hintTextColor = new Color(1f, 1f, 1f);
 
         setPriceColor();
 
@@ -189,7 +189,7 @@ public class ItemInfo : MonoBehaviour {
         bankBtn.transform.FindChild("Label").gameObject.GetComponent<UILocalizeFonts>().Localize();
         freeBuyBtn.transform.FindChild("Label").gameObject.GetComponent<UILocalizeFonts>().Localize();
 
-        tooltippTF.GetComponent<UILabel>().color = gCost;
+        tooltippTF.GetComponent<UILabel>().color = hintTextColor;
         tooltippTF.GetComponent<UILabel>().text = hintTFText;
         tooltippTF.GetComponent<UILocalizeFonts>().Localize();
         tooltipTitleTF.GetComponent<UILabel>().text = titleTFText;

@@ -95,10 +95,10 @@ public class LabData {
 		int level = Mathf.Min(_level, getMaxLevel (id));
 		
 		Node item = helper.FindItemWithValues("id", id);
-		string reward_string = item.GetValue("price_stars_" + level.ToString());
-		if (reward_string == string.Empty) return 0;
+		string price_string = item.GetValue("price_stars_" + level.ToString());
+		if (price_string == string.Empty) return 0;
 		
-		return Convert.ToInt32(reward_string);
+		return Convert.ToInt32(price_string);
 	}
 
 	public static int GetUnlockPrice (string id, int level)
@@ -118,10 +118,10 @@ public class LabData {
 	{
 		level = Mathf.Min(level, getMaxLevel (id));
 		Node item = helper.FindItemWithValues ("id", id);
-		string price_string = item.GetValue ("unlock_level_" + level);
-		if (price_string == string.Empty) return 0;
+		string unlock_level_string = item.GetValue ("unlock_level_" + level);
+		if (unlock_level_string == string.Empty) return 0;
 		
-		return Convert.ToInt32 (price_string);
+		return Convert.ToInt32 (unlock_level_string);
 	}
 
 	public static int GetActivatePrice (string id, int level)

@@ -398,12 +398,12 @@ public class LevelLabItemBS : MonoBehaviour
     {
         get
         {
-            int _price = this.price;
-            if (pricer._money_type == UserDataStorage.MoneyType.STARS && UserDataStorage.stars >= UserDataStorage.TotalActiveLabItemsPrice + _price)
+            int itemPrice = this.price;
+            if (pricer._money_type == UserDataStorage.MoneyType.STARS && UserDataStorage.stars >= UserDataStorage.TotalActiveLabItemsPrice + itemPrice)
             {
                 return true;
             }
-            else if (pricer._money_type == UserDataStorage.MoneyType.CRYSTAL && UserDataStorage.crystals >= UserDataStorage.TotalActiveLabItemsPrice + _price)
+            else if (pricer._money_type == UserDataStorage.MoneyType.CRYSTAL && UserDataStorage.crystals >= UserDataStorage.TotalActiveLabItemsPrice + itemPrice)
             {
                 return true;
             }

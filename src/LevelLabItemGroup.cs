@@ -218,18 +218,18 @@ public class LevelLabItemGroup : MonoBehaviour
 	
     private void SetVisualState()
     {
-        int _real_num = 1;
+        int _level_number = 1;
         // lock_level is a real level number; the displayed level number comes from the Level found
         // for it.
         Level _l = LocationMapManager.GetLevelByRealNum(lock_level);
-        _real_num = _l.number;
-        bool _enabled = (UserDataStorage.GetLevelCompeleNumber(_real_num) >0);
+        _level_number = _l.number;
+        bool _enabled = (UserDataStorage.GetLevelCompeleNumber(_level_number) >0);
         // The group unlocks either by completing the required level or by an explicit unlock in
         // storage.
         if (!_enabled && !UserDataStorage.IsLabGroupUnlocked(_id))
         {
             SetLockedState(true);
-            Lock_TF.text = Localization.instance.Get("#need_to_compl_level") + " " + Localization.instance.Get("#name_level_" + _real_num);
+            Lock_TF.text = Localization.instance.Get("#need_to_compl_level") + " " + Localization.instance.Get("#name_level_" + _level_number);
             foreach (LevelLabItemBS _it in Skill_Items)
             {
                 _it.State = LevelLabItemBS.LevelLabItemState.GROUP_LOCKED;

@@ -112,9 +112,9 @@ public class LevelLabItemInfo : MonoBehaviour
     private void setApplyBtn()
     {
         // Apply is shown only while some skill is active; otherwise Skip is shown in its place.
-        bool _is_ceiling_condition = UserDataStorage.TotalActiveLabItemsPrice > 0;
-        applyBtn.SetActiveRecursively(_is_ceiling_condition);
-        skipBtn.SetActiveRecursively(!_is_ceiling_condition);
+        bool _has_active_items = UserDataStorage.TotalActiveLabItemsPrice > 0;
+        applyBtn.SetActiveRecursively(_has_active_items);
+        skipBtn.SetActiveRecursively(!_has_active_items);
     }
 
     /// <summary>

@@ -209,10 +209,10 @@ public class LocationMapManager : MonoBehaviour {
 
         // Level number 31 is always opened as the starting level. The hashtable indexer gives null
         // for a missing key, so the check below covers it.
-        Level lv_32 = Levels[31] as Level;
-        if (lv_32 != null)
+        Level firstLevel = Levels[31] as Level;
+        if (firstLevel != null)
         {
-            lv_32.State = Level.StateType.UNLOCKED;
+            firstLevel.State = Level.StateType.UNLOCKED;
         }
 
         // Links each level back to the level before it, which the unlock pass and MoveToPosition
@@ -374,7 +374,7 @@ public class LocationMapManager : MonoBehaviour {
 	{
 		Level currLevel = getLastOpenedLevel();
          
-        Level lv_32 = GetLevel(31);
+        Level firstLevel = GetLevel(31);
         
 
 		if(currLevel != null){
@@ -394,9 +394,9 @@ public class LocationMapManager : MonoBehaviour {
 				GetComponent<Drag_Zoom>().moveToPosition(pos);
 			}
 		}else
-        if (lv_32.State != Level.StateType.CAPTURED)
+        if (firstLevel.State != Level.StateType.CAPTURED)
         {
-            GetComponent<Drag_Zoom>().moveToPosition(lv_32.transform.position);
+            GetComponent<Drag_Zoom>().moveToPosition(firstLevel.transform.position);
         }
 
 	}
