@@ -115,11 +115,9 @@ public class BulletBS : MonoBehaviour
 			SphereCollider col = gameObject.GetComponent<SphereCollider>();	
 			// During a splash the trigger sphere grows by one unit per second and catches squads
 			// inside the widening radius.
-			float temp = col.radius + Time.deltaTime;
-			col.radius = temp;
+			col.radius = col.radius + Time.deltaTime;
 			
-			// Splash ends at 1.5 × (1 + radius/100); DamageRadius 50 gives 2.25. Integer division
-			// applies if DamageRadius is an int.
+			// Splash ends at 1.5 × (1 + radius/100); DamageRadius 50 gives 2.25.
 			if(col.radius >= 1.5 * (1 + _dataobj.DamageRadius/100)){
 				Destroyer();
 			}

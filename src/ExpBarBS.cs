@@ -25,25 +25,24 @@ public class ExpBarBS : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		var _percent = UserDataStorage.GetExpBarPercent();
         // Re-read every frame, so prev_percent always equals the current value.
-        prev_percent = _percent;
+        prev_percent = UserDataStorage.GetExpBarPercent();
 		UpdateByPercent(prev_percent);
 		_txt.text = "" + UserDataStorage.exp + "/" + UserDataStorage.NextLevelExp;
 	}
 	
 	public float padding = 3f;
 	public void UpdateByPercent(float _percent){
-        var _expression = _bar.frame.transform.localScale - new Vector3(padding * 2, padding * 2, padding * 2);
+        var _inner_size = _bar.frame.transform.localScale - new Vector3(padding * 2, padding * 2, padding * 2);
 		var _old_size = _bar.fill_part.transform.localScale;
-		var _result = Vector3.Scale(_expression, new Vector3(_percent, _percent, _percent));
+		var _result = Vector3.Scale(_inner_size, new Vector3(_percent, _percent, _percent));
 
-		var fraction = _bar.fill_part.transform.localScale;
+		var scale = _bar.fill_part.transform.localScale;
 		// Example: full_size 200 at 0.35 gives width 70.
-		fraction.x = full_size * _percent;		
-		_bar.fill_part.transform.localScale = fraction;
+		scale.x = full_size * _percent;		
+		_bar.fill_part.transform.localScale = scale;
 
-		fraction = _left_end.transform.localScale;
+		scale = _left_end.transform.localScale;
 		_old_size = _bar.fill_part.transform.localScale;
 		// The right end sits at 95% of the fill width from the fill position: width 70 puts it
 		// 66.5 along.

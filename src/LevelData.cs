@@ -159,8 +159,7 @@ public class LevelData
 		float minTime = (float)Convert.ToDouble(item.GetValue("time_1"));
 		float maxTime = (float)Convert.ToDouble(item.GetValue("time_3"));
 		
-		bool result = (minTime == 0 && maxTime == 0);
-		return result;
+		return (minTime == 0 && maxTime == 0);
 	}
 	
 	public static int MaxStarCountForLevelMode(int level_num, Level.LevelMode mode)

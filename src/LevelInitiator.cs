@@ -101,12 +101,12 @@ public class LevelInitiator : MonoBehaviour {
 
         // The chess timer exists only in chess mode; in every other mode it is removed.
         if (UserDataStorage.mode != Level.LevelMode.CHESS) {
-            ChessModeTimer t = base.GetComponent<ChessModeTimer>();
+            ChessModeTimer t = GetComponent<ChessModeTimer>();
             Destroy(t);
         } else {
-            ChessModeTimer t = base.GetComponent<ChessModeTimer>();
+            ChessModeTimer t = GetComponent<ChessModeTimer>();
             if (t == null)
-                t = base.gameObject.AddComponent<ChessModeTimer>();
+                t = gameObject.AddComponent<ChessModeTimer>();
             ChessModeTimer.need_mode = true;
         }
         LevelTimer.Reset();

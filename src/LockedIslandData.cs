@@ -27,15 +27,13 @@ public class LockedIslandData
 		Node item = helper.FindItemWithValues("id", "island_" + id);
 		if (item == null) return string.Empty;
 		string islandNameKey = item.GetValue("name");
-		string islandName = Localization.instance.Get(islandNameKey);
-		return islandName;
+		return Localization.instance.Get(islandNameKey);
 	}
 	
 	public static int GetPrice(int id)
 	{
 		Node item = helper.FindItemWithValues("id", "island_" + id);
 		if (item == null) return 0;
-		int islandPrice = Convert.ToInt32(item.GetValue("unlock_price"));
-		return islandPrice;
+		return Convert.ToInt32(item.GetValue("unlock_price"));
 	}
 }

@@ -198,11 +198,11 @@ public class RewardBtnScript : MonoBehaviour
 	{		
 		if (money_type == UserDataStorage.MoneyType.STARS)
 		{
-			UserDataStorage.stars += (int) plusMoney;
+			UserDataStorage.stars += plusMoney;
 		}
 		else if (money_type == UserDataStorage.MoneyType.CRYSTAL)
 		{
-			UserDataStorage.crystals += (int) plusMoney;
+			UserDataStorage.crystals += plusMoney;
 		}
 		
 		
@@ -210,7 +210,7 @@ public class RewardBtnScript : MonoBehaviour
 		// Uses the backing field; it is set only once the rewardWindow property has been read, as
 		// InitRewardBtn does.
 		GameObject flying_reward = (GameObject) Instantiate(_rewardWindow.flyingRewardFab);
-		flying_reward.GetComponent<FlyingReward>().reward = (int) plusMoney;
+		flying_reward.GetComponent<FlyingReward>().reward = plusMoney;
 		flying_reward.transform.position = gameObject.transform.position - Vector3.forward * 100;
 		
 		UserDataStorage.AddFreeRewardClicked(reward_name);

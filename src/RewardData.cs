@@ -31,7 +31,7 @@ public class RewardData
 		if (item == null) return 0;
 		string reward_string = item.GetValue("reward");
 		
-		return (int)Convert.ToInt32(reward_string);
+		return Convert.ToInt32(reward_string);
 	}
 
 	public static string getMoneyTypeByName(string reward_name)

@@ -438,14 +438,11 @@ public class SquadBS : MonoBehaviour {
 			
 			switch(Type){
 			case SquadData.SquadType.AIR:
-				float factor4 = UserDataStorage.GetLabItemBonus("spAir");
-				return factor4 * defaultSpeed;
+				return UserDataStorage.GetLabItemBonus("spAir") * defaultSpeed;
 			case SquadData.SquadType.SHOOTING:
-				float factor5 = UserDataStorage.GetLabItemBonus("spSho");
-				return factor5 * defaultSpeed;
+				return UserDataStorage.GetLabItemBonus("spSho") * defaultSpeed;
 			case SquadData.SquadType.MELEE:
-				float factor6 = UserDataStorage.GetLabItemBonus("spMele");
-				return factor6 * defaultSpeed;
+				return UserDataStorage.GetLabItemBonus("spMele") * defaultSpeed;
 			}
 		}
 		return 0;
