@@ -142,9 +142,9 @@ public class UserDataStorage : MonoBehaviour {
         set { 
             int _gained = (int)(value - _dataobj.crystals);
             _dataobj.crystals = value;
-            // Passes the amount gained (nothing when spending) as progress; 1 marks crystals and 2
-            // marks stars as the quest's second value.
-            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, Math.Max(_gained, 0), 1);
+            // Passes the amount gained (nothing when spending) as progress, with the money type as
+            // the quest's second value.
+            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, Math.Max(_gained, 0), (int)MoneyType.CRYSTAL);
             _dataobj.SaveUser();
             BroadcastForMoneyChange();
         }
@@ -154,7 +154,7 @@ public class UserDataStorage : MonoBehaviour {
         get { return _dataobj.stars; }
         set { 
             // Unlike crystals, quest progress is recorded before the new value is stored.
-            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, Math.Max((int)(value - _dataobj.stars), 0), 2);
+            AddQuestProgress(QuestsData.QUEST_TYPE.COLLECT_RESOURCE, Math.Max((int)(value - _dataobj.stars), 0), (int)MoneyType.STARS);
             _dataobj.stars = value;
             _dataobj.SaveUser();
             BroadcastForMoneyChange();
@@ -337,7 +337,7 @@ public class UserDataStorage : MonoBehaviour {
     /// Thresholds grow by level*100: level 0 needs over 0, level 1 over 100, level 2 over 300,
     /// level 3 over 600. With level 2 the loop leaves _cur_level_exp 100 and _next_level_exp 300.
     /// </summary>
-    private static bool NewLevelCheck (float data_) {
+    private static bool NewLevelCheck (float exp_) {
         int _i = -1;
         int _save_level = _dataobj.level;
         _next_level_exp = 0;
@@ -348,7 +348,7 @@ public class UserDataStorage : MonoBehaviour {
         
         // Strictly greater, so exactly 300 exp at level 2 does not level up; a large exp gain
         // still advances only one level until the next call.
-        if (data_ > _next_level_exp) {
+        if (exp_ > _next_level_exp) {
             _dataobj.level ++;
             // Writes the fields directly, bypassing the stars and crystals setters, so no quest
             // progress or money broadcast happens here. At level 2 this gives 30 stars and 1
@@ -431,19 +431,17 @@ public class UserDataStorage : MonoBehaviour {
 
     public static bool HasAnySkill {
         get {
-            bool _res = (
+            return (
                 0 < GetSkillCount (SkillLevel.Type.BOOST_PRODUCTION)
                 || 0 < GetSkillCount (SkillLevel.Type.TOWER_GOD_MODE)
                 || 0 < GetSkillCount (SkillLevel.Type.BOOST_UNIT)
             );
-            return _res;
         }
     }
 
     public static int GetSkillCount (SkillLevel.Type skill_type) {
         if (HasActiveSkill(skill_type)) {
-            int count = _dataobj.GetSkillItem(skill_type).count;
-            return count;
+            return _dataobj.GetSkillItem(skill_type).count;
         } 
         return 0;
     }
@@ -718,8 +716,7 @@ public class UserDataStorage : MonoBehaviour {
     }
 
     public static NUserData.LabItemsData GetActiveLabItem (string id) {
-        NUserData.LabItemsData _item = _dataobj.getActiveLabItem(id);
-        return _item;
+        return _dataobj.getActiveLabItem(id);
     }
     public static void resetActiveItems () {
         _dataobj.active_lab_items = new List<NUserData.LabItemsData>();
