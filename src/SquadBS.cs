@@ -5,7 +5,7 @@ public class SquadBS : MonoBehaviour {
 
 	private SquadData _dataobj = new SquadData();
 
-	public int ID = new int();
+	public int ID = 0;
 	private static int _id_counter = 0;
 
 	private Vector3 _distance_direction;
@@ -31,7 +31,7 @@ public class SquadBS : MonoBehaviour {
 
 	public float defaultSpeed = 10;
 	private bool _moveable = true;
-	private float rotate_angle = new float();
+	private float rotate_angle = 0f;
 	public bool teleportable = true;
 
 	public bool enabled = true;
